@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.Game.Scripts.DataManager.Table
+{   
+    /// <summary>
+    /// One row of json/ImageLanguage holding one content column for each language code.
+    /// </summary>
+    public class ConfImageLanguage
+    {
+        public int id;
+        public string imageName;
+        public string notes;
+        public string contentPY;
+        public string contentVN;
+        public string contentIN;
+        public string contentID;
+        public string contentPT;
+        public string contentSP;
+        public string contentTR;
+        public string contentTC;
+
+
+        public static string FileName = "json/ImageLanguage";
+        public static Dictionary<int, ConfImageLanguage> dic = new Dictionary<int, ConfImageLanguage>();
+        public static List<ConfImageLanguage> array = new List<ConfImageLanguage>();
+	    public static bool Inited = false;
+	    
+		public static void AddItem(SimpleJSON.JSONNode itemData)
+        {
+		    
+            ConfImageLanguage item = new ConfImageLanguage();
+            // A JSON key that is absent reads as null for strings and 0 for id.
+            item.id = (int)itemData["id"];
+            item.imageName = (string)itemData["imageName"];
+            item.notes = (string)itemData["notes"];
+            item.contentPY = (string)itemData["contentPY"];
+            item.contentVN = (string)itemData["contentVN"];
+            item.contentIN = (string)itemData["contentIN"];
+            item.contentID = (string)itemData["contentID"];
+            item.contentPT = (string)itemData["contentPT"];
+            item.contentSP = (string)itemData["contentSP"];
+            item.contentTR = (string)itemData["contentTR"];
+            item.contentTC = (string)itemData["contentTC"];
+            // Rows must have unique ids, or loading throws here.
+            dic.Add(item.id, item);
+            array.Add(item);
+
+		} 
+	    
+        public static void Init()
+        {
+            if (!Inited)
+            {
+				
+				// Loaded once; Inited is set only after every row has been added.
+				var temp = SimpleJSON.JSONNode.Parse(Resources.Load<TextAsset>(ConfImageLanguage.FileName).text);
+				foreach (var itemData in temp.Children)
+				{
+                    AddItem(itemData);
+				}
+				
+		        Inited = true;
+            }
+            
+            
+		}
+		
+		/// <summary>
+		/// Returns the last row in file order, or null when empty.
+		/// </summary>
+		public static ConfImageLanguage Last(){
+			if(!Inited){
+				Init();
+			}
+			
+			if(array.Count > 0){
+				return array[array.Count - 1];
+			}else{
+				return null;
+			}
+		}
+		
+		/// <summary>
+		/// Returns null for an unknown id.
+		/// </summary>
+		public static ConfImageLanguage Get(int _id)
+        {
+            if (!Inited)
+            {
+                Init();
+            }
+			ConfImageLanguage item;
+			if(dic.TryGetValue(_id, out item)){
+				return item;
+			}else{
+				return null;
+			}
+		}
+		
+	}   
+}

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+    /// <summary>
+    /// 图片渐变
+    /// </summary>
+    [AddComponentMenu("UI/Effect/Gradient")]
+    public class ColorGradient : BaseMeshEffect
+    {
+
+        [SerializeField]
+        private Color32 leftColor = Color.white;
+
+        [SerializeField]
+        private Color32 rightColor = Color.white;
+
+        [SerializeField]
+        private Color32 topColor = Color.white;
+
+        [SerializeField]
+        private Color32 bottomColor = Color.white;
+
+        public bool isHorizon = true;
+        public bool isVertical = true;
+
+        /// <summary>
+        /// Reads the mesh as a flat triangle list, recolours it, then rebuilds it, so each quad
+        /// comes back as six separate vertices.
+        /// </summary>
+        public override void ModifyMesh(VertexHelper vh)
+        {
+            if (!IsActive())
+            {
+                return;
+            }
+
+            var vertexList = new List<UIVertex>();
+            vh.GetUIVertexStream(vertexList);
+
+            int count = vertexList.Count;
+            ApplyGradient(vertexList, 0, count);
+
+            vh.Clear();
+            vh.AddUIVertexTriangleStream(vertexList);
+        }
+
+        private void ApplyGradient(List<UIVertex> vertexList, int start, int end)
+        {
+            // Bounds start at zero, so the measured range always includes the local origin.
+            float Xmin = 0f, Xmax = 0f, Ymin = 0f, Ymax = 0f;
+            for (int i = 0; i < end; i++)
+            {
+                float x = vertexList[i].position.x;
+                float y = vertexList[i].position.y;
+                if (x > Xmax)
+                    Xmax = x;
+                else if (x < Xmin)
+                    Xmin = x;
+                if (y > Ymax)
+                    Ymax = y;
+                else if (y < Ymin)
+                    Ymin = y;
+            }
+            float Xdivid = Xmax - Xmin;
+            float Ydivid = Ymax - Ymin;
+            for (int i = 0; i < end; i++)
+            {
+                UIVertex vertex = vertexList[i];
+                // With both flags set, the vertical blend overwrites the horizontal one. For
+                // example, with Ymin -50 and Ymax 50, a vertex at y 0 gets the colour halfway
+                // between bottom and top.
+                if (isHorizon)
+                    vertex.color = Color32.Lerp(leftColor, rightColor, (vertex.position.x - Xmin) / Xdivid);
+                if (isVertical)
+                    vertex.color = Color32.Lerp(bottomColor, topColor, (vertex.position.y - Ymin) / Ydivid);
+                vertexList[i] = vertex;
+            }
+        }
+
+    }

@@ -1,0 +1,24 @@
+using DG.Tweening;
+using UnityEngine;
+using Solsalor.Extensions;
+using Solsalor.GameCore;
+using Solsalor.Serialization;
+
+public class ColoredNodeBomb : NodeBomb, IColored, INeedToBeSetup {
+
+    public ItemColor color { get; set; }
+
+    public void OnSetupByContentInfo(Slot slot, SlotContent info) {
+        color = info["color"].ItemColor;
+        ISlotContent.Repaint(this, color);
+    }
+
+    public void OnSetup(Slot slot) {
+        // A non-physical colour is painted as a random session colour, while the color property
+        // keeps its stored value.
+        ISlotContent.Repaint(this,
+            color.IsPhysicalColor()
+                ? color
+                : SessionInfo.current.colorMask.Values.GetRandom());
+    }
+}

@@ -1,0 +1,6 @@
+public interface IDefaultSlotContent {
+    /// <summary>
+    /// Decided per slot, with the level design passed in for context.
+    /// </summary>
+    bool CanBeSetInNewSlot (LevelDesign design, SlotSettings slot);
+}

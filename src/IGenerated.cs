@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty marker interface: implementing it is the whole contract.
+/// </summary>
+public interface IGenerated {
+
+}

@@ -1,0 +1,42 @@
+/// <summary>
+/// 宝箱信息
+/// </summary>
+public class MTreasureChestInfo {
+	/// <summary>
+	/// Saved in a JSON list through MUserInfo with enum values stored as numbers, so reordering
+	/// them changes the meaning of saved chests.
+	/// </summary>
+	public enum MChestType
+	{
+		None,
+		NormalChest,
+		RareChest,
+		LegendChest
+	}
+
+	public MChestType type;
+	/// <summary>
+	/// 宝箱是否是免费听宝箱
+	/// </summary>
+	public bool IsFreeOpenChest;
+	/// <summary>
+	/// 开始时间点
+	/// </summary>
+	public int StartTime;
+	/// <summary>
+	/// 开箱倒计时，倒退到0就可以打开
+	/// </summary>
+	public int OpenChestRemainTime;
+	/// <summary>
+	/// 可以获得的宝箱数，为0不会进行结算
+	/// </summary>
+	public int GetAwardCount;
+	/// <summary>
+	/// 宝箱ID
+	/// </summary>
+	public int ID;
+
+	public MTreasureChestInfo(int id){
+		ID = id;
+	}
+}

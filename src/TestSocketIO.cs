@@ -1,0 +1,7 @@
+using SocketIO;
+using UnityEngine;
+
+public class TestSocketIO : MonoBehaviour {
+
+
+}

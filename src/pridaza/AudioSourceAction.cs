@@ -1,0 +1,14 @@
+namespace pridaza
+{
+	public enum AudioSourceAction
+	{
+		/// <summary>
+		/// None is value 0 and so the default action.
+		/// </summary>
+		None,
+		Play,
+		PlayLoop,
+        PlayCapped,
+        Stop
+	}
+}
