@@ -1,5 +1,4 @@
 using System;
-using DataAnalysis;
 using Assets.Game.Scripts.DataManager.Table;
 using DG.Tweening;
 using UnityEngine;

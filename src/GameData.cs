@@ -1,4 +1,3 @@
-using Valnelix.Unity;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Game.Scripts.DataManager.Runtime;
 using Assets.Game.Scripts.DataManager.Table;
 using System.Collections.Generic;
 
@@ -129,7 +128,7 @@ public class GameFailPanel : PopBase
             boosterId = 302;
             booster3Image.gameObject.SetActive(true);
         }
-        MGoods good = ConfGoods.Get(boosterId);
+        ConfGoods good = ConfGoods.Get(boosterId);
         // Price comes from the goods table, so the charge in buyAddMoves always matches the number
         // shown.
         coin = good.price;

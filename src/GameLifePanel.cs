@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Game.Scripts.DataManager.Runtime;
 using Assets.Game.Scripts.DataManager.Table;
 using UnityEngine;
 using UnityEngine.UI;

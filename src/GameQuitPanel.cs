@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Game.Scripts.DataManager.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 

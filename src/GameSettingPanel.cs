@@ -1,12 +1,8 @@
-using Assets.Game.Scripts.AD;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using GameDataEditor;
-using UnityEngine.UI.Extensions;
-using Spil.Purchasing;
 using System;
 using Assets.Game.Scripts.DataManager.Table;
 using System.Collections.Generic;

@@ -1,13 +1,10 @@
-using Assets.Game.Scripts.AD;
 using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using GameDataEditor;
 using DG.Tweening;
-using Security;
 
 /// <summary>
 /// 开始游戏界面

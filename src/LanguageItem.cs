@@ -1,4 +1,3 @@
-using Assets.Game.Scripts.DataManager.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 using static LanguageManager;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Game.Scripts.DataManager.Runtime;
 using Assets.Game.Scripts.DataManager.Table;
 using Newtonsoft.Json;
 using UnityEngine;

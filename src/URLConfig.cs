@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valnelix.Unity;
 
 public static class URLConfig
 {

@@ -72,7 +72,7 @@ public class UiManager : MonoSingleton<UiManager> {
     /// already sees itself on top. The backdrop is switched on for every push, and Update switches
     /// it off once the stack is empty.
     /// </summary>
-    public void Pop(Pop pop,string bundleName, object arg = null)
+    public void Pop(Pop pop,string bundleName = PrefabBundleName, object arg = null)
 	{
         if (PopBaseList.Count > 0) {
             PopBaseList[PopBaseList.Count-1].Hide();

@@ -1,0 +1,145 @@
+// Stand-in for the game's server: a plain local HTTP server on 127.0.0.1 that answers what the game's own
+// code sends (reg, gateway login/gameInit/syncData/batchRecordEventLog, update). Not a rebuild; state in memory.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace StandIn
+{
+    public class GameServer
+    {
+        private readonly Dictionary<string, JToken> archives = new Dictionary<string, JToken>();
+        private readonly List<JToken> events = new List<JToken>();
+        private HttpListener listener;
+        private long nextUid = 100001;
+        private int nextToken = 1;
+
+        public string Url { get; private set; }
+
+        public string Start()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Url = "http://127.0.0.1:" + port + "/";
+            listener = new HttpListener();
+            listener.Prefixes.Add(Url);
+            listener.Start();
+            HttpListener running = listener;
+            new Thread(() => Serve(running)) { IsBackground = true }.Start();
+            return Url;
+        }
+
+        public void Stop()
+        {
+            listener.Close();
+        }
+
+        private void Serve(HttpListener running)
+        {
+            while (true)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = running.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                string reply;
+                try
+                {
+                    reply = Answer(context.Request);
+                    context.Response.StatusCode = reply == null ? 404 : 200;
+                }
+                catch (Exception)
+                {
+                    reply = null;
+                    context.Response.StatusCode = 500;
+                }
+                byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "");
+                context.Response.ContentType = "application/json";
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }
+
+        private string Answer(HttpListenerRequest request)
+        {
+            string path = request.Url.AbsolutePath;
+            if (path.EndsWith("/reg"))
+            {
+                return new JObject { ["uid"] = (nextUid++).ToString() }.ToString(Formatting.None);
+            }
+            if (path.EndsWith("/update"))
+            {
+                return new JObject { ["code"] = 1 }.ToString(Formatting.None);
+            }
+            if (!path.EndsWith("/gateway"))
+            {
+                return null;
+            }
+            string uid = Query(request.RawUrl, "uid");
+            JObject envelope = JObject.Parse(new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd());
+            JToken body = envelope["body"];
+            var header = new JObject { ["errCode"] = 0 };
+            var answer = new JObject { ["retCode"] = 200 };
+            JToken archive;
+            archives.TryGetValue(uid, out archive);
+            switch ((string)body["method"])
+            {
+                case "login":
+                    header["st"] = 1;
+                    header["uk"] = "token" + nextToken++;
+                    answer["level"] = archive == null ? 0 : (int)archive["user"]["level"];
+                    answer["openid"] = "";
+                    answer["interstitialAd"] = false;
+                    answer["interstitialAdRate"] = 3;
+                    answer["newbieLevel"] = 7;
+                    answer["energyFree"] = false;
+                    break;
+                case "syncData":
+                    archives[uid] = body["gameArchive"];
+                    break;
+                case "gameInit":
+                    answer["gameArchive"] = archive;
+                    break;
+                case "batchRecordEventLog":
+                    foreach (JToken item in body["events"])
+                    {
+                        events.Add(item);
+                    }
+                    break;
+                default:
+                    header["errCode"] = 1;
+                    answer = new JObject();
+                    break;
+            }
+            return new JObject { ["header"] = header, ["body"] = answer }.ToString(Formatting.None);
+        }
+
+        // The query is taken raw: the game does not URL-encode it, so '+' stays '+'.
+        private static string Query(string rawUrl, string key)
+        {
+            string query = rawUrl.Substring(rawUrl.IndexOf('?') + 1);
+            foreach (string pair in query.Split('&'))
+            {
+                if (pair.StartsWith(key + "="))
+                {
+                    return pair.Substring(key.Length + 1);
+                }
+            }
+            return "";
+        }
+    }
+}

@@ -1,0 +1,155 @@
+// Stand-in for Unity's TextAsset, Resources, AssetBundle and AssetBundleManifest (UnityEngine):
+// assets are files under Application.dataPath; prefabs are view files built as templates.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        public TextAsset() : this("")
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            data = Encoding.UTF8.GetBytes(text);
+        }
+
+        internal TextAsset(byte[] bytes)
+        {
+            data = bytes;
+        }
+
+        public string text
+        {
+            get { return Encoding.UTF8.GetString(data); }
+        }
+
+        public byte[] bytes
+        {
+            get { return data; }
+        }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path, typeof(T)) as T;
+        }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        static Object Load(string path, Type type)
+        {
+            string key = type.FullName + ":" + path;
+            Object asset;
+            if (!cache.TryGetValue(key, out asset) || asset == null)
+            {
+                asset = AssetFiles.Load(Path.Combine(Application.dataPath, "Resources"), path, type, false);
+                cache[key] = asset;
+            }
+            return asset;
+        }
+    }
+
+    public class AssetBundleManifest : Object
+    {
+        internal AssetBundleManifest()
+        {
+        }
+
+        public string[] GetAllDependencies(string assetBundleName)
+        {
+            return new string[0];
+        }
+    }
+
+    // A bundle is a folder: name.json/.txt are TextAssets, name.prefab a GameObject template,
+    // other asset types are blank placeholders named after the asset.
+    public class AssetBundle : Object
+    {
+        readonly string folder;
+        readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+        AssetBundle(string folder)
+        {
+            this.folder = folder;
+            name = Path.GetFileName(folder);
+        }
+
+        public static AssetBundle LoadFromFile(string path)
+        {
+            return Directory.Exists(path) ? new AssetBundle(path) : null;
+        }
+
+        public T LoadAsset<T>(string name) where T : Object
+        {
+            return LoadAsset(name, typeof(T)) as T;
+        }
+
+        public Object LoadAsset(string name)
+        {
+            return LoadAsset(name, typeof(Object));
+        }
+
+        Object LoadAsset(string assetName, Type type)
+        {
+            string key = type.FullName + ":" + assetName;
+            Object asset;
+            if (!cache.TryGetValue(key, out asset) || asset == null)
+            {
+                asset = AssetFiles.Load(folder, assetName, type, true);
+                cache[key] = asset;
+            }
+            return asset;
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+        }
+    }
+
+    internal static class AssetFiles
+    {
+        internal static Object Load(string folder, string path, Type type, bool placeholders)
+        {
+            string file = Path.Combine(folder, path);
+            if (type == typeof(AssetBundleManifest))
+            {
+                return new AssetBundleManifest { name = path };
+            }
+            if (type.IsAssignableFrom(typeof(GameObject)) && File.Exists(file + ".prefab"))
+            {
+                return ViewLoader.LoadPrefab(file + ".prefab");
+            }
+            if (type.IsAssignableFrom(typeof(TextAsset)))
+            {
+                foreach (string ext in new[] { ".json", ".txt", ".bytes" })
+                {
+                    if (File.Exists(file + ext))
+                    {
+                        return new TextAsset(File.ReadAllBytes(file + ext)) { name = Path.GetFileName(path) };
+                    }
+                }
+            }
+            if (placeholders && type != typeof(Object) && type != typeof(GameObject) && type != typeof(TextAsset) && !type.IsAbstract)
+            {
+                Object placeholder = (Object)Activator.CreateInstance(type, true);
+                placeholder.name = Path.GetFileName(path);
+                return placeholder;
+            }
+            return null;
+        }
+    }
+}

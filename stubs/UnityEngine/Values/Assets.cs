@@ -1,0 +1,74 @@
+// Stand-in for Unity's asset types Sprite, Texture, Texture2D, Material, Shader and AudioClip
+// (UnityEngine): named placeholders that hold what is set on them; no pixels, no sound.
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        internal Texture()
+        {
+        }
+    }
+
+    public class Texture2D : Texture
+    {
+        internal Texture2D()
+        {
+        }
+    }
+
+    public class Sprite : Object
+    {
+        internal Sprite()
+        {
+        }
+
+        public Rect rect { get; set; }
+        public Texture2D texture { get; set; }
+    }
+
+    public class Shader : Object
+    {
+        internal Shader()
+        {
+        }
+
+        // There are no shaders here: any name gives a placeholder of that name.
+        public static Shader Find(string name)
+        {
+            return new Shader { name = name };
+        }
+    }
+
+    public class Material : Object
+    {
+        internal Material()
+        {
+        }
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+        }
+
+        public Material(Material source)
+        {
+            name = source.name;
+            shader = source.shader;
+            color = source.color;
+            mainTexture = source.mainTexture;
+        }
+
+        public Shader shader { get; set; }
+        public Color color { get; set; }
+        public Texture mainTexture { get; set; }
+    }
+
+    public class AudioClip : Object
+    {
+        internal AudioClip()
+        {
+        }
+
+        public float length { get; set; }
+    }
+}

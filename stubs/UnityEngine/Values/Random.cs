@@ -1,0 +1,31 @@
+// Stand-in for Unity's Random (UnityEngine): backed by System.Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random rng = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            rng = new System.Random(seed);
+        }
+
+        // max is exclusive; an empty range gives min, as in Unity.
+        public static int Range(int min, int max)
+        {
+            if (max <= min)
+            {
+                return min;
+            }
+            return rng.Next(min, max);
+        }
+
+        // max is inclusive.
+        public static float Range(float min, float max)
+        {
+            return min + (float)rng.NextDouble() * (max - min);
+        }
+
+        public static float value { get { return (float)rng.NextDouble(); } }
+    }
+}
