@@ -15,7 +15,7 @@ public class GameBase : MonoSingleton<GameBase>
 
     /// <summary>
     /// Closes every pop, shows the loading cover when showLoading is set, then loads the scene.
-    /// Home hides the cover itself (HomeScene.Start); for Game it is hidden here once loaded.
+    /// Home hides the cover itself (HomeScene.Start).
     /// Start restarts the game: the kept singletons go first, so the Start scene makes new ones.
     /// </summary>
     public void SwitchScene(Scenes scene, bool showLoading = true)
@@ -34,10 +34,6 @@ public class GameBase : MonoSingleton<GameBase>
             DestroyKept();
         }
         SceneManager.LoadScene(scene.ToString());
-        if (ui != null && showLoading && scene == Scenes.Game)
-        {
-            ui.StartCoroutine(ui.HideLoadingTip());
-        }
     }
 
     public bool InGame()

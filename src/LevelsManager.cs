@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Game.Scripts.DataManager;
 using Solsalor;
-using Solsalor.Extensions;
 using Solsalor.GameCore;
 using Assets.Game.Scripts.DataManager.Table;
 using UnityEngine.SceneManagement;
