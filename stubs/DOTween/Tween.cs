@@ -14,7 +14,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         Linear,
         OutBack,
         Flash

@@ -105,19 +105,9 @@ namespace SimpleJSON
             }
         }
 
-        public static implicit operator JSONNode(string s)
-        {
-            return s == null ? new JSONLeaf(JSONLeaf.Kind.Null, null, 0) : new JSONLeaf(JSONLeaf.Kind.String, s, 0);
-        }
-
         public static implicit operator string(JSONNode d)
         {
             return d == null ? null : d.Value;
-        }
-
-        public static implicit operator JSONNode(double n)
-        {
-            return new JSONLeaf(JSONLeaf.Kind.Number, null, n);
         }
 
         public static implicit operator double(JSONNode d)
@@ -125,29 +115,14 @@ namespace SimpleJSON
             return d == null ? 0 : d.AsDouble;
         }
 
-        public static implicit operator JSONNode(float n)
-        {
-            return new JSONLeaf(JSONLeaf.Kind.Number, null, n);
-        }
-
         public static implicit operator float(JSONNode d)
         {
             return d == null ? 0 : (float)d.AsDouble;
         }
 
-        public static implicit operator JSONNode(int n)
-        {
-            return new JSONLeaf(JSONLeaf.Kind.Number, null, n);
-        }
-
         public static implicit operator int(JSONNode d)
         {
             return d == null ? 0 : (int)d.AsDouble;
-        }
-
-        public static implicit operator JSONNode(bool b)
-        {
-            return new JSONLeaf(JSONLeaf.Kind.Bool, null, b ? 1 : 0);
         }
 
         public static implicit operator bool(JSONNode d)

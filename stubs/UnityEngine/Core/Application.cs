@@ -5,14 +5,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        Android = 11
     }
 
     public enum SystemLanguage
@@ -68,11 +61,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability
         {
             get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
         }
 
         // Nothing is opened: the url is recorded in Engine.OpenedUrls.

@@ -29,11 +29,6 @@ namespace UnityEngine
         {
             get { return Encoding.UTF8.GetString(data); }
         }
-
-        public byte[] bytes
-        {
-            get { return data; }
-        }
     }
 
     public static class Resources
@@ -43,11 +38,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         static Object Load(string path, Type type)

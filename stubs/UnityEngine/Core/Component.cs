@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component and Behaviour (UnityEngine): parts attached to a GameObject.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -37,16 +35,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return go.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)

@@ -51,11 +51,6 @@ namespace UnityEngine
             get { return (Transform)components[0]; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return activeSelfValue; }
@@ -121,12 +116,10 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                Type rt = req.m_Type0;
+                if (!rt.IsAbstract && GetComponent(rt) == null)
                 {
-                    if (rt != null && !rt.IsAbstract && GetComponent(rt) == null)
-                    {
-                        AddComponentInternal(rt, runLifecycle);
-                    }
+                    AddComponentInternal(rt, runLifecycle);
                 }
             }
             Component c = (Component)Activator.CreateInstance(type, true);

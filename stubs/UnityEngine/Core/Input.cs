@@ -3,25 +3,17 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
     public enum TouchPhase
     {
         Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
+        Ended = 3
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-
-        public Vector2 position { get; set; }
-
         public TouchPhase phase { get; set; }
     }
 
@@ -29,8 +21,6 @@ namespace UnityEngine
     {
         internal static bool mouseUpPending;
         internal static bool mouseUpThisFrame;
-
-        public static Vector3 mousePosition { get; internal set; }
 
         public static int touchCount
         {
@@ -45,11 +35,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && mouseUpThisFrame;
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return false;
         }
 
         public static bool GetKeyDown(KeyCode key)

@@ -29,11 +29,6 @@ namespace UnityEngine
             objectName = value;
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -90,15 +85,6 @@ namespace UnityEngine
             Engine.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            Engine.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -112,54 +98,9 @@ namespace UnityEngine
             }
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, false, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, false, position, rotation);
+            return (T)Cloner.Clone(original);
         }
     }
 
@@ -167,7 +108,7 @@ namespace UnityEngine
     // references into the copied tree point at the copies, references outside are kept.
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position = null, Quaternion? rotation = null)
+        internal static Object Clone(Object original)
         {
             if (original == null)
             {
@@ -194,28 +135,8 @@ namespace UnityEngine
                 }
             }
             clone.name = srcGo.name + "(Clone)";
-            Vector3 worldPos = srcGo.transform.position;
-            if (parent != null)
-            {
-                clone.transform.AttachTo(parent);
-                if (worldStays)
-                {
-                    clone.transform.position = worldPos;
-                }
-            }
-            if (position.HasValue)
-            {
-                clone.transform.position = position.Value;
-            }
-            if (rotation.HasValue)
-            {
-                clone.transform.rotation = rotation.Value;
-            }
             clone.detached = false;
-            if (parent == null)
-            {
-                Engine.roots.Add(clone);
-            }
+            Engine.roots.Add(clone);
             Engine.Refresh(clone);
             return (Object)map[original];
         }

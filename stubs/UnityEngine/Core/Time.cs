@@ -13,16 +13,6 @@ namespace UnityEngine
             get { return FrameSeconds * timeScale; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return FrameSeconds; }
-        }
-
-        public static float time
-        {
-            get { return (float)now; }
-        }
-
         public static int frameCount { get; internal set; }
     }
 }

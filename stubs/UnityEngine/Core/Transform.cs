@@ -100,11 +100,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentValue == null ? Engine.roots.FindIndex(x => ReferenceEquals(x, gameObject)) : parentValue.children.FindIndex(x => ReferenceEquals(x, this));
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (parentValue == null)
@@ -113,11 +108,6 @@ namespace UnityEngine
             }
             Engine.RemoveRef(parentValue.children, this);
             parentValue.children.Insert(System.Math.Max(0, System.Math.Min(index, parentValue.children.Count)), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
         }
 
         public void SetAsLastSibling()

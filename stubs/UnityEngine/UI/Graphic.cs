@@ -1,35 +1,13 @@
-// Stand-in for Unity's Graphic, MaskableGraphic, Text, Image, Mask (UnityEngine.UI): data holders
+// Stand-in for Unity's Graphic, MaskableGraphic, Text, Image (UnityEngine.UI): data holders
 // that keep what is set on them and draw nothing.
 using UnityEngine.EventSystems;
-
-namespace UnityEngine
-{
-    public enum TextAnchor
-    {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
-    }
-}
 
 namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; }
-
-        public RectTransform rectTransform
-        {
-            get { return transform as RectTransform; }
-        }
 
         public virtual void SetNativeSize()
         {
@@ -56,9 +34,5 @@ namespace UnityEngine.UI
             get { return fillAmount_; }
             set { fillAmount_ = Mathf.Clamp01(value); }
         }
-    }
-
-    public class Mask : UIBehaviour
-    {
     }
 }

@@ -19,17 +19,10 @@ namespace UnityEngine.UI
         private readonly List<UIVertex> vertices = new List<UIVertex>();
         private readonly List<int> indices = new List<int>();
 
-        public int currentVertCount { get { return vertices.Count; } }
-
         public void Clear()
         {
             vertices.Clear();
             indices.Clear();
-        }
-
-        public void AddVert(UIVertex v)
-        {
-            vertices.Add(v);
         }
 
         public void AddTriangle(int idx0, int idx1, int idx2)
@@ -63,11 +56,6 @@ namespace UnityEngine.UI
 
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        public Graphic graphic
-        {
-            get { return GetComponent<Graphic>(); }
-        }
-
         public abstract void ModifyMesh(VertexHelper vh);
     }
 }

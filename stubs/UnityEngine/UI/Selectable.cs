@@ -10,13 +10,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
-
-        public Image image
-        {
-            get { return targetGraphic as Image; }
-            set { targetGraphic = value; }
-        }
 
         public virtual bool IsInteractable()
         {
@@ -180,11 +173,6 @@ namespace UnityEngine.UI
         public bool AnyTogglesOn()
         {
             return toggles.Exists(t => t.isOn);
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return toggles.FindAll(t => t.isOn);
         }
     }
 }

@@ -21,9 +21,6 @@ namespace UnityEngine
         internal Sprite()
         {
         }
-
-        public Rect rect { get; set; }
-        public Texture2D texture { get; set; }
     }
 
     public class Shader : Object
@@ -45,11 +42,6 @@ namespace UnityEngine
         {
         }
 
-        public Material(Shader shader)
-        {
-            this.shader = shader;
-        }
-
         public Material(Material source)
         {
             name = source.name;
@@ -68,7 +60,5 @@ namespace UnityEngine
         internal AudioClip()
         {
         }
-
-        public float length { get; set; }
     }
 }

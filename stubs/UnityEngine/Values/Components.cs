@@ -17,8 +17,6 @@ namespace UnityEngine
             get { return parameters_ ?? (parameters_ = new Dictionary<string, object>()); }
         }
 
-        public float speed { get; set; } = 1f;
-
         // Stand-in only: the last state played ("" before any).
         public string playedState { get; private set; } = "";
 
@@ -27,32 +25,8 @@ namespace UnityEngine
             playedState = stateName;
         }
 
-        public void Play(string stateName, int layer)
-        {
-            playedState = stateName;
-        }
-
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            playedState = stateName;
-        }
-
-        public void SetTrigger(string name) { parameters[name] = true; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-
-        public bool GetBool(string name)
-        {
-            object v;
-            return parameters.TryGetValue(name, out v) && v is bool && (bool)v;
-        }
-
-        public int GetInteger(string name)
-        {
-            object v;
-            return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0;
-        }
     }
 
     // Legacy animation: nothing plays, so isPlaying is false at once.
@@ -71,14 +45,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class ParticleSystem : Component
@@ -94,7 +60,6 @@ namespace UnityEngine
     {
         private Material material_;
 
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public Material sharedMaterial { get; set; }
@@ -122,7 +87,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class MeshRenderer : Renderer
@@ -150,8 +114,6 @@ namespace UnityEngine
         }
 
         public float depth { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public int cullingMask { get; set; } = -1;
 
         // There are no tags here: the main camera is the active one on the object named
         // "Main Camera" (Unity's name for it), else the first active camera.
@@ -186,26 +148,13 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
-    }
-
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
     }
 
     public class CanvasGroup : Component
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }

@@ -5,17 +5,11 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
 
         public static float Atan(float f) { return (float)Math.Atan(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
-
-        public static float Clamp(float v, float min, float max)
-        {
-            return v < min ? min : (v > max ? max : v);
-        }
 
         public static float Clamp01(float v)
         {

@@ -22,11 +22,6 @@ namespace UnityEngine
             }
             body.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
         }
-
-        public byte[] data
-        {
-            get { return Encoding.UTF8.GetBytes(body.ToString()); }
-        }
     }
 }
 
@@ -37,11 +32,6 @@ namespace UnityEngine.Networking
         internal byte[] payload;
 
         public string contentType { get; set; }
-
-        public byte[] data
-        {
-            get { return payload; }
-        }
 
         public void Dispose()
         {
@@ -59,11 +49,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler : IDisposable
     {
         internal byte[] received;
-
-        public byte[] data
-        {
-            get { return received; }
-        }
 
         public string text
         {
@@ -99,7 +84,6 @@ namespace UnityEngine.Networking
         private static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
         private static int pending;
 
-        private readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         private UnityWebRequestAsyncOperation operation;
         private volatile bool done;
 
@@ -138,11 +122,6 @@ namespace UnityEngine.Networking
             get { return Volatile.Read(ref pending); }
         }
 
-        public void SetRequestHeader(string name, string value)
-        {
-            headers[name] = value;
-        }
-
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             if (operation == null)
@@ -167,22 +146,10 @@ namespace UnityEngine.Networking
                 using (var cts = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource())
                 using (var message = new HttpRequestMessage(new HttpMethod(method), url))
                 {
-                    string type = null;
-                    foreach (KeyValuePair<string, string> h in headers)
-                    {
-                        if (h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase))
-                        {
-                            type = h.Value;
-                        }
-                        else
-                        {
-                            message.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                        }
-                    }
                     if (uploadHandler != null && uploadHandler.payload != null)
                     {
                         message.Content = new ByteArrayContent(uploadHandler.payload);
-                        message.Content.Headers.TryAddWithoutValidation("Content-Type", type ?? uploadHandler.contentType ?? "application/octet-stream");
+                        message.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType ?? "application/octet-stream");
                     }
                     try
                     {

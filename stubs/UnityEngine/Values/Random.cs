@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random rng = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            rng = new System.Random(seed);
-        }
-
         // max is exclusive; an empty range gives min, as in Unity.
         public static int Range(int min, int max)
         {
@@ -25,7 +20,5 @@ namespace UnityEngine
         {
             return min + (float)rng.NextDouble() * (max - min);
         }
-
-        public static float value { get { return (float)rng.NextDouble(); } }
     }
 }
