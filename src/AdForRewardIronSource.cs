@@ -82,14 +82,4 @@ public class AdForRewardIronSource : IAd
         // Dropped on close so it cannot fire for a later view.
         OnAdFinish = null;
     }
-
-    public void clear()
-    {
-        IronSourceEvents.onRewardedVideoAdOpenedEvent -= RewardedVideoAdOpenedEvent;
-        IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
-        IronSourceEvents.onRewardedVideoAdClosedEvent -= RewardedVideoAdClosedEvent;
-
-        // Clearing this lets Init subscribe again.
-        inited = false;
-    }
 }

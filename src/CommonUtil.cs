@@ -44,6 +44,6 @@ public static class CommonUtil
 
     public static string ToBase64String(this string str)
     {
-        return Convert.ToBase64String(Encoding.UTF8.GetBytes(str));
+        return Convert.ToBase64String(str.ToBytes());
     }
 }

@@ -1,7 +1,8 @@
+using System.Collections.Generic;
 using Solsalor.GameCore;
 
 /// <summary>
-/// One named value of a level item. Numbers live in Float; Int and Bool read and write it.
+/// One named value of a level item. Numbers live in Float; Int reads and writes it, Bool reads it.
 /// </summary>
 public class LevelParameter
 {
@@ -30,7 +31,7 @@ public class LevelParameter
     /// <summary>
     /// The parameter with that name, or a new empty one (not added) when there is none.
     /// </summary>
-    internal static LevelParameter Find(System.Collections.Generic.List<LevelParameter> parameters, string name)
+    internal static LevelParameter Find(List<LevelParameter> parameters, string name)
     {
         if (parameters != null)
         {

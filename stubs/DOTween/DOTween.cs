@@ -11,7 +11,7 @@ namespace DG.Tweening
     {
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return new TweenerCore<float>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, null);
+            return new TweenerCore<float>(getter, setter, endValue, duration, ShortcutExtensions.LerpFloat, null);
         }
 
         public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)

@@ -11,7 +11,7 @@ namespace DG.Tweening
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        private static float LerpFloat(float a, float b, float t)
+        internal static float LerpFloat(float a, float b, float t)
         {
             return a + (b - a) * t;
         }

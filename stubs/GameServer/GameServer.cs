@@ -15,7 +15,6 @@ namespace StandIn
     public class GameServer
     {
         private readonly Dictionary<string, JToken> archives = new Dictionary<string, JToken>();
-        private readonly List<JToken> events = new List<JToken>();
         private HttpListener listener;
         private long nextUid = 100001;
         private int nextToken = 1;
@@ -115,10 +114,6 @@ namespace StandIn
                     answer["gameArchive"] = archive;
                     break;
                 case "batchRecordEventLog":
-                    foreach (JToken item in body["events"])
-                    {
-                        events.Add(item);
-                    }
                     break;
                 default:
                     header["errCode"] = 1;

@@ -1,6 +1,5 @@
-// Stand-in for LoopScrollRect (UnityEngine.UI), the base of LoopVerticalScrollRect: it keeps the window of
-// item indexes [itemTypeStart, itemTypeEnd) shown as children of content. No caller names a cell source, so
-// new items are never made (NewItemAt* give 0); deleting removes content's first or last child.
+// Stand-in for LoopScrollRect (UnityEngine.UI), the base of LoopVerticalScrollRect. No caller names a cell
+// source, so no item is ever made or removed (NewItemAt* and DeleteItemAt* give 0); RefillCells clears content.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -15,8 +14,6 @@ namespace UnityEngine.UI
         protected GridLayoutGroup m_GridLayout;
         protected int directionSign;
         protected float threshold;
-        protected int itemTypeStart;
-        protected int itemTypeEnd;
 
         protected abstract float GetSize(RectTransform item);
 
@@ -40,7 +37,6 @@ namespace UnityEngine.UI
             }
         }
 
-        // Clears the shown items and starts the window at offset.
         public void RefillCells(int offset = 0)
         {
             if (content != null)
@@ -50,8 +46,6 @@ namespace UnityEngine.UI
                     Destroy(content.GetChild(i).gameObject);
                 }
             }
-            itemTypeStart = offset;
-            itemTypeEnd = offset;
         }
 
         protected float NewItemAtStart()
@@ -66,30 +60,12 @@ namespace UnityEngine.UI
 
         protected float DeleteItemAtStart()
         {
-            if (content == null || itemTypeEnd <= itemTypeStart || content.childCount == 0)
-            {
-                return 0;
-            }
-            var item = content.GetChild(0);
-            float size = GetSize(item as RectTransform);
-            item.SetParent(null);
-            Destroy(item.gameObject);
-            itemTypeStart++;
-            return size;
+            return 0;
         }
 
         protected float DeleteItemAtEnd()
         {
-            if (content == null || itemTypeEnd <= itemTypeStart || content.childCount == 0)
-            {
-                return 0;
-            }
-            var item = content.GetChild(content.childCount - 1);
-            float size = GetSize(item as RectTransform);
-            item.SetParent(null);
-            Destroy(item.gameObject);
-            itemTypeEnd--;
-            return size;
+            return 0;
         }
     }
 }

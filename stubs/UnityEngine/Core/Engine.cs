@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -119,8 +118,8 @@ namespace UnityEngine
         }
 
         // Taps the active object at that path (as printed by Show): its Button or Toggle, then
-        // OnMouseDown/OnMouseUp/OnMouseUpAsButton on its MonoBehaviours and OnPointerClick on
-        // other IPointerClickHandler components. Returns false when no active object is there.
+        // OnMouseDown/OnMouseUp/OnMouseUpAsButton on its MonoBehaviours. Returns false when no
+        // active object is there.
         public static bool Click(string path)
         {
             GameObject go = FindActive(path);
@@ -139,7 +138,7 @@ namespace UnityEngine
                 Toggle toggle = go.GetComponent<Toggle>();
                 if (toggle != null && toggle.enabled && toggle.interactable)
                 {
-                    Guard(() => toggle.isOn = toggle.group != null ? true : !toggle.isOn);
+                    Guard(() => toggle.isOn = !toggle.isOn);
                 }
                 foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
                 {
@@ -149,13 +148,6 @@ namespace UnityEngine
                         {
                             Call(mb, message);
                         }
-                    }
-                }
-                foreach (IPointerClickHandler handler in go.GetComponents<IPointerClickHandler>())
-                {
-                    if (!(handler is Button) && !(handler is Toggle) && (!(handler is Behaviour b) || b.isActiveAndEnabled))
-                    {
-                        Guard(() => handler.OnPointerClick(new PointerEventData(null)));
                     }
                 }
                 EndOfFrame();
@@ -592,11 +584,6 @@ namespace UnityEngine
             invokes.Add(new Invocation { target = mb, method = method, due = Time.now + time, frame = Time.frameCount });
         }
 
-        internal static void CancelInvokes(MonoBehaviour mb, string method)
-        {
-            invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
-        }
-
         static void RunInvokes()
         {
             foreach (Invocation inv in invokes.ToArray())
@@ -733,7 +720,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 StopCoroutines(mb);
-                CancelInvokes(mb, null);
+                invokes.RemoveAll(i => i.target == (object)mb);
             }
         }
     }

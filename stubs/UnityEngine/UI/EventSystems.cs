@@ -1,5 +1,5 @@
-// Stand-in for Unity's UIBehaviour, pointer events and EventSystem (UnityEngine.EventSystems):
-// no raycasts; the engine's click calls OnPointerClick directly.
+// Stand-in for Unity's UIBehaviour (UnityEngine.EventSystems): the base of the UI components. There is
+// no event system: the engine's click sets a Button or Toggle directly.
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
@@ -28,32 +28,5 @@ namespace UnityEngine.EventSystems
         {
             return isActiveAndEnabled;
         }
-    }
-
-    public class EventSystem : UIBehaviour
-    {
-    }
-
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
-    }
-
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 }

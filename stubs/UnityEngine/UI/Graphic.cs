@@ -25,14 +25,6 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        private float fillAmount_ = 1f;
-
         public Sprite sprite { get; set; }
-
-        public float fillAmount
-        {
-            get { return fillAmount_; }
-            set { fillAmount_ = Mathf.Clamp01(value); }
-        }
     }
 }

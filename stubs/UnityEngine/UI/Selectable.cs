@@ -1,5 +1,5 @@
 // Stand-in for Unity's Selectable, Button, Toggle and ToggleGroup (UnityEngine.UI): no input of
-// their own; the engine's click calls OnPointerClick like a tap would.
+// their own; the engine's click invokes onClick or sets isOn like a tap would.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -10,31 +10,18 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-
-        public virtual bool IsInteractable()
-        {
-            return interactable;
-        }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent
         {
         }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-            {
-                onClick.Invoke();
-            }
-        }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool>
         {
@@ -54,12 +41,7 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get { return isOn_; }
-            set { Set(value, true); }
-        }
-
-        public void SetIsOnWithoutNotify(bool value)
-        {
-            Set(value, false);
+            set { Set(value); }
         }
 
         // As in Unity: an active toggle registers with its group; turning one on turns the others
@@ -85,7 +67,7 @@ namespace UnityEngine.UI
             }
         }
 
-        private void Set(bool value, bool sendCallback)
+        private void Set(bool value)
         {
             if (isOn_ == value)
             {
@@ -97,21 +79,10 @@ namespace UnityEngine.UI
                 if (isOn_ || (!group_.AnyTogglesOn() && !group_.allowSwitchOff))
                 {
                     isOn_ = true;
-                    group_.NotifyToggleOn(this, sendCallback);
+                    group_.NotifyToggleOn(this);
                 }
             }
-            if (sendCallback)
-            {
-                onValueChanged.Invoke(isOn_);
-            }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-            {
-                isOn = !isOn;
-            }
+            onValueChanged.Invoke(isOn_);
         }
 
         protected override void OnEnable()
@@ -152,20 +123,13 @@ namespace UnityEngine.UI
         }
 
         // Turns every other toggle of the group off.
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
+        public void NotifyToggleOn(Toggle toggle)
         {
             foreach (Toggle t in toggles.ToArray())
             {
                 if (t != toggle)
                 {
-                    if (sendCallback)
-                    {
-                        t.isOn = false;
-                    }
-                    else
-                    {
-                        t.SetIsOnWithoutNotify(false);
-                    }
+                    t.isOn = false;
                 }
             }
         }

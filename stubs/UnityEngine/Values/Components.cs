@@ -1,22 +1,12 @@
 // Stand-in for Unity's plain components (UnityEngine): Animator, Animation, AudioSource,
 // ParticleSystem, renderers, Camera, Canvas, CanvasGroup. They keep what is set on them and draw
 // or play nothing.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        // Run-time parameter values; not copied with the object.
-        [NonSerialized]
-        private Dictionary<string, object> parameters_;
-
-        private Dictionary<string, object> parameters
-        {
-            get { return parameters_ ?? (parameters_ = new Dictionary<string, object>()); }
-        }
-
         // Stand-in only: the last state played ("" before any).
         public string playedState { get; private set; } = "";
 
@@ -25,8 +15,9 @@ namespace UnityEngine
             playedState = stateName;
         }
 
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
+        // Nothing reads parameters back, so they are not kept.
+        public void SetBool(string name, bool value) { }
+        public void SetInteger(string name, int value) { }
     }
 
     // Legacy animation: nothing plays, so isPlaying is false at once.

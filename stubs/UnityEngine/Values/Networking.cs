@@ -2,7 +2,6 @@
 // UnityEngine): real HTTP through one HttpClient. The request runs as a Task; isDone turns true
 // when the response, a failure or the timeout arrives, and coroutines poll it each frame.
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -10,17 +9,11 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
+    // The one form the game builds is never sent, so its fields are not kept.
     public class WWWForm
     {
-        private readonly StringBuilder body = new StringBuilder();
-
         public void AddField(string fieldName, string value)
         {
-            if (body.Length > 0)
-            {
-                body.Append('&');
-            }
-            body.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
         }
     }
 }
@@ -122,7 +115,9 @@ namespace UnityEngine.Networking
             get { return Volatile.Read(ref pending); }
         }
 
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        // Obsolete in Unity (SendWebRequest replaced it), but the only one the game calls.
+        [Obsolete]
+        public UnityWebRequestAsyncOperation Send()
         {
             if (operation == null)
             {
@@ -131,12 +126,6 @@ namespace UnityEngine.Networking
                 Task.Run(Run);
             }
             return operation;
-        }
-
-        [Obsolete("Use SendWebRequest.")]
-        public UnityWebRequestAsyncOperation Send()
-        {
-            return SendWebRequest();
         }
 
         private async Task Run()
