@@ -11,15 +11,24 @@ public static class Program
     public static int Main(string[] args)
     {
         string data = "save";
+        string serverVersion = null;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--data")
             {
                 data = args[i + 1];
             }
+            if (args[i] == "--server-version")
+            {
+                serverVersion = args[i + 1];
+            }
         }
         Engine.Start(Path.GetFullPath(data));
         var server = new StandIn.GameServer();
+        if (serverVersion != null)
+        {
+            server.Version = serverVersion;
+        }
         URLConfig.HOST = server.Start();
         SceneManager.LoadScene("Start");
         Engine.Run(1f);

@@ -1,5 +1,7 @@
 // Stand-in for the game's server: a plain local HTTP server on 127.0.0.1 that answers what the game's own
-// code sends (reg, gateway login/gameInit/syncData/batchRecordEventLog, update). Not a rebuild; state in memory.
+// code sends (reg, gateway login/gameInit/syncData/batchRecordEventLog, update). Not a rebuild; state in memory:
+// the archives and the tokens it issued (a token from before a restart answers errCode 110, expired).
+// Each request is logged to standard error.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,11 +17,14 @@ namespace StandIn
     public class GameServer
     {
         private readonly Dictionary<string, JToken> archives = new Dictionary<string, JToken>();
+        private readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
         private HttpListener listener;
         private long nextUid = 100001;
-        private int nextToken = 1;
 
         public string Url { get; private set; }
+
+        // The version the server offers; a client sending another one is told to update (code 4, forced).
+        public string Version { get; set; } = UnityEngine.Application.version;
 
         public string Start()
         {
@@ -76,13 +81,21 @@ namespace StandIn
         private string Answer(HttpListenerRequest request)
         {
             string path = request.Url.AbsolutePath;
+            if (!path.EndsWith("/gateway"))
+            {
+                Console.Error.WriteLine("GameServer: " + request.HttpMethod + " " + request.RawUrl);
+            }
             if (path.EndsWith("/reg"))
             {
                 return new JObject { ["uid"] = (nextUid++).ToString() }.ToString(Formatting.None);
             }
             if (path.EndsWith("/update"))
             {
-                return new JObject { ["code"] = 1 }.ToString(Formatting.None);
+                if (Query(request.RawUrl, "v") == Version)
+                {
+                    return new JObject { ["code"] = 1 }.ToString(Formatting.None);
+                }
+                return new JObject { ["code"] = 4, ["downloadUrl"] = Url + "loveblast/download?v=" + Version }.ToString(Formatting.None);
             }
             if (!path.EndsWith("/gateway"))
             {
@@ -91,15 +104,27 @@ namespace StandIn
             string uid = Query(request.RawUrl, "uid");
             JObject envelope = JObject.Parse(new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd());
             JToken body = envelope["body"];
+            string method = (string)body["method"];
+            Console.Error.WriteLine("GameServer: " + request.HttpMethod + " " + request.RawUrl + " " + method);
             var header = new JObject { ["errCode"] = 0 };
             var answer = new JObject { ["retCode"] = 200 };
             JToken archive;
             archives.TryGetValue(uid, out archive);
-            switch ((string)body["method"])
+            string token = (string)envelope["header"]["uk"] ?? "";
+            string owner;
+            if (method != "login" && !(tokens.TryGetValue(token, out owner) && owner == uid))
+            {
+                // Not issued by this server to that uid (or issued before it restarted): expired, log in again.
+                header["errCode"] = 110;
+                return new JObject { ["header"] = header, ["body"] = new JObject() }.ToString(Formatting.None);
+            }
+            switch (method)
             {
                 case "login":
+                    token = Guid.NewGuid().ToString("N");
+                    tokens[token] = uid;
                     header["st"] = 1;
-                    header["uk"] = "token" + nextToken++;
+                    header["uk"] = token;
                     answer["level"] = archive == null ? 0 : (int)archive["user"]["level"];
                     answer["openid"] = "";
                     answer["interstitialAd"] = false;
@@ -121,6 +146,14 @@ namespace StandIn
                     break;
             }
             return new JObject { ["header"] = header, ["body"] = answer }.ToString(Formatting.None);
+        }
+
+        // Stand-in only, for the tests: the archive last pushed for that uid, or null.
+        public JToken Archive(string uid)
+        {
+            JToken archive;
+            archives.TryGetValue(uid, out archive);
+            return archive;
         }
 
         // The query is taken raw: the game does not URL-encode it, so '+' stays '+'.
