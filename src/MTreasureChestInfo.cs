@@ -14,6 +14,22 @@ public class MTreasureChestInfo {
 		LegendChest
 	}
 
+	/// <summary>
+	/// Card reward ids, in MRandomItemType's id space.
+	/// </summary>
+	public enum AwardType
+	{
+		Coin = MRandomItemType.Coin,
+		Energy = MRandomItemType.Life,
+		CrazyStickID = MRandomItemType.PropRocket,
+		RainBowPopperID = MRandomItemType.PropBomb,
+		SpringID = MRandomItemType.PropMagnet,
+		Propeller = MRandomItemType.PropHammer,
+		CommonColorID = MRandomItemType.PropGlove,
+		ColorBombID = MRandomItemType.PropBigRocket,
+		RabbitID = MRandomItemType.PropClover
+	}
+
 	public MChestType type;
 	/// <summary>
 	/// 宝箱是否是免费听宝箱
