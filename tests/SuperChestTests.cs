@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SuperChestTests
+{
+    const string Home = "HomeScene/MainPanel/ContentInterface/HomePageInterface/";
+    const string Tasks = "UiManager/Pop/GameSuperChestTaskPanel(Clone)/BaseBoard/";
+    const string Rows = Tasks + "ScrollRect/Viewport/Content/SuperChestTaskItem(Clone)";
+    const string Reward = "UiManager/Pop/GameSuperChestRewardPanel(Clone)/BaseBoard/";
+
+    [Fact]
+    public void SuperChestStartsOnlyInTheFridayNoonHourAndOncePerDay()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", 20));
+        TaskManager taskManager = MonoSingleton<TaskManager>.Instance;
+        Engine.Run(1.1f);
+
+        // TaskManager reads the day and hour from the local wall clock, which a test cannot move.
+        DateTime now = DateTime.Now;
+        bool due = now.DayOfWeek == DayOfWeek.Friday && now.Hour == 12;
+        Assert.Equal(due, taskManager.SuperChestIsOpen());
+        Assert.Equal(due, Engine.Show().Contains(Home + "SuperChestButton [button]"));
+        Assert.Equal(due ? ConfGameValidTime() : 0, BaseManager<MUserInfoManager>.Instance.userInfo.GetSuperChest()?.ValidTime ?? 0);
+
+        taskManager.SuperChestEnd();
+        PlayerPrefs.SetInt("SuperChestStartTime", (int)MonoSingleton<SystemClock>.Instance.Now - 3600);
+        Engine.Run(1.1f);
+        Assert.False(taskManager.SuperChestIsOpen());
+    }
+
+    static int ConfGameValidTime()
+    {
+        return Assets.Game.Scripts.DataManager.Table.ConfGame.Last().superChestValidTime;
+    }
+
+    [Fact]
+    public void SuperChestTasksCountTheGamesEventsAndItsSixRewardsAreGranted()
+    {
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        Play.Start(() =>
+        {
+            PlayerPrefs.SetInt("Level", 20);
+            PlayerPrefs.SetInt("SuperChestStartTime", (int)now);
+            PlayerPrefs.SetString("SuperChest", "{\"StartTime\":" + now + ",\"ValidTime\":172800}");
+        });
+        MUserInfoManager user = BaseManager<MUserInfoManager>.Instance;
+        Assert.True(Engine.Click(Home + "SuperChestButton"));
+        Assert.Matches("TimeImage/TimeText \"(48:00:00|47:59:5.)\"", Engine.Show());
+        Assert.True(Engine.Click(Tasks + "OpenImage"));
+        Assert.Contains("\"mission not completed!\"", Engine.Show());
+
+        for (int i = 0; i < 3; i++)
+        {
+            EventManager.Fire(EventManagerType.GameWin);
+        }
+        EventManager.Fire(EventManagerType.OpenOnceTreasureMapBox);
+        Assert.True(Engine.Click(Rows + "#3/DoTaskButton/GreenImage"));
+        Assert.True(Engine.Click("UiManager/Pop/GameChestPanel(Clone)/BaseBoard/Container/ChestItem(Clone)/OpenButton/GreenImage"));
+        Engine.Run(2f);
+        Assert.True(Engine.Click("UiManager/Pop/GameRewardCardPanel(Clone)/BaseBoard/Container1/CardItem(Clone)/Button"));
+        Engine.Run(3f);
+        Assert.True(Engine.Click("UiManager/Pop/GameRewardCardPanel(Clone)/BaseBoard/CollectButton/GreenImage"));
+        Assert.True(Engine.Click("UiManager/Pop/GameChestPanel(Clone)/BaseBoard/CloseButton"));
+        string screen = Engine.Show();
+        Assert.Contains(Rows + "/CompleteImage", screen);
+        Assert.Contains(Rows + "#2/CompleteImage", screen);
+        Assert.Contains(Rows + "#3/CompleteImage", screen);
+        Assert.Contains(Home + "SuperChestButton/WarnImage", screen);
+
+        int coins = user.userInfo.Coin;
+        int[] goodsIds = { 100, 101, 102, 200, 201, 202, 203 };
+        int[] goods = goodsIds.Select(user.GetGoodsCount).ToArray();
+        Assert.True(Engine.Click(Tasks + "OpenImage"));
+        Engine.Run(1f);
+        Assert.True(Engine.Click(Reward + "InitPartContainer/ChestImage"));
+        Engine.Run(8f);
+        Assert.True(Engine.Click(Reward + "ShowAwardContainer/CollectButton/GreenImage"));
+
+        int won = user.userInfo.Coin - coins;
+        Assert.InRange(won, 1200, 2000);
+        Assert.Equal(0, won % 100);
+        int[] added = goodsIds.Select((id, i) => user.GetGoodsCount(id) - goods[i]).ToArray();
+        Assert.Equal(new[] { 1, 1, 1 }, added.Take(3));
+        Assert.Equal(2, added.Skip(3).Count(n => n == 1));
+        Assert.Equal(5, added.Sum());
+        Assert.False(MonoSingleton<TaskManager>.Instance.SuperChestIsOpen());
+        Assert.All(user.userInfo.GetSuperChestTaskDatas(), t => Assert.False(t.AlreadyCompleteTask));
+        screen = Engine.Show();
+        Assert.DoesNotContain("SuperChestButton", screen);
+        Assert.Contains("CoinNumberText \"" + user.userInfo.Coin + "\"", screen);
+    }
+}
