@@ -54,5 +54,9 @@ public static class Play
                 }
             }
         }
+        foreach (Type type in new[] { typeof(ChestRandomReward), typeof(SuperChestRandomReward) })
+        {
+            type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
     }
 }
