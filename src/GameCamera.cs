@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The board's cameras. Guides raise fieldCamera2 above the guide layer; ResetRank puts it back.
+/// The board's cameras. Guides and the booster tip raise fieldCamera2 above their layer; ResetRank puts it back.
 /// </summary>
 public class GameCamera : MonoBehaviour
 {
@@ -16,6 +16,17 @@ public class GameCamera : MonoBehaviour
         if (fieldCamera2 != null)
         {
             fieldCamera2Depth = fieldCamera2.depth;
+        }
+    }
+
+    /// <summary>
+    /// Draws the board above the booster tip's mask while a booster waits for its target.
+    /// </summary>
+    public void BoosterTipRank()
+    {
+        if (fieldCamera2 != null)
+        {
+            fieldCamera2.depth = fieldCamera2Depth + 10;
         }
     }
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// Chips whose colours a shuffle may swap.
+/// </summary>
+public interface IShuffled
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Content laid over a slot, beside whatever the slot holds.
+/// </summary>
+public class ISlotModifier : ISlotContent
+{
+}

@@ -1,0 +1,207 @@
+using System.Collections;
+using System.Collections.Generic;
+using Assets.Game.Scripts.DataManager.Table;
+using Solsalor.GameCore;
+using UnityEngine;
+
+/// <summary>
+/// Runs the level: builds it, shows its goals, takes the moves and boosters, lets the board
+/// settle after each, and ends it in a win (bonus, level up, win panel) or on the fail panel.
+/// </summary>
+public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
+{
+    /// <summary>
+    /// Seconds the all-goals banner stays up.
+    /// </summary>
+    const float goalCompleteTime = 1.5f;
+    /// <summary>
+    /// Seconds between two steps of the bonus count.
+    /// </summary>
+    const float bonusStepTime = 0.1f;
+
+    int retryCount;
+    bool boosterRunning;
+
+    /// <summary>
+    /// Builds the selected level and starts it (LevelStart calls it once its UI is found).
+    /// </summary>
+    public void Initialize()
+    {
+        SessionInfo.current = new SessionInfo(LevelDesign.selected);
+        FieldAssistant.main.CreateField(LevelDesign.selected);
+        Project.onLevelCreate.Invoke();
+        MonoSingleton<UiManager>.Instance.StartCoroutine(MonoSingleton<UiManager>.Instance.HideLoadingTip());
+        StartCoroutine(LevelStart());
+    }
+
+    IEnumerator LevelStart()
+    {
+        MonoSingleton<UiManager>.Instance.Pop(Pop.GameTargetPanel, "publicpanel");
+        while (!GameTargetPanel.Over)
+        {
+            yield return null;
+        }
+        EventManager.Fire(EventManagerType.PopShowTargetViewClose);
+        SessionInfo.current.rule.GenerateBoosters(false);
+        yield return StartCoroutine(Settle());
+        SessionInfo.current.rule.SetMode(PlayingMode.Wait);
+    }
+
+    void Update()
+    {
+        SessionInfo session = SessionInfo.current;
+        if (session != null && !boosterRunning && session.mBooster.Count > 0 && session.rule.GetMode() == PlayingMode.Wait)
+        {
+            session.rule.SetMode(PlayingMode.Playing);
+            StartCoroutine(BoosterMove(session.mBooster[0]));
+        }
+    }
+
+    /// <summary>
+    /// A tap on a slot: a group of two or more takes a move and is destroyed; a lone chip costs
+    /// nothing.
+    /// </summary>
+    public void Tap(Slot slot)
+    {
+        List<Slot> group = SessionInfo.current.rule.FindGroup(slot);
+        if (group.Count >= LevelRule.minGroup)
+        {
+            StartCoroutine(MatchMove(group));
+        }
+    }
+
+    IEnumerator MatchMove(List<Slot> group)
+    {
+        SessionInfo.current.rule.SetMode(PlayingMode.Playing);
+        SessionInfo.current.BurnMove();
+        foreach (Slot slot in group)
+        {
+            slot.HitAndScore(HitReason.Matching);
+        }
+        yield return StartCoroutine(Settle());
+        yield return StartCoroutine(AfterMove());
+    }
+
+    /// <summary>
+    /// Runs a live copy of the booster prefab; gravity and the end check follow.
+    /// </summary>
+    IEnumerator BoosterMove(IBooster prefab)
+    {
+        yield return StartCoroutine(RunBoosterLogic(prefab));
+        SessionInfo.current.mBooster.Clear();
+        EventManager.Fire(EventManagerType.BoosterOver);
+        yield return StartCoroutine(Settle());
+        yield return StartCoroutine(AfterMove());
+    }
+
+    public void RunBooster(IBooster prefab)
+    {
+        StartCoroutine(RunBoosterLogic(prefab));
+    }
+
+    IEnumerator RunBoosterLogic(IBooster prefab)
+    {
+        boosterRunning = true;
+        IBooster booster = Content.Emit(prefab);
+        BoosterAssistant.main.Begin(booster);
+        yield return StartCoroutine(booster.Logic());
+        Destroy(booster.gameObject);
+        boosterRunning = false;
+    }
+
+    /// <summary>
+    /// Waits until nothing is destroying and nothing falls any more.
+    /// </summary>
+    IEnumerator Settle()
+    {
+        while (true)
+        {
+            if (FieldAssistant.main.GravityStep())
+            {
+                yield return new WaitForSeconds(FieldAssistant.fallTime);
+            }
+            else if (ILiveContent.GetAll<ISlotContent>(c => c.destroying).Count > 0 || boosterRunning)
+            {
+                yield return null;
+            }
+            else
+            {
+                yield break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Goals complete: the win. Out of moves: the fail panel. Else the next move.
+    /// </summary>
+    IEnumerator AfterMove()
+    {
+        SessionInfo session = SessionInfo.current;
+        if (session.IsCompleteTarget())
+        {
+            yield return StartCoroutine(Win());
+        }
+        else if (session.GetMovesCount() <= 0)
+        {
+            yield return StartCoroutine(OutOfMoves());
+        }
+        else
+        {
+            session.rule.SetMode(PlayingMode.Wait);
+        }
+    }
+
+    /// <summary>
+    /// The banner, then the bonus: the win reward plus the move reward for each move left; then the
+    /// level goes up and the win panel opens.
+    /// </summary>
+    IEnumerator Win()
+    {
+        SessionInfo session = SessionInfo.current;
+        UiManager ui = MonoSingleton<UiManager>.Instance;
+        session.rule.SetMode(PlayingMode.Bonus);
+        ui.Pop(Pop.AllGoalCompletePanel, "publicpanel");
+        yield return new WaitForSeconds(goalCompleteTime);
+        ui.CloseTop();
+        LevelHelper helper = BaseManager<LevelHelper>.Instance;
+        helper.LevelClearReward = ConfGame.Get(0).win_reward;
+        EventManager.Fire(EventManagerType.LevelBonus);
+        while (session.GetMovesCount() > 0)
+        {
+            session.BurnMove();
+            helper.LevelClearReward += ConfGame.Get(0).move_reward;
+            EventManager.Fire(EventManagerType.LevelBonusStep);
+            yield return new WaitForSeconds(bonusStepTime);
+        }
+        session.rule.SetMode(PlayingMode.YouWin);
+        BaseManager<MUserInfoManager>.Instance.AddLevel(1);
+        EventManager.Fire(EventManagerType.GameWin);
+        ui.Pop(Pop.GameWinPanel, "publicpanel");
+    }
+
+    /// <summary>
+    /// The fail panel offers more moves: bought, its booster runs and play goes on; refused, the
+    /// level is lost, a life goes and the retry popup opens.
+    /// </summary>
+    IEnumerator OutOfMoves()
+    {
+        SessionInfo session = SessionInfo.current;
+        session.selectMoveBoosterResult = SessionInfo.SelectMoveBooster.None;
+        MonoSingleton<UiManager>.Instance.Pop(Pop.GameFailPanel, "publicpanel", retryCount);
+        while (session.selectMoveBoosterResult == SessionInfo.SelectMoveBooster.None)
+        {
+            yield return null;
+        }
+        if (session.selectMoveBoosterResult == SessionInfo.SelectMoveBooster.Use)
+        {
+            retryCount++;
+            session.rule.SetMode(PlayingMode.Wait);
+        }
+        else
+        {
+            session.rule.SetMode(PlayingMode.YouLose);
+            BaseManager<MLifeManager>.Instance.ConsumeLife(1);
+            MonoSingleton<UiManager>.Instance.Pop(Pop.GameStartPanel, "publicpanel", GameStartPanel.GameStartType.Retry);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SpriteInfo
+{
+    public ItemColor color;
+    public Sprite sprite;
+}
