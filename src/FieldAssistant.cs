@@ -212,4 +212,22 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
         }
         return moved;
     }
+
+    /// <summary>
+    /// When no tap can take a group (and there is no bomb), the colours of the shuffled chips are
+    /// dealt out again until one can.
+    /// </summary>
+    public void ShuffleIfStuck(LevelRule rule)
+    {
+        for (int tries = 0; tries < 100 && !Slot.allActive.Values.Any(s => s.chip is IBomb || rule.FindGroup(s).Count >= LevelRule.minGroup); tries++)
+        {
+            List<IChip> chips = Slot.allActive.Values.Select(s => s.chip).Where(c => c is IShuffled && c is IColored && !c.destroying).ToList();
+            List<ItemColor> colors = chips.Select(c => ((IColored)c).color).OrderBy(c => Random.Range(0f, 1f)).ToList();
+            for (int i = 0; i < chips.Count; i++)
+            {
+                ISlotContent.Repaint(chips[i], colors[i]);
+            }
+        }
+        Slot.dirty = false;
+    }
 }

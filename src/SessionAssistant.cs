@@ -44,6 +44,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         EventManager.Fire(EventManagerType.PopShowTargetViewClose);
         SessionInfo.current.rule.GenerateBoosters(false);
         yield return StartCoroutine(Settle());
+        FieldAssistant.main.ShuffleIfStuck(SessionInfo.current.rule);
         SessionInfo.current.rule.SetMode(PlayingMode.Wait);
     }
 
@@ -132,7 +133,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     }
 
     /// <summary>
-    /// Goals complete: the win. Out of moves: the fail panel. Else the next move.
+    /// Goals complete: the win. Out of moves: the fail panel. Else the next move, on a board that has one.
     /// </summary>
     IEnumerator AfterMove()
     {
@@ -147,6 +148,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         }
         else
         {
+            FieldAssistant.main.ShuffleIfStuck(session.rule);
             session.rule.SetMode(PlayingMode.Wait);
         }
     }

@@ -178,4 +178,36 @@ public class BoardTests
         Assert.Contains("TargetCounter/Count \"10\"", screen);
         Assert.Contains("TargetCounter#2/Count \"7\"", screen);
     }
+
+    [Fact]
+    public void ABoardWithNoGroupIsShuffledUntilItHasOne()
+    {
+        SessionInfo session = StartLevelOne();
+        PaintNoGroups();
+
+        FieldAssistant.main.ShuffleIfStuck(session.rule);
+
+        Assert.Contains(Slot.all.Values, s => session.rule.FindGroup(s).Count >= 2);
+        Assert.Equal(25, Slot.all.Values.Count(s => s.color == ItemColor.Green));
+        Assert.Equal(24, Slot.all.Values.Count(s => s.color == ItemColor.Yellow));
+    }
+
+    [Fact]
+    public void HomeStartButtonOpensTheStartPopupAndPlayEntersTheLevel()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", 2));
+        Engine.Run(1f);
+
+        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
+        Engine.Run(1f);
+        string screen = Engine.Show();
+        Assert.Contains("GameStartPanel(Clone)/TargetContainer/GoalItem(Clone)/TargetText \"15\"", screen);
+        Assert.Contains("GameStartPanel(Clone)/ItemContainer/FrontBoosterItem(Clone)/BoosterIcon sprite:rocket", screen);
+
+        Assert.True(Engine.Click(Pop + "GameStartPanel(Clone)/PlayButton/GreenImage"));
+        Engine.Run(1f);
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        Assert.Equal(2, SessionInfo.current.design.number);
+        Assert.Contains("moveCount \"25\"", Engine.Show());
+    }
 }
