@@ -17,6 +17,7 @@ public class BoardTests
         Play.Start();
         Engine.Run(4f);
         Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
+        Assert.DoesNotContain("LoadingTip", Engine.Show());
         return SessionInfo.current;
     }
 
@@ -113,6 +114,7 @@ public class BoardTests
         Engine.Run(1f);
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.Equal(20, SessionInfo.current.GetMovesCount());
+        Assert.DoesNotContain("LoadingTip", Engine.Show());
     }
 
     [Fact]
