@@ -47,6 +47,8 @@ public class GuideManager : MonoSingleton<GuideManager>
     public void ShowGuide(GuideType type,int level)
     {
         if (MonoSingleton<DebugConfig>.Instance.hideGuide) return;
+        // An in-game guide shows once: GuideFinishLevel is past every level whose guide was shown.
+        if (type == GuideType.InGame && level < finishLevel) return;
         
         SetCameraDepth(type);
 
@@ -95,8 +97,11 @@ public class GuideManager : MonoSingleton<GuideManager>
         }
 
         //新手引导完成，记录关卡
-        finishLevel = currentGuideID+1;
-        CacheUtil.SaveInt("GuideFinishLevel", finishLevel);
+        if (currType == GuideType.InGame)
+        {
+            finishLevel = currentGuideID+1;
+            CacheUtil.SaveInt("GuideFinishLevel", finishLevel);
+        }
     }
     //隐藏，返回隐藏所需时间
     float HideGuide()
