@@ -36,6 +36,7 @@ public class ControlAssistant : MonoBehaviourAssistant<ControlAssistant>
         if (session != null && session.rule.GetMode() == PlayingMode.Wait && GameTargetPanel.Over && session.mBooster.Count == 0)
         {
             SessionAssistant.main.Tap(slot);
+            MonoSingleton<GuideManager>.Instance.ChectFightSlotClickGuide(slot);
         }
     }
 }

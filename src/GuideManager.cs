@@ -170,7 +170,7 @@ public class GuideManager : MonoSingleton<GuideManager>
         if (MonoSingleton<DebugConfig>.Instance.hideGuide) return;
 
         string guidePrefabName = guidePrefabNamePrefix + currType + currentGuideID + "_" + (guideStep+1);
-        GameObject guideUI = CreateGuidePrefab(guidePrefabName);
+        GameObject guideUI = CommonSingleton<PrefabsManager>.Instance.GetPrefab("guide", guidePrefabName);
         if (guideUI != null)
         {
             clickSlotPosition = slot.position;

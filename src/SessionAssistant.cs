@@ -44,6 +44,8 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         EventManager.Fire(EventManagerType.PopShowTargetViewClose);
         SessionInfo.current.rule.GenerateBoosters(false);
         yield return StartCoroutine(Settle());
+        // The level's guide, if it has one, once the board is ready.
+        MonoSingleton<GuideManager>.Instance.ShowGuide(GuideType.InGame, SessionInfo.current.design.number);
         SessionInfo.current.rule.SetMode(PlayingMode.Wait);
     }
 

@@ -1,8 +1,12 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class GuideTests
 {
+    const string Canvas = "GuideManager/GuideCanvas/";
+
     // Back home after a won level: the level-clear reward plays, then HomePageInterface shows its guide.
     static string HomeAfterWin()
     {
@@ -12,6 +16,44 @@ public class GuideTests
         return Engine.Show();
     }
 
+    // Taps the first slot of a group of two or more, as a player would.
+    static Slot TapGroup()
+    {
+        Slot slot = Slot.allActive.Values.First(s => SessionInfo.current.rule.FindGroup(s).Count >= 2);
+        Assert.True(Engine.Click("Field/" + slot.name));
+        Engine.Run(1f);
+        return slot;
+    }
+
+    static int GuidesShown()
+    {
+        return MonoSingleton<GuideManager>.Instance.canvas.childCount;
+    }
+
+    [Fact]
+    public void LevelOneGuideShowsOnANewProfileGoesStepByStepAndDoesNotComeBack()
+    {
+        Play.Start();
+        Engine.Run(4f);
+        Assert.Contains(Canvas + "GuideInGame1_0(Clone)/Des \"Tap two or more touching chips of the same colour to blast them!\"", Engine.Show());
+
+        Slot tapped = TapGroup();
+        Assert.Equal(tapped.position, MonoSingleton<GuideManager>.Instance.clickSlotPosition);
+        string screen = Engine.Show();
+        Assert.Contains(Canvas + "GuideInGame1_1(Clone)/Des \"Collect the goal chips before you run out of moves.\"", screen);
+        Assert.Single(Regex.Matches(screen, "GuideInGame1_1.*/Des"));
+        Assert.True(Engine.Click(Canvas + "GuideInGame1_1(Clone)/Continue"));
+        Engine.Run(1f);
+        Assert.Equal(0, GuidesShown());
+        TapGroup();
+        Assert.Equal(0, GuidesShown());
+
+        BaseManager<LevelsManager>.Instance.StartLevel(1);
+        Engine.Run(5f);
+        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
+        Assert.Equal(0, GuidesShown());
+    }
+
     [Fact]
     public void TreasureMapGuideShowsOnceAtLevelTwelveAndGoesOnContinue()
     {
@@ -19,10 +61,10 @@ public class GuideTests
         Engine.Run(1f);
 
         string screen = HomeAfterWin();
-        Assert.Contains("GuideManager/GuideCanvas/GuideInHome12_0(Clone)/Des \"The treasure map is open! Tap it to dig.\"", screen);
-        Assert.True(Engine.Click("GuideManager/GuideCanvas/GuideInHome12_0(Clone)/Continue"));
+        Assert.Contains(Canvas + "GuideInHome12_0(Clone)/Des \"The treasure map is open! Tap it to dig.\"", screen);
+        Assert.True(Engine.Click(Canvas + "GuideInHome12_0(Clone)/Continue"));
         Engine.Run(1f);
-        Assert.Equal(0, MonoSingleton<GuideManager>.Instance.canvas.childCount);
+        Assert.Equal(0, GuidesShown());
 
         Assert.DoesNotContain("GuideInHome12_0", HomeAfterWin());
     }
@@ -32,9 +74,15 @@ public class GuideTests
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", 12));
         MonoSingleton<DebugConfig>.Instance.hideGuide = true;
-
+        Engine.Run(1f);
         Assert.DoesNotContain("GuideInHome12_0", HomeAfterWin());
-        MonoSingleton<GuideManager>.Instance.ShowGuide(GuideType.InGame, 1);
-        Assert.Equal(0, MonoSingleton<GuideManager>.Instance.canvas.childCount);
+
+        BaseManager<LevelsManager>.Instance.loadLevel(1);
+        BaseManager<LevelsManager>.Instance.StartLevel(1);
+        Engine.Run(5f);
+        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
+        Assert.Equal(0, GuidesShown());
+        TapGroup();
+        Assert.Equal(0, GuidesShown());
     }
 }
