@@ -44,6 +44,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         EventManager.Fire(EventManagerType.PopShowTargetViewClose);
         SessionInfo.current.rule.GenerateBoosters(false);
         yield return StartCoroutine(Settle());
+        FieldAssistant.main.ShuffleIfStuck(SessionInfo.current.rule);
         // The level's guide, if it has one, once the board is ready.
         MonoSingleton<GuideManager>.Instance.ShowGuide(GuideType.InGame, SessionInfo.current.design.number);
         SessionInfo.current.rule.SetMode(PlayingMode.Wait);
@@ -134,7 +135,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     }
 
     /// <summary>
-    /// Goals complete: the win. Out of moves: the fail panel. Else the next move.
+    /// Goals complete: the win. Out of moves: the fail panel. Else the next move, on a board that has one.
     /// </summary>
     IEnumerator AfterMove()
     {
@@ -149,6 +150,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         }
         else
         {
+            FieldAssistant.main.ShuffleIfStuck(session.rule);
             session.rule.SetMode(PlayingMode.Wait);
         }
     }
