@@ -45,6 +45,8 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         SessionInfo.current.rule.GenerateBoosters(false);
         yield return StartCoroutine(Settle());
         FieldAssistant.main.ShuffleIfStuck(SessionInfo.current.rule);
+        // The level's guide, if it has one, once the board is ready.
+        MonoSingleton<GuideManager>.Instance.ShowGuide(GuideType.InGame, SessionInfo.current.design.number);
         SessionInfo.current.rule.SetMode(PlayingMode.Wait);
     }
 
