@@ -5,4 +5,8 @@ public enum TipUnlockType
     /// </summary>
     TreasureMapUnlock = 0,
     CrystalChestUnlock = 1,
+    /// <summary>
+    /// The name GameUnlockTipPanel reads for the treasure map tip: the same value as TreasureMapUnlock.
+    /// </summary>
+    TaskMapUnlock = TreasureMapUnlock,
 }

@@ -117,8 +117,8 @@ namespace UnityEngine
             }
         }
 
-        // Taps the active object at that path (as printed by Show): its Button or Toggle, then
-        // OnMouseDown/OnMouseUp/OnMouseUpAsButton on its MonoBehaviours. Returns false when no
+        // Taps the active object at that path (as printed by Show): its Button or Toggle, its
+        // IPointerClickHandlers, then OnMouseDown/OnMouseUp/OnMouseUpAsButton on its MonoBehaviours. Returns false when no
         // active object is there.
         public static bool Click(string path)
         {
@@ -139,6 +139,13 @@ namespace UnityEngine
                 if (toggle != null && toggle.enabled && toggle.interactable)
                 {
                     Guard(() => toggle.isOn = !toggle.isOn);
+                }
+                foreach (EventSystems.IPointerClickHandler handler in go.GetComponents<EventSystems.IPointerClickHandler>())
+                {
+                    if (((MonoBehaviour)handler).enabledState)
+                    {
+                        Guard(() => handler.OnPointerClick(new EventSystems.PointerEventData()));
+                    }
                 }
                 foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
                 {

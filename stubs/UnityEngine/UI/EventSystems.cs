@@ -1,5 +1,5 @@
 // Stand-in for Unity's UIBehaviour (UnityEngine.EventSystems): the base of the UI components. There is
-// no event system: the engine's click sets a Button or Toggle directly.
+// no event system: the engine's click sets a Button or Toggle directly and calls IPointerClickHandlers.
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
@@ -28,5 +28,15 @@ namespace UnityEngine.EventSystems
         {
             return isActiveAndEnabled;
         }
+    }
+
+    // A tap's data: the game's handlers read nothing from it.
+    public class PointerEventData
+    {
+    }
+
+    public interface IPointerClickHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
     }
 }
