@@ -5,6 +5,8 @@ public class GameStart : MonoBehaviour
 {
 	// Use this for initialization
 	void Start () {
+        // The saved music and sound switches apply from the first frame.
+        SoundPlay.Init();
 
         // preparedStart runs only after the login step finishes.
         MonoSingleton<ServerDataManager>.Instance.StartLogin(preparedStart, MonoSingleton<DebugConfig>.Instance.LocalMode);
