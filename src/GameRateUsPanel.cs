@@ -86,6 +86,7 @@ public class GameRateUsPanel : PopBase
         // on the fields found here.
         ShowAnimation();
         Initialize();
+        RefreshPanel();
         base.Show(arg);
     }
 
