@@ -60,6 +60,18 @@ public class HomePanelTests
     }
 
     [Fact]
+    public void FullLivesShowAToastInsteadOfThePanel()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", 2));
+
+        Tap(Top + "Stamina/BuyStaminaButton");
+
+        string screen = Engine.Show();
+        Assert.Contains("UiManager/Tips/TipMessage(Clone) \"" + Text(100002) + "\"", screen);
+        Assert.DoesNotContain("GameLifePanel", screen);
+    }
+
+    [Fact]
     public void RefillWithTooFewCoinsOpensTheShopAndChargesNothing()
     {
         Play.Start(() =>
