@@ -33,7 +33,7 @@ public class Shell : IChip, IDestroyable, INeedToBeSetup, IGeneratedWithProbabil
             if (_open)
             {
                 closeLayers.SetActive(!_open);
-                GameObject eff = EffectManager.Instance().ShowFightOnceEffect("ObstacleShellOpen", 0.25f,
+                GameObject eff = EffectManager.Instance().ShowFightOnceEffect("ObstacleShellOpen", 0.25f, true,
                     delegate { openLayers.SetActive(_open); });
                 eff.transform.SetParent(transform);
                 eff.transform.localScale = Vector3.one;
@@ -42,7 +42,7 @@ public class Shell : IChip, IDestroyable, INeedToBeSetup, IGeneratedWithProbabil
             else
             {
                 openLayers.SetActive(_open);
-                GameObject eff = EffectManager.Instance().ShowFightOnceEffect("ObstacleShellClose", 0.25f,
+                GameObject eff = EffectManager.Instance().ShowFightOnceEffect("ObstacleShellClose", 0.25f, true,
                     delegate { closeLayers.SetActive(!_open); });
                 eff.transform.SetParent(transform);
                 eff.transform.localScale = Vector3.one;
