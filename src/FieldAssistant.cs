@@ -137,6 +137,10 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
     ISlotContent Place(ISlotContent reference, Slot slot, SlotContent info)
     {
         ISlotContent content = Content.Emit(reference);
+        if (info != null)
+        {
+            content.sign = info.sign;
+        }
         slot.AttachContent(content);
         content.Setup(slot);
         content.Initialize();
@@ -145,13 +149,16 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
         {
             if (info != null)
             {
-                content.sign = info.sign;
                 setup.OnSetupByContentInfo(slot, info);
             }
             else
             {
                 setup.OnSetup(slot);
             }
+        }
+        if (content is ISortingLayer)
+        {
+            ((ISortingLayer)content).sortingLayer(slot.y);
         }
         return content;
     }
@@ -211,5 +218,46 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
             }
         }
         return moved;
+    }
+
+    /// <summary>
+    /// Each ingredient (IngredientChip, RainbowHorseChip) free at the bottom of its column or on an
+    /// IngredientHolder is collected: hit, so that its goal counts it. True when one was.
+    /// </summary>
+    public bool CollectIngredients()
+    {
+        bool collected = false;
+        foreach (Slot slot in Slot.allActive.Values.ToList())
+        {
+            IChip chip = slot.chip;
+            if ((chip is IngredientChip || chip is RainbowHorseChip) && CanFall(slot) && slot.GetCurrentContent() == chip
+                && (!slot.nearSlot.ContainsKey(Side.Bottom) || slot.GetModifier(m => m is IngredientHolder)))
+            {
+                slot.HitAndScore(HitReason.Unknown);
+                collected = true;
+            }
+        }
+        return collected;
+    }
+
+    /// <summary>
+    /// When no tap can take a group any more, the colours of the shuffled chips (IShuffled) are
+    /// dealt out again until one can.
+    /// </summary>
+    public void ShuffleIfStuck()
+    {
+        LevelRule rule = SessionInfo.current.rule;
+        List<IChip> chips = Slot.allActive.Values.Where(s => s.chip is IShuffled && s.chip is IColored && s.GetCurrentContent() == s.chip)
+            .Select(s => s.chip).ToList();
+        List<ItemColor> colors = chips.Select(c => ((IColored)c).color).ToList();
+        for (int tries = 0; tries < 100 && !Slot.allActive.Values.Any(s => rule.FindGroup(s).Count >= LevelRule.minGroup || s.chip is IBomb); tries++)
+        {
+            colors = colors.OrderBy(c => Random.Range(0, 1000)).ToList();
+            for (int i = 0; i < chips.Count; i++)
+            {
+                ISlotContent.Repaint(chips[i], colors[i]);
+            }
+        }
+        Slot.dirty = false;
     }
 }

@@ -15,7 +15,7 @@ public abstract class ILevelGoal
     /// </summary>
     public static ILevelGoal Create(LevelGoalInfo info)
     {
-        return new CollectionGoal(info);
+        return info.name == "IngredientsGoal" ? new IngredientsGoal(info) : new CollectionGoal(info);
     }
 
     public abstract bool IsComplete();

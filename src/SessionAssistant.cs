@@ -74,12 +74,50 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     {
         SessionInfo.current.rule.SetMode(PlayingMode.Playing);
         SessionInfo.current.BurnMove();
+        Slime.crushed = Ice.crushed = false;
         foreach (Slot slot in group)
         {
             slot.HitAndScore(HitReason.Matching);
         }
         yield return StartCoroutine(Settle());
+        yield return StartCoroutine(Reactions());
         yield return StartCoroutine(AfterMove());
+    }
+
+    /// <summary>
+    /// The move's reactions, each suitable one once the board has settled: after Gravity the board
+    /// settles again, after GravityAndRepeate it settles and the reaction runs again, Complete ends it.
+    /// </summary>
+    IEnumerator Reactions()
+    {
+        foreach (Reaction reaction in Reaction.GetReactions())
+        {
+            bool again = (reaction.GetReactionType() & ReactionType.Move) != 0 && reaction.IsSuitable();
+            while (again)
+            {
+                again = false;
+                IEnumerator logic = reaction.React();
+                while (logic.MoveNext())
+                {
+                    if (!(logic.Current is ReactionResult))
+                    {
+                        yield return logic.Current;
+                        continue;
+                    }
+                    ReactionResult result = (ReactionResult)logic.Current;
+                    if (result == ReactionResult.Complete)
+                    {
+                        break;
+                    }
+                    yield return StartCoroutine(Settle());
+                    if (result == ReactionResult.GravityAndRepeate)
+                    {
+                        again = true;
+                        break;
+                    }
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -120,7 +158,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
             {
                 yield return new WaitForSeconds(FieldAssistant.fallTime);
             }
-            else if (ILiveContent.GetAll<ISlotContent>(c => c.destroying).Count > 0 || boosterRunning)
+            else if (FieldAssistant.main.CollectIngredients() || ILiveContent.GetAll<ISlotContent>(c => c.destroying).Count > 0 || boosterRunning)
             {
                 yield return null;
             }
@@ -147,6 +185,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         }
         else
         {
+            FieldAssistant.main.ShuffleIfStuck();
             session.rule.SetMode(PlayingMode.Wait);
         }
     }

@@ -120,6 +120,33 @@ public class Slot : MonoBehaviour
         return chip ? chip : null;
     }
 
+    /// <summary>
+    /// The other slots that the big block anchored here covers: GetSize() slots to the right and
+    /// down, this slot being the top-left one. They hold the same block.
+    /// </summary>
+    public IEnumerable<Slot> Colonies
+    {
+        get
+        {
+            IBigSize big = block as IBigSize;
+            if (big == null || block.slot != this)
+            {
+                yield break;
+            }
+            for (int i = 0; i < big.GetSize(); i++)
+            {
+                for (int j = 0; j < big.GetSize(); j++)
+                {
+                    Slot colony;
+                    if ((i > 0 || j > 0) && all.TryGetValue(new int2(x + i, y - j), out colony))
+                    {
+                        yield return colony;
+                    }
+                }
+            }
+        }
+    }
+
     public ISlotModifier GetModifier(System.Func<ISlotModifier, bool> predicate)
     {
         return modifiers.FirstOrDefault(predicate);
@@ -152,8 +179,21 @@ public class Slot : MonoBehaviour
             chip.chipModifier = (IChipModifier)content;
         }
         content.slot = this;
-        content.transform.SetParent(transform, false);
-        content.transform.localPosition = Vector3.zero;
+        if (content.transform.parent != transform)
+        {
+            content.transform.SetParent(transform, false);
+            content.transform.localPosition = Vector3.zero;
+        }
+        foreach (Slot colony in Colonies)
+        {
+            if (colony.chip)
+            {
+                IChip old = colony.chip;
+                colony.DetachContent(old);
+                old.Kill();
+            }
+            colony.block = block;
+        }
     }
 
     public void DetachContent(ISlotContent content)
@@ -164,6 +204,10 @@ public class Slot : MonoBehaviour
         }
         else if (block == content)
         {
+            foreach (Slot colony in Colonies.ToList())
+            {
+                colony.block = null;
+            }
             block = null;
         }
         else if (cage == content)
@@ -206,6 +250,17 @@ public class Slot : MonoBehaviour
             Slot target;
             nearSlot.TryGetValue(side, out target);
             falling[side] = target;
+        }
+    }
+
+    /// <summary>
+    /// Draws the sprites under t in the order of the row.
+    /// </summary>
+    public void SetRenderOrderLayer(Transform t, int row)
+    {
+        foreach (SpriteRenderer renderer in t.GetComponentsInChildren<SpriteRenderer>(true))
+        {
+            renderer.sortingOrder = row;
         }
     }
 
