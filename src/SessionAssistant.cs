@@ -44,6 +44,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         EventManager.Fire(EventManagerType.PopShowTargetViewClose);
         SessionInfo.current.rule.GenerateBoosters(false);
         yield return StartCoroutine(Settle());
+        FieldAssistant.main.ShuffleIfStuck();
         SessionInfo.current.rule.SetMode(PlayingMode.Wait);
     }
 
