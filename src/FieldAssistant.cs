@@ -241,18 +241,15 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
     }
 
     /// <summary>
-    /// When no tap can take a group any more, the colours of the shuffled chips (IShuffled) are
+    /// When no tap can take a group (and there is no bomb), the colours of the shuffled chips are
     /// dealt out again until one can.
     /// </summary>
-    public void ShuffleIfStuck()
+    public void ShuffleIfStuck(LevelRule rule)
     {
-        LevelRule rule = SessionInfo.current.rule;
-        List<IChip> chips = Slot.allActive.Values.Where(s => s.chip is IShuffled && s.chip is IColored && s.GetCurrentContent() == s.chip)
-            .Select(s => s.chip).ToList();
-        List<ItemColor> colors = chips.Select(c => ((IColored)c).color).ToList();
-        for (int tries = 0; tries < 100 && !Slot.allActive.Values.Any(s => rule.FindGroup(s).Count >= LevelRule.minGroup || s.chip is IBomb); tries++)
+        for (int tries = 0; tries < 100 && !Slot.allActive.Values.Any(s => s.chip is IBomb || rule.FindGroup(s).Count >= LevelRule.minGroup); tries++)
         {
-            colors = colors.OrderBy(c => Random.Range(0, 1000)).ToList();
+            List<IChip> chips = Slot.allActive.Values.Select(s => s.chip).Where(c => c is IShuffled && c is IColored && !c.destroying).ToList();
+            List<ItemColor> colors = chips.Select(c => ((IColored)c).color).OrderBy(c => Random.Range(0f, 1f)).ToList();
             for (int i = 0; i < chips.Count; i++)
             {
                 ISlotContent.Repaint(chips[i], colors[i]);

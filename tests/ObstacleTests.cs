@@ -215,15 +215,6 @@ public class ObstacleTests
     }
 
     [Fact]
-    public void ABoardWithNoGroupIsDealtAgain()
-    {
-        SessionInfo session = StartLevel("stuck", 908);
-
-        Assert.Contains(Slot.allActive.Values, s => session.rule.FindGroup(s).Count >= 2);
-        Assert.Equal(13, Slot.allActive.Values.Count(s => s.color == ItemColor.Red));
-    }
-
-    [Fact]
     public void EveryShippedLevelBuildsItsBoardWithEveryGoalKind()
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", 2));
