@@ -20,7 +20,8 @@ public class CollectionGoal : ILevelGoal
             {
                 if (t.Name == contentName)
                 {
-                    return !color.IsPhysicalColor() || (content is IColored && ((IColored)content).color == color);
+                    ItemColor own = content is IColored ? ((IColored)content).color : content is ColorBox ? ((ColorBox)content).color : ItemColor.Unknown;
+                    return !color.IsPhysicalColor() || own == color;
                 }
             }
             return false;
@@ -53,6 +54,14 @@ public class CollectionGoal : ILevelGoal
         {
             target.color = info["color"].ItemColor;
             remaining = info["color"].Int;
+        }
+        else if (info.name == "ColorBalloonGoal" || info.name == "ColorBoxGoal")
+        {
+            // Ids 101-106 and 111-116 are the balloons and boxes of one colour, Red to Orange; 107
+            // and 117 are those of any colour.
+            int index = info.goalId % 10;
+            target.color = index <= 6 ? (ItemColor)index : ItemColor.Unknown;
+            remaining = info["count"].Int;
         }
         else
         {

@@ -153,7 +153,8 @@ public class Slot : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the content in its place by its kind and parents it to this slot.
+    /// Puts the content in its place by its kind and parents it to this slot (where it is, when it
+    /// is there already); a big block also covers its colonies.
     /// </summary>
     public void AttachContent(ISlotContent content)
     {

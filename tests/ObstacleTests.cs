@@ -139,8 +139,10 @@ public class ObstacleTests
         StartLevel("colorbox", 904);
         Assert.Contains("Field/Slot_2_0/ColorBox/Icon/RealIcon sprite:colorbox_red", Engine.Show());
 
+        // Blue beside both: the blue box breaks, the red one stays, and the red box goal does not count it.
         Layout((1, 0, ItemColor.Blue), (1, 1, ItemColor.Blue));
         Tap(1, 0);
+        Assert.False(At(0, 0).block);
         Assert.True(At(2, 0).block is ColorBox);
         Assert.Equal(1, Remaining());
 
