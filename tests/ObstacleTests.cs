@@ -217,6 +217,39 @@ public class ObstacleTests
     }
 
     [Fact]
+    public void AHoneyPotLeavesHoneyAndTheHoneyGoalCountsTheHoney()
+    {
+        StartLevel("honey", 908);
+
+        Layout((1, 0, ItemColor.Blue), (1, 1, ItemColor.Blue));
+        Tap(1, 0);
+        Assert.False(At(2, 0).chip);
+        Assert.True(At(2, 0).block is Honey);
+        Assert.Equal(1, Remaining());
+
+        Layout((3, 0, ItemColor.Red), (3, 1, ItemColor.Red));
+        Tap(3, 0);
+        Assert.False(At(2, 0).block);
+        Assert.Equal(0, Remaining());
+    }
+
+    [Fact]
+    public void ABubblePopsOnlyWithTheChipInItsOwnSlot()
+    {
+        StartLevel("bubble", 909);
+
+        Layout((1, 0, ItemColor.Blue), (1, 1, ItemColor.Blue));
+        Tap(1, 0);
+        Assert.Single(At(2, 0).modifiers);
+        Assert.Equal(1, Remaining());
+
+        Layout((2, 0, ItemColor.Red), (2, 1, ItemColor.Red));
+        Tap(2, 0);
+        Assert.Empty(At(2, 0).modifiers);
+        Assert.Equal(0, Remaining());
+    }
+
+    [Fact]
     public void EveryShippedLevelBuildsItsBoardWithEveryGoalKind()
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", 2));
