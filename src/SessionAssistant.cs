@@ -21,6 +21,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
 
     int retryCount;
     bool boosterRunning;
+    bool winRunning;
 
     /// <summary>
     /// Builds the selected level and starts it (LevelStart calls it once its UI is found).
@@ -57,6 +58,11 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         {
             session.rule.SetMode(PlayingMode.Playing);
             StartCoroutine(BoosterMove(session.mBooster[0]));
+        }
+        // Bonus set from outside the win (the debug quick pass) runs the win sequence.
+        if (session != null && !winRunning && session.rule.GetMode() == PlayingMode.Bonus)
+        {
+            StartCoroutine(Win());
         }
     }
 
@@ -163,6 +169,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     {
         SessionInfo session = SessionInfo.current;
         UiManager ui = MonoSingleton<UiManager>.Instance;
+        winRunning = true;
         session.rule.SetMode(PlayingMode.Bonus);
         ui.Pop(Pop.AllGoalCompletePanel, "publicpanel");
         yield return new WaitForSeconds(goalCompleteTime);
