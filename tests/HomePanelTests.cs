@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Assets.Game.Scripts.DataManager.Table;
 using LoveGame;
 using UnityEngine;
@@ -225,5 +227,50 @@ public class HomePanelTests
 
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
         Assert.DoesNotContain("GameTasPanel", Engine.Show());
+    }
+    [Fact]
+    public void QuittingALevelCostsALifeAndGoesHome()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", 2));
+        Tap(Page + "EnterGame/StartButton");
+        Tap(Pop + "GameStartPanel(Clone)/PlayButton/GreenImage");
+        Engine.Run(4f);
+        int lives = Lives;
+
+        Tap("LevelMenuCanvas/LevelTop/content/labbyButton");
+        Assert.Contains(Pop + "GameQuitPanel(Clone)/BaseBoard/TitleText \"" + Text(20000) + "\"", Engine.Show());
+        Tap(Pop + "GameQuitPanel(Clone)/QuitButton/GreenImage");
+        Engine.Run(2f);
+
+        Assert.Equal("Home", SceneManager.GetActiveScene().name);
+        Assert.Equal(lives - 1, Lives);
+        Assert.Contains("HeartNumberText \"" + (lives - 1) + "\"", Engine.Show());
+    }
+
+    [Fact]
+    public void WinningLevelFiftyAsksForARatingThenGoesHome()
+    {
+        // The level files stop at 3: the profile moves to level 50 while level 1 plays.
+        Play.Start();
+        Engine.Run(4f);
+        BaseManager<MUserInfoManager>.Instance.SetLevel(50);
+        SessionInfo session = SessionInfo.current;
+        for (int i = 0; i < 20 && session.rule.GetMode() == PlayingMode.Wait; i++)
+        {
+            // The largest group of a colour the goals still want, else the largest group.
+            List<Slot> group = Slot.allActive.Values.Select(s => session.rule.FindGroup(s)).Where(g => g.Count >= 2)
+                .OrderByDescending(g => session.GetGoals().Cast<CollectionGoal>().Any(x => x.target.color == g[0].color && x.GetRemaining() > 0))
+                .ThenByDescending(g => g.Count).First();
+            Tap("Field/" + group[0].name);
+        }
+        Engine.Run(5f);
+
+        Assert.Equal(51, User.Level);
+        Tap(Pop + "GameWinPanel(Clone)/ContinueButton/GreenImage");
+        Assert.Contains(Pop + "GameRateUsPanel(Clone)/BgImage/RateText \"" + Text(70001) + "\"", Engine.Show());
+        Tap(Pop + "GameRateUsPanel(Clone)/BaseBoard/CloseButton");
+        Engine.Run(2f);
+        Assert.Equal("Home", SceneManager.GetActiveScene().name);
+        Assert.DoesNotContain("GameRateUsPanel", Engine.Show());
     }
 }
