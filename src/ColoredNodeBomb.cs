@@ -1,8 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
-using Solsalor.Extensions;
 using Solsalor.GameCore;
-using Solsalor.Serialization;
 
 public class ColoredNodeBomb : NodeBomb, IColored, INeedToBeSetup {
 

@@ -7,6 +7,7 @@ public class GameCamera : MonoBehaviour
 {
     public static GameCamera main;
     public Camera fieldCamera2;
+    public Camera fightEffectCamera;
 
     private float fieldCamera2Depth;
 

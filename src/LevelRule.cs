@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Solsalor.GameCore;
+using UnityEngine;
 
 /// <summary>
 /// How the level plays: its mode, the groups a tap takes, and the bombs given at the start.
@@ -11,6 +12,14 @@ public class LevelRule
     /// The smallest group a tap destroys.
     /// </summary>
     public const int minGroup = 2;
+
+    /// <summary>
+    /// Group sizes that leave a bomb where the group was tapped: a rocket from 5 chips, an area bomb
+    /// from 7, a colour bomb (of the group's colour) from 9.
+    /// </summary>
+    public const int rocketGroup = 5;
+    public const int areaBombGroup = 7;
+    public const int colorBombGroup = 9;
 
     PlayingMode mode = PlayingMode.Playing;
 
@@ -64,6 +73,44 @@ public class LevelRule
     {
         return slot.isActiveSlot && slot.chip && slot.GetCurrentContent() == slot.chip && !slot.chip.destroying
             && color.IsPhysicalColor() && slot.color == color;
+    }
+
+    /// <summary>
+    /// The bomb prefab a group of this size makes, null below rocketGroup.
+    /// </summary>
+    public IChip GetGroupBomb(int size)
+    {
+        string name = size >= colorBombGroup ? "ColoredNodeBomb" : size >= areaBombGroup ? "GrayBomb" : size >= rocketGroup ? "HorVCrossGrayBomb" : null;
+        return name == null ? null : Content.GetPrefab(name).GetComponent<IChip>();
+    }
+
+    /// <summary>
+    /// The bomb beside the tapped one (four straight sides) that mixes with it: the one whose mixing
+    /// logic leads. Null when there is none.
+    /// </summary>
+    public IChip GetMixPartner(Slot slot)
+    {
+        return Utils.straightSides.Where(slot.nearSlot.ContainsKey).Select(side => slot.nearSlot[side].chip)
+            .Where(c => c is IBomb && c is IMixable && !c.destroying && c.slot.GetCurrentContent() == c)
+            .OrderByDescending(c => ((IMixable)c).GetMixingLogicPriority()).FirstOrDefault();
+    }
+
+    /// <summary>
+    /// Two colour bombs sweep the whole board, two area bombs make a big explosion; any other pair
+    /// runs the mixing logic of the leading bomb.
+    /// </summary>
+    public IChipMix CreateMix(IChip first, IChip second)
+    {
+        GameObject go = new GameObject("Mix");
+        if (first is NodeBomb && second is NodeBomb)
+        {
+            return go.AddComponent<FullScreenExplosionMix>();
+        }
+        if (first is GrayBomb && second is GrayBomb)
+        {
+            return go.AddComponent<BigExplosionMix>();
+        }
+        return go.AddComponent<IMixableChipMix>();
     }
 
     /// <summary>

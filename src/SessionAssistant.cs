@@ -63,11 +63,74 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     /// </summary>
     public void Tap(Slot slot)
     {
-        List<Slot> group = SessionInfo.current.rule.FindGroup(slot);
+        LevelRule rule = SessionInfo.current.rule;
+        if (slot.chip is IBomb && slot.GetCurrentContent() == slot.chip && !slot.chip.destroying)
+        {
+            StartCoroutine(BombMove(slot.chip));
+            return;
+        }
+        List<Slot> group = rule.FindGroup(slot);
         if (group.Count >= LevelRule.minGroup)
         {
+            // A big group merges into a bomb, which takes the tapped chip's place.
+            IChip bomb = rule.GetGroupBomb(group.Count);
+            ItemColor color = slot.color;
+            if (bomb)
+            {
+                group.ForEach(s => s.chip.combinating = true);
+            }
             StartCoroutine(MatchMove(group));
+            if (bomb)
+            {
+                ISlotContent made = FieldAssistant.main.Add(bomb, slot);
+                if (made is IColored)
+                {
+                    ISlotContent.Repaint(made, color);
+                }
+            }
         }
+    }
+
+    /// <summary>
+    /// A tapped bomb takes a move: beside another bomb the two mix, else it goes off.
+    /// </summary>
+    IEnumerator BombMove(IChip bomb)
+    {
+        SessionInfo.current.rule.SetMode(PlayingMode.Playing);
+        SessionInfo.current.BurnMove();
+        IChip partner = SessionInfo.current.rule.GetMixPartner(bomb.slot);
+        if (partner)
+        {
+            yield return StartCoroutine(Mix(bomb, partner));
+        }
+        else
+        {
+            ((IBomb)bomb).Explode();
+        }
+        yield return StartCoroutine(Settle());
+        yield return StartCoroutine(AfterMove());
+    }
+
+    /// <summary>
+    /// The mix's own effect, then the two bombs go quietly.
+    /// </summary>
+    IEnumerator Mix(IChip clicked, IChip partner)
+    {
+        IChipMix mix = SessionInfo.current.rule.CreateMix(clicked, partner);
+        mix.Initialize();
+        mix.Prepare(partner, clicked, new List<Slot> { clicked.slot, partner.slot }, clicked);
+        clicked.combinating = partner.combinating = true;
+        mix.mixSound();
+        yield return mix.StartCoroutine(mix.MixAnimation());
+        yield return mix.StartCoroutine(mix.Destroying());
+        foreach (IChip bomb in new[] { clicked, partner })
+        {
+            if (bomb && !bomb.destroying && bomb.slot)
+            {
+                bomb.slot.HitAndScore(HitReason.BombExplosion, mix);
+            }
+        }
+        mix.Kill();
     }
 
     IEnumerator MatchMove(List<Slot> group)
@@ -87,6 +150,11 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     /// </summary>
     IEnumerator BoosterMove(IBooster prefab)
     {
+        // A single-use booster acts at once: the bar and the tip let go of it.
+        if (prefab is ISingleUseBooster)
+        {
+            EventManager.Fire(EventManagerType.BoosterLaunch);
+        }
         yield return StartCoroutine(RunBoosterLogic(prefab));
         SessionInfo.current.mBooster.Clear();
         EventManager.Fire(EventManagerType.BoosterOver);

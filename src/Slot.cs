@@ -209,6 +209,19 @@ public class Slot : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Marks the slot as a booster's possible target (its Highlight child) until Unlight.
+    /// </summary>
+    public void Highlight()
+    {
+        transform.Find("Highlight").gameObject.SetActive(true);
+    }
+
+    public void Unlight()
+    {
+        transform.Find("Highlight").gameObject.SetActive(false);
+    }
+
     void OnMouseUpAsButton()
     {
         ControlAssistant.main.OnSlotClick(this);
