@@ -24,6 +24,24 @@ public class BoosterTests
         return SessionInfo.current;
     }
 
+    /// <summary>
+    /// A profile at that level (all boosters below it unlocked) with the goods given, playing level
+    /// 3 as GameStart starts a level, once its target panel is gone.
+    /// </summary>
+    static SessionInfo StartLevelThree(int profileLevel, params int[] goods)
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", profileLevel));
+        foreach (int id in goods)
+        {
+            BaseManager<MUserInfoManager>.Instance.AddGoods(id, 1);
+        }
+        BaseManager<LevelsManager>.Instance.loadLevel(3);
+        BaseManager<LevelsManager>.Instance.StartLevel(3);
+        Engine.Run(5f);
+        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
+        return SessionInfo.current;
+    }
+
     static Slot At(int x, int y)
     {
         return Slot.all[new int2(x, y)];
@@ -111,5 +129,98 @@ public class BoosterTests
         Assert.True(reds.Count >= 2);
         AssertCleared(reds, true);
         AssertCleared(others, false);
+    }
+
+    [Fact]
+    public void BombsSideBySideMix()
+    {
+        // Two colour bombs: the whole board.
+        SessionInfo session = StartLevelOne();
+        Put("NodeGrayBomb", 3, 3);
+        Put("ColoredNodeBomb", 3, 4);
+        var board = Chips(s => true);
+        Tap(3, 3, 5f);
+        Assert.Equal(19, session.GetMovesCount());
+        AssertCleared(board, true);
+        Assert.Empty(ILiveContent.GetAll<IChipMix>());
+
+        // Two area bombs: the slots up to three away from the tapped one.
+        StartLevelOne();
+        Put("GrayBomb", 0, 0);
+        Put("GrayBomb", 1, 0);
+        var near = Chips(s => s.position.EightSideDistanceTo(new int2(0, 0)) <= 3);
+        var far = Chips(s => s.position.EightSideDistanceTo(new int2(0, 0)) > 3);
+        Tap(0, 0);
+        AssertCleared(near, true);
+        AssertCleared(far, false);
+
+        // Two rockets: the tapped slot's row and column; a rocket and an area bomb: three rows and columns.
+        StartLevelOne();
+        Put("HorVCrossGrayBomb", 3, 3);
+        Put("HorVCrossGrayBomb", 3, 4);
+        var cross = Chips(s => s.x == 3 || s.y == 3);
+        var rest = Chips(s => s.x != 3 && s.y != 3);
+        Tap(3, 3);
+        AssertCleared(cross, true);
+        AssertCleared(rest, false);
+
+        StartLevelOne();
+        Put("HorVCrossGrayBomb", 0, 0);
+        Put("GrayBomb", 0, 1);
+        var wide = Chips(s => s.x <= 1 || s.y <= 2);
+        rest = Chips(s => s.x > 1 && s.y > 2);
+        Tap(0, 1);
+        AssertCleared(wide, true);
+        AssertCleared(rest, false);
+    }
+
+    [Fact]
+    public void EachInLevelBoosterClearsWhatItShouldAndItsCountDrops()
+    {
+        SessionInfo session = StartLevelThree(5, 200, 201, 202, 203);
+        int moves = session.GetMovesCount();
+        Assert.Contains(Bottom + "BoosterItem1/Count \"1\"", Engine.Show());
+
+        // The hammer (200): the one slot picked.
+        Assert.True(Engine.Click(Bottom + "BoosterItem1/BoosterIcon"));
+        Engine.Run(0.5f);
+        string screen = Engine.Show();
+        Assert.Contains("LevelMenuCanvas/BoosterTip/infoBg/title \"Hammer\"", screen);
+        Assert.Contains("Field/Slot_2_2/Highlight", screen);
+        var one = Chips(s => s.x == 2 && s.y == 2);
+        var others = Chips(s => s.x != 2 || s.y != 2);
+        Tap(2, 2, 4f);
+        AssertCleared(one, true);
+        AssertCleared(others, false);
+        Assert.Equal(0, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(200));
+        screen = Engine.Show();
+        Assert.Contains(Bottom + "BoosterItem1/Count \"+\"", screen);
+        Assert.DoesNotContain("Highlight", screen);
+        Assert.DoesNotContain("BoosterTip/infoBg", screen);
+
+        // The glove (201): the row; the big rocket (202): the column.
+        Assert.True(Engine.Click(Bottom + "BoosterItem2/BoosterIcon"));
+        Engine.Run(0.5f);
+        var row = Chips(s => s.y == 4);
+        Tap(1, 4, 4f);
+        AssertCleared(row, true);
+        Assert.True(Engine.Click(Bottom + "BoosterItem3/BoosterIcon"));
+        Engine.Run(0.5f);
+        var column = Chips(s => s.x == 5);
+        others = Chips(s => s.x != 5);
+        Tap(5, 0, 4f);
+        AssertCleared(column, true);
+        AssertCleared(others, false);
+
+        // The mega bomb (203) lands on the board at once.
+        Assert.True(Engine.Click(Bottom + "BoosterItem4/BoosterIcon"));
+        Engine.Run(2f);
+        GrayBomb mega = Assert.Single(ILiveContent.GetAll<GrayBomb>());
+        Assert.Equal(2, mega.radius);
+        Assert.Contains(Bottom + "BoosterItem4/Count \"+\"", Engine.Show());
+
+        Assert.Equal(moves, session.GetMovesCount());
+        Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
+        Assert.Empty(session.mBooster);
     }
 }

@@ -7,7 +7,14 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public virtual Material material { get; set; }
+        Material material_;
+
+        // Like Unity, a graphic with no material set has a default one.
+        public virtual Material material
+        {
+            get { return material_ ?? (material_ = new Material { name = "Default UI Material" }); }
+            set { material_ = value; }
+        }
 
         public virtual void SetNativeSize()
         {
