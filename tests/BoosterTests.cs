@@ -223,4 +223,101 @@ public class BoosterTests
         Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
         Assert.Empty(session.mBooster);
     }
+
+    [Fact]
+    public void AFrontBoosterChosenBeforeTheLevelLandsOnTheBoard()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", 3));
+        BaseManager<MUserInfoManager>.Instance.AddGoods(100, 1);
+        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
+        Assert.True(Engine.Click(Pop + "GameStartPanel(Clone)/ItemContainer/FrontBoosterItem(Clone)/Button"));
+        Assert.True(Engine.Click(Pop + "GameStartPanel(Clone)/PlayButton/GreenImage"));
+        Engine.Run(6f);
+
+        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
+        HorVCrossGrayBomb rocket = Assert.Single(ILiveContent.GetAll<HorVCrossGrayBomb>());
+        Assert.Same(rocket, rocket.slot.chip);
+        Assert.Equal(0, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(100));
+        Assert.Empty(BaseManager<LevelHelper>.Instance.FrontBoosters);
+    }
+
+    [Fact]
+    public void OutOfMovesFiveMoreMovesForCoinsThenARocketWithThem()
+    {
+        SessionInfo session = StartLevelOne();
+        BaseManager<MUserInfoManager>.Instance.AddCoin(2000);
+        for (int i = 0; i < 2; i++)
+        {
+            while (session.rule.GetMode() == PlayingMode.Wait)
+            {
+                Slot slot = At(session.GetMovesCount() % 7, 0);
+                Paint(slot.x, slot.y, ItemColor.Purple);
+                Paint(slot.x, slot.y + 1, ItemColor.Purple);
+                Tap(slot.x, slot.y, 1f);
+            }
+            Assert.Equal(0, session.GetMovesCount());
+            Assert.True(Engine.Click(Pop + "GameFailPanel(Clone)/BuyItemButton/GreenImage"));
+            Engine.Run(3f);
+            Assert.Equal(5, session.GetMovesCount());
+            Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
+            Assert.Contains("moveCount \"5\"", Engine.Show());
+        }
+        Assert.Equal(2500 - 900 - 1500, BaseManager<MUserInfoManager>.Instance.userInfo.Coin);
+        Assert.Single(ILiveContent.GetAll<HorVCrossGrayBomb>());
+    }
+
+    [Fact]
+    public void ABoosterIsBoughtForItsPriceInCoinsButNotWithTooFewCoins()
+    {
+        const string Items = Pop + "GameStartPanel(Clone)/ItemContainer/";
+        const string Buy = Pop + "GameBuyItemPanel(Clone)/";
+        Play.Start(() => PlayerPrefs.SetInt("Level", 3));
+        MUserInfoManager user = BaseManager<MUserInfoManager>.Instance;
+        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
+
+        Assert.True(Engine.Click(Items + "FrontBoosterItem(Clone)#2/Button"));
+        string screen = Engine.Show();
+        Assert.Contains(Buy + "BaseBoard/ItemNameText \"Bomb\"", screen);
+        Assert.Contains(Buy + "BgImage/DescriptionText \"Start the level with a bomb on the board.\"", screen);
+        Assert.Contains(Buy + "BuyButton/GreenImage/Layout/CountText \"300\"", screen);
+        Assert.True(Engine.Click(Buy + "BuyButton/GreenImage"));
+        Assert.Equal(200, user.userInfo.Coin);
+        Assert.Equal(3, user.GetGoodsCount(101));
+        Assert.Contains(Items + "FrontBoosterItem(Clone)#2/count \"3\"", Engine.Show());
+
+        Assert.True(Engine.Click(Items + "FrontBoosterItem(Clone)/Button"));
+        Assert.True(Engine.Click(Buy + "BuyButton/GreenImage"));
+        Assert.Equal(200, user.userInfo.Coin);
+        Assert.Equal(0, user.GetGoodsCount(100));
+    }
+
+    [Fact]
+    public void ABoosterIsLockedBelowItsLevelFreeForAnAdAndTakenBackByASecondTap()
+    {
+        SessionInfo session = StartLevelThree(2);
+        Assert.Contains(Bottom + "BoosterItem2/LockImage", Engine.Show());
+        Assert.True(Engine.Click(Bottom + "BoosterItem2/LockImage"));
+        Assert.Contains("\"Lv.3\"", Engine.Show());
+        Assert.False(Engine.Click(Bottom + "BoosterItem2/BoosterIcon"));
+
+        // No stock: the buy panel, where an ad gives one.
+        Assert.True(Engine.Click(Bottom + "BoosterItem1/BoosterIcon"));
+        Assert.Contains(Pop + "GameBuyItemPanel(Clone)/BaseBoard/ItemNameText \"Hammer\"", Engine.Show());
+        Assert.True(Engine.Click(Pop + "GameBuyItemPanel(Clone)/FreeBoosterButton/BlueImage"));
+        Assert.Equal(1, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(200));
+        Assert.Contains(Bottom + "BoosterItem1/Count \"1\"", Engine.Show());
+        Assert.Empty(session.mBooster);
+
+        Assert.True(Engine.Click(Bottom + "BoosterItem1/BoosterIcon"));
+        Engine.Run(0.5f);
+        Assert.Equal(0, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(200));
+        Assert.True(Engine.Click("LevelMenuCanvas/BoosterTip/BoosterItem1/BoosterIcon"));
+        Engine.Run(1f);
+        Assert.Equal(1, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(200));
+        Assert.Empty(session.mBooster);
+        Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
+        string screen = Engine.Show();
+        Assert.Contains(Bottom + "BoosterItem1/Count \"1\"", screen);
+        Assert.DoesNotContain("Highlight", screen);
+    }
 }
