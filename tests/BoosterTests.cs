@@ -320,4 +320,38 @@ public class BoosterTests
         Assert.Contains(Bottom + "BoosterItem1/Count \"1\"", screen);
         Assert.DoesNotContain("Highlight", screen);
     }
+
+    [Fact]
+    public void AdsGiveThreeMovesAtTheStartAndBombsAtFiveMovesLeft()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", 8));
+        BaseManager<LevelsManager>.Instance.loadLevel(3);
+        BaseManager<LevelsManager>.Instance.StartLevel(3);
+        Engine.Run(1f);
+        Assert.True(Engine.Click(Pop + "GameTargetPanel(Clone)/First/ADButton"));
+        Assert.True(Engine.Click(Pop + "GameTargetPanel(Clone)/Second/ContinueButton/GreenImage"));
+        Engine.Run(2f);
+        SessionInfo session = SessionInfo.current;
+        Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
+        Assert.Equal(session.design.originMovesCount + 3, session.GetMovesCount());
+
+        foreach (Slot slot in Slot.all.Values)
+        {
+            Paint(slot.x, slot.y, (slot.x + slot.y) % 2 == 0 ? ItemColor.Green : ItemColor.Yellow);
+        }
+        while (session.GetMovesCount() > 5)
+        {
+            Assert.DoesNotContain(Bottom + "ADButton", Engine.Show());
+            Paint(3, 0, ItemColor.Purple);
+            Paint(3, 1, ItemColor.Purple);
+            Tap(3, 0, 1f);
+        }
+        Assert.Contains(Bottom + "ADButton/Text \"Free\"", Engine.Show());
+        Assert.Empty(ILiveContent.GetAll<IChip>(c => c is IBomb));
+        Assert.True(Engine.Click(Bottom + "ADButton"));
+        Engine.Run(3f);
+        Assert.InRange(ILiveContent.GetAll<IChip>(c => c is IBomb).Count, 1, 2);
+        Assert.DoesNotContain(Bottom + "ADButton", Engine.Show());
+        Assert.Equal(5, session.GetMovesCount());
+    }
 }
