@@ -129,6 +129,16 @@ public class BoosterTests
         Assert.True(reds.Count >= 2);
         AssertCleared(reds, true);
         AssertCleared(others, false);
+
+        // The colour bomb of no set colour (booster 102) takes one of the level's colours.
+        NodeGrayBomb disco = (NodeGrayBomb)Put("NodeGrayBomb", 6, 6);
+        Assert.True(SessionInfo.current.colorMask.ContainsValue(disco.color));
+        Assert.Contains("Field/Slot_6_6/NodeGrayBomb/DiscoBomb_" + disco.color.ToString().ToLower() + "(Clone)", Engine.Show());
+        var same = Chips(s => s.color == disco.color && s.chip is SimpleChip);
+        others = Chips(s => s.color != disco.color && s.chip is SimpleChip && s.y < 6);
+        Tap(6, 6, 4f);
+        AssertCleared(same, true);
+        AssertCleared(others, false);
     }
 
     [Fact]
