@@ -72,7 +72,7 @@ public class LevelRule
     static bool Matchable(Slot slot, ItemColor color)
     {
         return slot.isActiveSlot && slot.chip && slot.GetCurrentContent() == slot.chip && !slot.chip.destroying
-            && color.IsPhysicalColor() && slot.color == color;
+            && !(slot.chip is IBomb) && color.IsPhysicalColor() && slot.color == color;
     }
 
     /// <summary>

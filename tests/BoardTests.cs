@@ -97,8 +97,10 @@ public class BoardTests
         int lives = BaseManager<MLifeManager>.Instance.GetLifeCount();
         while (session.rule.GetMode() == PlayingMode.Wait)
         {
-            Slot slot = PickGroup(c => c == ItemColor.Green || c == ItemColor.Yellow, false) ?? PickGroup(c => true, false);
-            Assert.True(Engine.Click(PathOf(slot)));
+            // Two chips of a colour no goal asks for (none of the level's): each move brings no goal nearer.
+            Paint(0, 0, ItemColor.Purple);
+            Paint(0, 1, ItemColor.Purple);
+            Assert.True(Engine.Click("Field/Slot_0_0"));
             Engine.Run(1f);
         }
         Assert.Equal(0, session.GetMovesCount());

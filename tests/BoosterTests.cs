@@ -102,8 +102,8 @@ public class BoosterTests
         AssertCleared(rest, false);
         Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
 
-        // Seven chips make an area bomb, nine a colour bomb of their colour.
-        StartLevelOne();
+        // Seven chips make an area bomb, nine a colour bomb of their colour (which no group takes in).
+        session = StartLevelOne();
         for (int x = 0; x < 7; x++)
         {
             Paint(x, 6, ItemColor.Blue);
@@ -121,6 +121,9 @@ public class BoosterTests
         Tap(0, 0);
         ColoredNodeBomb colorBomb = Assert.IsType<ColoredNodeBomb>(At(0, 0).chip);
         Assert.Equal(ItemColor.Red, colorBomb.color);
+        Paint(1, 0, ItemColor.Red);
+        Paint(2, 0, ItemColor.Red);
+        Assert.Equal(2, session.rule.FindGroup(At(1, 0)).Count);
         Paint(6, 3, ItemColor.Red);
         Paint(4, 4, ItemColor.Red);
         var reds = Chips(s => s.color == ItemColor.Red && s != At(0, 0));
