@@ -185,6 +185,18 @@ public class BoosterTests
         Tap(0, 1);
         AssertCleared(wide, true);
         AssertCleared(rest, false);
+
+        // A colour bomb and a rocket: each chip of the colour turns into a rocket, which goes off.
+        StartLevelOne();
+        NodeGrayBomb disco = (NodeGrayBomb)Put("NodeGrayBomb", 3, 3);
+        Put("HorVCrossGrayBomb", 4, 3);
+        Paint(0, 0, disco.color);
+        Paint(6, 6, disco.color);
+        var corners = Chips(s => (s.x == 0 && s.y == 0) || (s.x == 6 && s.y == 6));
+        Tap(3, 3, 8f);
+        AssertCleared(corners, true);
+        Assert.Empty(ILiveContent.GetAll<IChip>(c => c is IBomb));
+        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
     }
 
     [Fact]
