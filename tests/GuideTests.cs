@@ -85,4 +85,50 @@ public class GuideTests
         TapGroup();
         Assert.Equal(0, GuidesShown());
     }
+
+    [Fact]
+    public void HammerGuideOfLevelTenGoesOnWhenTheHammerIsPickedAndEndsWhenItHits()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", 10));
+        BaseManager<MUserInfoManager>.Instance.AddGoods(200, 1);
+        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
+        Assert.True(Engine.Click("UiManager/Pop/GameStartPanel(Clone)/PlayButton/GreenImage"));
+        Engine.Run(5f);
+        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
+        Assert.Contains(Canvas + "GuideInGame10_0(Clone)/Des \"Use the hammer to smash one tile.\"", Engine.Show());
+
+        Assert.True(Engine.Click("LevelMenuCanvas/LevelBottom/BoosterItem1/BoosterIcon"));
+        Engine.Run(1f);
+        Assert.Contains(Canvas + "GuideInGame10_1(Clone)/Des \"Tap the tile you want to smash.\"", Engine.Show());
+
+        int moves = SessionInfo.current.GetMovesCount();
+        Assert.True(Engine.Click("Field/" + Slot.allActive.Values.First(s => s.chip).name));
+        Engine.Run(3f);
+        Assert.Equal(0, GuidesShown());
+        Assert.Equal(moves, SessionInfo.current.GetMovesCount());
+        Assert.Equal(11, CacheUtil.GetInt("GuideFinishLevel"));
+    }
+
+    [Fact]
+    public void FrontBoosterGuideOpensWithTheStartPanelAtLevelSevenAndGoesOnWithAPick()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Level", 7));
+        foreach (int id in new[] { 100, 101, 102 })
+        {
+            BaseManager<MUserInfoManager>.Instance.AddGoods(id, 1);
+        }
+        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
+        Engine.Run(1f);
+        Assert.Contains(Canvas + "GuideInHome7_0(Clone)/Des \"Something new! Tap to see how it works.\"", Engine.Show());
+        Assert.True(Engine.Click(Canvas + "GuideInHome7_0(Clone)/Continue"));
+        Engine.Run(1f);
+        GuideManager guide = MonoSingleton<GuideManager>.Instance;
+        Assert.Equal(1, guide.guideStep);
+        Assert.Equal(0, GuidesShown());
+
+        Assert.True(Engine.Click("UiManager/Pop/GameStartPanel(Clone)/ItemContainer/FrontBoosterItem(Clone)/Button"));
+        Engine.Run(1f);
+        Assert.Equal(2, guide.guideStep);
+        Assert.Contains("FrontBoosterItem(Clone)/choose", Engine.Show());
+    }
 }
