@@ -68,14 +68,15 @@ public class CrossGrayBomb : IChip, IBomb, IMixable, IDestroyable
 
     /// <summary>
     /// Rocket with rocket: the whole row and column of the centre; rocket with an area bomb: three rows
-    /// and three columns.
+    /// and three columns. The two bombs' own slots are left out (the mix hits them when it ends), so
+    /// this bomb is still there as the source of every hit.
     /// </summary>
     public IEnumerator Mixing(IChip secondChip, IChip clickChip, List<Slot> combineSlots)
     {
         int2 p = (clickChip ? clickChip : this).slot.position;
         int width = secondChip is GrayBomb ? 1 : 0;
         PlayDestroyCompleteEffect(slot);
-        yield return HitByDistance(Slot.allActive.Values.Where(s => System.Math.Abs(s.position.x - p.x) <= width || System.Math.Abs(s.position.y - p.y) <= width).ToList(), p);
+        yield return HitByDistance(Slot.allActive.Values.Where(s => System.Math.Abs(s.position.x - p.x) <= width || System.Math.Abs(s.position.y - p.y) <= width).Except(combineSlots).ToList(), p);
     }
 
     IEnumerator HitByDistance(List<Slot> targets, int2 centre)

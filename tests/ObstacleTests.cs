@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,11 +10,6 @@ using Xunit;
 
 public class ObstacleTests
 {
-    /// <summary>
-    /// The bombs' classes belong to the bombs issue; their prefabs come with it.
-    /// </summary>
-    static readonly string[] bombs = { "NodeGrayBomb", "HorVCrossGrayBomb", "CrossGrayBomb" };
-
     /// <summary>
     /// The level file tests/data/NAME.json as level NUMBER (a bundle of its own), started from the
     /// home screen, its target panel gone.
@@ -250,6 +246,44 @@ public class ObstacleTests
     }
 
     [Fact]
+    public void AnIronBoxAndARainbowSheepBreakOnlyFromBombs()
+    {
+        SessionInfo session = StartLevel("bombonly", 910);
+        RainbowSheep sheep = (RainbowSheep)At(3, 1).block;
+        Func<int, int> remaining = gid => session.GetGoals().Single(g => g.info.goalId == gid).GetRemaining();
+        Assert.IsType<CrossGrayBomb>(At(0, 0).chip);
+        Assert.Equal(3, sheep.layer);
+
+        // A group beside both takes nothing off them.
+        Layout((1, 2, ItemColor.Blue), (2, 2, ItemColor.Blue), (2, 1, ItemColor.Blue));
+        Tap(1, 2);
+        Assert.True(At(0, 2).block is IronBox);
+        Assert.Equal(3, sheep.layer);
+
+        // The level's cross bomb fires along row 0 and column 0: the box breaks, and the sheep, hit
+        // in two of its slots, loses one layer.
+        Tap(0, 0);
+        Assert.False(At(0, 2).block);
+        Assert.Equal(0, remaining(110));
+        Assert.Equal(2, sheep.layer);
+
+        // A group of seven beside the sheep leaves an area bomb and no layer; the bomb takes one.
+        Layout((0, 2, ItemColor.Red), (1, 2, ItemColor.Red), (2, 2, ItemColor.Red), (0, 1, ItemColor.Red), (1, 1, ItemColor.Red), (2, 1, ItemColor.Red), (2, 0, ItemColor.Red));
+        Tap(2, 1);
+        Assert.Equal(2, sheep.layer);
+        Slot bomb = ILiveContent.GetAll<GrayBomb>().Single().slot;
+        Tap(bomb.x, bomb.y);
+        Assert.Equal(1, sheep.layer);
+        Assert.Equal(1, remaining(109));
+
+        // The level's two rockets above it mix: the tapped one's row and column, and the sheep breaks.
+        Tap(4, 4);
+        Assert.False(At(3, 1).block);
+        Assert.Equal(0, remaining(109));
+        Assert.True(session.IsCompleteTarget());
+    }
+
+    [Fact]
     public void EveryShippedLevelBuildsItsBoardWithEveryGoalKind()
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", 2));
@@ -267,7 +301,7 @@ public class ObstacleTests
             foreach (SlotSettings settings in design.slots)
             {
                 List<string> names = ContentsOf(Slot.all[settings.position]).Select(c => c.name).ToList();
-                foreach (SlotContent info in settings.content.Where(c => !bombs.Contains(c.name)))
+                foreach (SlotContent info in settings.content)
                 {
                     Assert.True(names.Remove(info.name), "level " + n + " " + settings.position.x + "," + settings.position.y + ": no " + info.name);
                 }
