@@ -202,7 +202,7 @@ public class BoosterTests
     [Fact]
     public void EachInLevelBoosterClearsWhatItShouldAndItsCountDrops()
     {
-        SessionInfo session = StartLevelThree(5, 200, 201, 202, 203);
+        SessionInfo session = StartLevelThree(20, 200, 201, 202, 203);
         int moves = session.GetMovesCount();
         Assert.Contains(Bottom + "BoosterItem1/Count \"1\"", Engine.Show());
 
@@ -319,10 +319,10 @@ public class BoosterTests
     [Fact]
     public void ABoosterIsLockedBelowItsLevelFreeForAnAdAndTakenBackByASecondTap()
     {
-        SessionInfo session = StartLevelThree(2);
+        SessionInfo session = StartLevelThree(10);
         Assert.Contains(Bottom + "BoosterItem2/LockImage", Engine.Show());
         Assert.True(Engine.Click(Bottom + "BoosterItem2/LockImage"));
-        Assert.Contains("\"Lv.3\"", Engine.Show());
+        Assert.Contains("\"Lv.13\"", Engine.Show());
         Assert.False(Engine.Click(Bottom + "BoosterItem2/BoosterIcon"));
 
         // No stock: the buy panel, where an ad gives one.
