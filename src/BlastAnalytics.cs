@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
 using System;
-using Obdetec_Attack_Elements;
 
 public class BlastAnalytics
 {

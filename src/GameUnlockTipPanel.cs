@@ -73,7 +73,7 @@ public class GameUnlockTipPanel : PopBase {
         continueText.text = BaseManager<LanguageManager>.Instance.GetText(50001, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language);
         // Only these two unlock types set title, text and picture; any other value leaves the
         // previous content.
-        if (unlockType == TipUnlockType.TaskMapUnlock)
+        if (unlockType == TipUnlockType.TreasureMapUnlock)
         {
             titleText.text = BaseManager<LanguageManager>.Instance.GetText(140016, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language);
             // The same text 140017 is formatted with 12 for the map and 16 for the chest.

@@ -1,4 +1,3 @@
-using Facebook.Unity;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Networking;

@@ -5,8 +5,4 @@ public enum TipUnlockType
     /// </summary>
     TreasureMapUnlock = 0,
     CrystalChestUnlock = 1,
-    /// <summary>
-    /// The name GameUnlockTipPanel reads for the treasure map tip: the same value as TreasureMapUnlock.
-    /// </summary>
-    TaskMapUnlock = TreasureMapUnlock,
 }

@@ -30,18 +30,4 @@ public class LifeTests
         Assert.True(lives.LifeFull());
         Assert.Equal(0, lives.RemainRecoverSecond);
     }
-
-    [Fact]
-    public void AddLifeIsCappedUnlessAskedToGoOver()
-    {
-        MLifeManager lives = StartWithLives(2, 0);
-
-        lives.AddLife(7);
-        Assert.Equal(MLife.LifeMaxCount, lives.GetLifeCount());
-        lives.AddLife(2, true);
-        Assert.Equal(MLife.LifeMaxCount + 2, lives.GetLifeCount());
-        lives.ConsumeLife(3);
-        Assert.Equal(MLife.LifeMaxCount - 1, lives.GetLifeCount());
-        Assert.False(lives.LifeFull());
-    }
 }

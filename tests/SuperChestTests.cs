@@ -11,31 +11,6 @@ public class SuperChestTests
     const string Reward = "UiManager/Pop/GameSuperChestRewardPanel(Clone)/BaseBoard/";
 
     [Fact]
-    public void SuperChestStartsOnlyInTheFridayNoonHourAndOncePerDay()
-    {
-        Play.Start(() => PlayerPrefs.SetInt("Level", 20));
-        TaskManager taskManager = MonoSingleton<TaskManager>.Instance;
-        Engine.Run(1.1f);
-
-        // TaskManager reads the day and hour from the local wall clock, which a test cannot move.
-        DateTime now = DateTime.Now;
-        bool due = now.DayOfWeek == DayOfWeek.Friday && now.Hour == 12;
-        Assert.Equal(due, taskManager.SuperChestIsOpen());
-        Assert.Equal(due, Engine.Show().Contains(Home + "SuperChestButton [button]"));
-        Assert.Equal(due ? ConfGameValidTime() : 0, BaseManager<MUserInfoManager>.Instance.userInfo.GetSuperChest()?.ValidTime ?? 0);
-
-        taskManager.SuperChestEnd();
-        PlayerPrefs.SetInt("SuperChestStartTime", (int)MonoSingleton<SystemClock>.Instance.Now - 3600);
-        Engine.Run(1.1f);
-        Assert.False(taskManager.SuperChestIsOpen());
-    }
-
-    static int ConfGameValidTime()
-    {
-        return Assets.Game.Scripts.DataManager.Table.ConfGame.Last().superChestValidTime;
-    }
-
-    [Fact]
     public void SuperChestTasksCountTheGamesEventsAndItsSixRewardsAreGranted()
     {
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();

@@ -1,5 +1,4 @@
-// Stand-in for the ObdetecSDK analytics and ad-report SDK (global class, plus the namespace
-// Obdetec_Attack_Elements that BlastAnalytics imports): keeps the last events it was told, sends nothing.
+// Stand-in for the ObdetecSDK analytics and ad-report SDK: keeps the last events it was told, sends nothing.
 using System.Collections.Generic;
 
 public static class ObdetecSDK
@@ -63,12 +62,5 @@ public static class ObdetecSDK
     public static void OnInterstitialClose(string trigger)
     {
         Keep("OnInterstitialClose " + trigger);
-    }
-}
-
-namespace Obdetec_Attack_Elements
-{
-    internal static class NamespaceMarker
-    {
     }
 }

@@ -42,12 +42,6 @@ namespace UnityEngine
             set { localPosition = parentValue == null ? value : value - parentValue.position; }
         }
 
-        public Quaternion rotation
-        {
-            get { return localRotation; }
-            set { localRotation = value; }
-        }
-
         public Vector3 eulerAngles
         {
             get { return localEulerAngles; }

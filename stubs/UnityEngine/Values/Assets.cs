@@ -47,12 +47,10 @@ namespace UnityEngine
             name = source.name;
             shader = source.shader;
             color = source.color;
-            mainTexture = source.mainTexture;
         }
 
         public Shader shader { get; set; }
         public Color color { get; set; }
-        public Texture mainTexture { get; set; }
     }
 
     public class AudioClip : Object

@@ -7,13 +7,7 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        // Stand-in only: the last state played ("" before any).
-        public string playedState { get; private set; } = "";
-
-        public void Play(string stateName)
-        {
-            playedState = stateName;
-        }
+        public void Play(string stateName) { }
 
         // Nothing reads parameters back, so they are not kept.
         public void SetBool(string name, bool value) { }
@@ -23,13 +17,10 @@ namespace UnityEngine
     // Legacy animation: nothing plays, so isPlaying is false at once.
     public class Animation : Behaviour
     {
-        public string playedClip { get; private set; } = "";
-
         public bool isPlaying { get { return false; } }
 
         public bool Play(string animation)
         {
-            playedClip = animation;
             return true;
         }
     }
