@@ -40,10 +40,10 @@ public class CollectionGoal : ILevelGoal
     };
 
     public Target target = new Target();
-    int remaining;
+    protected int remaining;
 
     /// <summary>
-    /// The amount is in "color" for colour goals, "target" for ingredients, "count" otherwise.
+    /// The amount is in "color" for colour goals, "count" otherwise.
     /// </summary>
     public CollectionGoal(LevelGoalInfo info)
     {
@@ -65,7 +65,7 @@ public class CollectionGoal : ILevelGoal
         }
         else
         {
-            remaining = info.name == "IngredientsGoal" ? info["target"].Int : info["count"].Int;
+            remaining = info["count"].Int;
         }
         Project.onSlotContentPrepareToDestroy.AddListener(OnContentDestroy);
     }

@@ -33,7 +33,7 @@ public class ControlAssistant : MonoBehaviourAssistant<ControlAssistant>
             return;
         }
         SessionInfo session = SessionInfo.current;
-        if (session != null && session.rule.GetMode() == PlayingMode.Wait && GameTargetPanel.Over && session.mBooster.Count == 0)
+        if (session != null && session.rule.GetMode() == PlayingMode.Wait && session.mBooster.Count == 0)
         {
             SessionAssistant.main.Tap(slot);
             MonoSingleton<GuideManager>.Instance.ChectFightSlotClickGuide(slot);

@@ -40,7 +40,6 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
             slot.transform.SetParent(transform, false);
             slot.transform.localPosition = new Vector3((slot.x - (design.fieldSize.x - 1) / 2f) * offset, (slot.y - (design.fieldSize.y - 1) / 2f) * offset, 0);
             Slot.all[slot.position] = slot;
-            Slot.allActive[slot.position] = slot;
         }
         foreach (Slot slot in Slot.all.Values)
         {
@@ -57,7 +56,7 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
         }
         FieldArea.position = transform.position;
 
-        var later = new List<KeyValuePair<Slot, SlotContent>>();
+        var later = new List<System.Action>();
         foreach (SlotSettings settings in design.slots)
         {
             Slot slot = Slot.all[settings.position];
@@ -71,7 +70,7 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
                 }
                 else if (reference is ICage || reference is IChipModifier || reference is ISlotModifier)
                 {
-                    later.Add(new KeyValuePair<Slot, SlotContent>(slot, info));
+                    later.Add(() => Place(reference, slot, info));
                 }
                 else
                 {
@@ -86,17 +85,15 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
                 Add<SimpleChip>(slot);
             }
         }
-        foreach (KeyValuePair<Slot, SlotContent> pair in later)
-        {
-            Place(Content.GetPrefab(pair.Value.name).GetComponent<ISlotContent>(), pair.Key, pair.Value);
-        }
+        later.ForEach(place => place());
     }
 
     /// <summary>
     /// Puts a copy of the reference on the slot (a random slot with a SimpleChip when none is
-    /// given); a new chip takes the old chip's place. Null when there is no such slot.
+    /// given), painted in the colour when both have one; a new chip takes the old chip's place.
+    /// Null when there is no such slot.
     /// </summary>
-    public ISlotContent Add(ISlotContent reference, Slot slot = null)
+    public ISlotContent Add(ISlotContent reference, Slot slot = null, ItemColor color = ItemColor.Unknown)
     {
         if (slot == null)
         {
@@ -112,17 +109,17 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
             slot.DetachContent(old);
             old.Kill();
         }
-        return Place(reference, slot, null);
-    }
-
-    public T Add<T>(Slot slot, ItemColor color = ItemColor.Unknown) where T : ISlotContent
-    {
-        T content = (T)Add(Content.GetPrefab(typeof(T).Name).GetComponent<T>(), slot);
-        if (content != null && color.IsPhysicalColor() && content is IColored)
+        ISlotContent content = Place(reference, slot, null);
+        if (color.IsPhysicalColor() && content is IColored)
         {
             ISlotContent.Repaint(content, color);
         }
         return content;
+    }
+
+    public T Add<T>(Slot slot, ItemColor color = ItemColor.Unknown) where T : ISlotContent
+    {
+        return (T)Add(Content.GetPrefab(typeof(T).Name).GetComponent<T>(), slot, color);
     }
 
     public T Add<T>(int2 position, ItemColor color = ItemColor.Unknown) where T : ISlotContent
@@ -174,7 +171,7 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
 
     bool CanFall(Slot slot)
     {
-        return slot.chip && !slot.chip.destroying && !slot.chip.chipModifier && !slot.block && !slot.cage && !slot.isOccupied;
+        return slot.freeChip && !slot.isOccupied;
     }
 
     /// <summary>
@@ -193,7 +190,7 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
             {
                 continue;
             }
-            Slot target = slot.falling.Values.FirstOrDefault(t => t && t.isActiveSlot && CanHoldNewChip(t));
+            Slot target = slot.falling.Values.FirstOrDefault(t => t && CanHoldNewChip(t));
             if (target == null)
             {
                 continue;
@@ -230,7 +227,7 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
         foreach (Slot slot in Slot.allActive.Values.ToList())
         {
             IChip chip = slot.chip;
-            if ((chip is IngredientChip || chip is RainbowHorseChip) && CanFall(slot) && slot.GetCurrentContent() == chip
+            if ((chip is IngredientChip || chip is RainbowHorseChip) && CanFall(slot)
                 && (!slot.nearSlot.ContainsKey(Side.Bottom) || slot.GetModifier(m => m is IngredientHolder)))
             {
                 slot.HitAndScore(HitReason.Unknown);
@@ -255,6 +252,5 @@ public class FieldAssistant : MonoBehaviourAssistant<FieldAssistant>
                 ISlotContent.Repaint(chips[i], colors[i]);
             }
         }
-        Slot.dirty = false;
     }
 }

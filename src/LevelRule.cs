@@ -71,8 +71,7 @@ public class LevelRule
 
     static bool Matchable(Slot slot, ItemColor color)
     {
-        return slot.isActiveSlot && slot.chip && slot.GetCurrentContent() == slot.chip && !slot.chip.destroying
-            && !(slot.chip is IBomb) && color.IsPhysicalColor() && slot.color == color;
+        return slot.isActiveSlot && slot.freeChip && !(slot.chip is IBomb) && color.IsPhysicalColor() && slot.color == color;
     }
 
     /// <summary>
@@ -90,8 +89,8 @@ public class LevelRule
     /// </summary>
     public IChip GetMixPartner(Slot slot)
     {
-        return Utils.straightSides.Where(slot.nearSlot.ContainsKey).Select(side => slot.nearSlot[side].chip)
-            .Where(c => c is IBomb && c is IMixable && !c.destroying && c.slot.GetCurrentContent() == c)
+        return Utils.straightSides.Where(slot.nearSlot.ContainsKey).Select(side => slot.nearSlot[side].freeChip)
+            .Where(c => c is IBomb && c is IMixable)
             .OrderByDescending(c => ((IMixable)c).GetMixingLogicPriority()).FirstOrDefault();
     }
 

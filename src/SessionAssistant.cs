@@ -20,7 +20,6 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     const float bonusStepTime = 0.1f;
 
     int retryCount;
-    bool boosterRunning;
     bool winRunning;
 
     /// <summary>
@@ -54,7 +53,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     void Update()
     {
         SessionInfo session = SessionInfo.current;
-        if (session != null && !boosterRunning && session.mBooster.Count > 0 && session.rule.GetMode() == PlayingMode.Wait)
+        if (session != null && !BoosterRunning() && session.mBooster.Count > 0 && session.rule.GetMode() == PlayingMode.Wait)
         {
             session.rule.SetMode(PlayingMode.Playing);
             StartCoroutine(BoosterMove(session.mBooster[0]));
@@ -73,7 +72,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     public void Tap(Slot slot)
     {
         LevelRule rule = SessionInfo.current.rule;
-        if (slot.chip is IBomb && slot.GetCurrentContent() == slot.chip && !slot.chip.destroying)
+        if (slot.freeChip is IBomb)
         {
             StartCoroutine(BombMove(slot.chip));
             return;
@@ -91,11 +90,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
             StartCoroutine(MatchMove(group));
             if (bomb)
             {
-                ISlotContent made = FieldAssistant.main.Add(bomb, slot);
-                if (made is IColored)
-                {
-                    ISlotContent.Repaint(made, color);
-                }
+                FieldAssistant.main.Add(bomb, slot, color);
             }
         }
     }
@@ -105,9 +100,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     /// </summary>
     IEnumerator BombMove(IChip bomb)
     {
-        SessionInfo.current.rule.SetMode(PlayingMode.Playing);
-        SessionInfo.current.BurnMove();
-        Slime.crushed = Ice.crushed = false;
+        BeginMove();
         IChip partner = SessionInfo.current.rule.GetMixPartner(bomb.slot);
         if (partner)
         {
@@ -117,9 +110,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         {
             ((IBomb)bomb).Explode();
         }
-        yield return StartCoroutine(Settle());
-        yield return StartCoroutine(Reactions());
-        yield return StartCoroutine(AfterMove());
+        yield return StartCoroutine(EndMove());
     }
 
     /// <summary>
@@ -146,13 +137,29 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
 
     IEnumerator MatchMove(List<Slot> group)
     {
-        SessionInfo.current.rule.SetMode(PlayingMode.Playing);
-        SessionInfo.current.BurnMove();
-        Slime.crushed = Ice.crushed = false;
+        BeginMove();
         foreach (Slot slot in group)
         {
             slot.HitAndScore(HitReason.Matching);
         }
+        yield return StartCoroutine(EndMove());
+    }
+
+    /// <summary>
+    /// A move takes one from the count; no slime or ice is crushed in it yet.
+    /// </summary>
+    void BeginMove()
+    {
+        SessionInfo.current.rule.SetMode(PlayingMode.Playing);
+        SessionInfo.current.BurnMove();
+        Slime.crushed = Ice.crushed = false;
+    }
+
+    /// <summary>
+    /// The board settles, the move's reactions run, then the end check.
+    /// </summary>
+    IEnumerator EndMove()
+    {
         yield return StartCoroutine(Settle());
         yield return StartCoroutine(Reactions());
         yield return StartCoroutine(AfterMove());
@@ -218,12 +225,19 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
 
     IEnumerator RunBoosterLogic(IBooster prefab)
     {
-        boosterRunning = true;
         IBooster booster = Content.Emit(prefab);
+        booster.Initialize();
         BoosterAssistant.main.Begin(booster);
         yield return StartCoroutine(booster.Logic());
-        Destroy(booster.gameObject);
-        boosterRunning = false;
+        booster.Kill();
+    }
+
+    /// <summary>
+    /// A booster's logic is running (several may, from the start or the ad).
+    /// </summary>
+    static bool BoosterRunning()
+    {
+        return ILiveContent.GetAll<IBooster>().Count > 0;
     }
 
     /// <summary>
@@ -237,7 +251,7 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
             {
                 yield return new WaitForSeconds(FieldAssistant.fallTime);
             }
-            else if (FieldAssistant.main.CollectIngredients() || ILiveContent.GetAll<ISlotContent>(c => c.destroying).Count > 0 || boosterRunning)
+            else if (FieldAssistant.main.CollectIngredients() || ILiveContent.GetAll<ISlotContent>(c => c.destroying).Count > 0 || BoosterRunning())
             {
                 yield return null;
             }

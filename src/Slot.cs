@@ -10,9 +10,18 @@ using UnityEngine;
 public class Slot : MonoBehaviour
 {
     public static Dictionary<int2, Slot> all = new Dictionary<int2, Slot>();
-    public static Dictionary<int2, Slot> allActive = new Dictionary<int2, Slot>();
+
     /// <summary>
-    /// The board changed outside a move and needs a new check for a possible match.
+    /// Every slot is active (nothing turns one off), so this is all.
+    /// </summary>
+    public static Dictionary<int2, Slot> allActive
+    {
+        get { return all; }
+    }
+
+    /// <summary>
+    /// The board changed outside a move (set by ChangeColorReaction); nothing reads it, as
+    /// ShuffleIfStuck checks for a possible match after every move.
     /// </summary>
     public static bool dirty;
     /// <summary>
@@ -58,9 +67,7 @@ public class Slot : MonoBehaviour
     public static void Clear()
     {
         all.Clear();
-        allActive.Clear();
         occupied.Clear();
-        dirty = false;
     }
 
     public static void occupy(List<Slot> slots)
@@ -118,6 +125,14 @@ public class Slot : MonoBehaviour
             return chip.chipModifier;
         }
         return chip ? chip : null;
+    }
+
+    /// <summary>
+    /// The chip when a hit or a tap reaches it and it is not being destroyed, else null.
+    /// </summary>
+    public IChip freeChip
+    {
+        get { return chip && !chip.destroying && GetCurrentContent() == chip ? chip : null; }
     }
 
     /// <summary>
