@@ -71,7 +71,7 @@ public class Sandwich : IBlock, ILayered, IDestroyable, INeedToBeSetup
 
     public void OnSetupByContentInfo(Slot slot, SlotContent info)
     {
-        layer = System.Math.Max(1, info["layer"].Int);
+        layer = info["layer"].Int;
         OnSetup(slot);
     }
 

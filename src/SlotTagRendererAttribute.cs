@@ -7,16 +7,7 @@ using System;
 [AttributeUsage(AttributeTargets.Class)]
 public class SlotTagRendererAttribute : Attribute
 {
-    public readonly char tag;
-    public readonly ConsoleColor foreground;
-    public readonly ConsoleColor background;
-    public readonly int priority;
-
     public SlotTagRendererAttribute(char tag, ConsoleColor foreground, ConsoleColor background, int priority)
     {
-        this.tag = tag;
-        this.foreground = foreground;
-        this.background = background;
-        this.priority = priority;
     }
 }
