@@ -61,10 +61,6 @@ public abstract class NodeBomb : IChip, IBomb, IMixable, IDestroyable
     /// </summary>
     public void EmitBomb(Slot target, IChip bombReference, ItemColor color)
     {
-        ISlotContent bomb = FieldAssistant.main.Add(bombReference, target);
-        if (bomb is IColored && ItemColorUtils.IsPhysicalColor(color))
-        {
-            ISlotContent.Repaint(bomb, color);
-        }
+        FieldAssistant.main.Add(bombReference, target, color);
     }
 }
