@@ -4,17 +4,5 @@
 /// </summary>
 public class HttpRequestTool
 {
-    public static readonly string EncryptKey = @"YOUR_HTTP_ENCRYPT_KEY";
-    private static byte[] _EncryptKeyBytes = null;
-    public static byte[] EncryptKeyBytes
-    {
-        get
-        {
-            if (_EncryptKeyBytes == null)
-            {
-                _EncryptKeyBytes = System.Text.Encoding.UTF8.GetBytes(HttpRequestTool.EncryptKey);
-            }
-            return _EncryptKeyBytes;
-        }
-    }
+    public static readonly byte[] EncryptKeyBytes = System.Text.Encoding.UTF8.GetBytes(@"YOUR_HTTP_ENCRYPT_KEY");
 }

@@ -16,6 +16,12 @@ namespace DG.Tweening
             return a + (b - a) * t;
         }
 
+        // The vector with its x (axis 0) or y (axis 1) set to value.
+        private static Vector3 With(Vector3 v, int axis, float value)
+        {
+            return axis == 0 ? new Vector3(value, v.y, v.z) : new Vector3(v.x, value, v.z);
+        }
+
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             return new TweenerCore<Vector3>(() => target.position, v => target.position = v, endValue, duration, Lerp, target);
@@ -28,12 +34,7 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return new TweenerCore<float>(() => target.localPosition.y, v =>
-            {
-                Vector3 p = target.localPosition;
-                p.y = v;
-                target.localPosition = p;
-            }, endValue, duration, LerpFloat, target);
+            return new TweenerCore<float>(() => target.localPosition.y, v => target.localPosition = With(target.localPosition, 1, v), endValue, duration, LerpFloat, target);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -48,22 +49,12 @@ namespace DG.Tweening
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
-            return new TweenerCore<float>(() => target.localScale.x, v =>
-            {
-                Vector3 s = target.localScale;
-                s.x = v;
-                target.localScale = s;
-            }, endValue, duration, LerpFloat, target);
+            return new TweenerCore<float>(() => target.localScale.x, v => target.localScale = With(target.localScale, 0, v), endValue, duration, LerpFloat, target);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return new TweenerCore<float>(() => target.localScale.y, v =>
-            {
-                Vector3 s = target.localScale;
-                s.y = v;
-                target.localScale = s;
-            }, endValue, duration, LerpFloat, target);
+            return new TweenerCore<float>(() => target.localScale.y, v => target.localScale = With(target.localScale, 1, v), endValue, duration, LerpFloat, target);
         }
 
         // Fast takes the shorter way round on each axis and ends exactly on endValue.
