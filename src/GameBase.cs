@@ -54,7 +54,6 @@ public class GameBase : MonoSingleton<GameBase>
         Kill(MonoSingleton<UiManager>.Instance);
         Kill(MonoSingleton<ServerDataManager>.Instance);
         Kill(MonoSingleton<HttpRequestTool2>.Instance);
-        Kill(MonoSingleton<SocketIO.SocketIOComponent>.Instance);
         Kill(MonoSingleton<SystemClock>.Instance);
         Kill(MonoSingleton<DebugConfig>.Instance);
         Kill(MonoSingleton<EventManager>.Instance);
