@@ -31,7 +31,6 @@ namespace DG.Tweening
 
         internal float duration;
         internal int loops = 1;
-        internal bool autoKill = true;
         internal bool active = true;
         internal bool playing = true;
         internal bool complete;
@@ -39,23 +38,9 @@ namespace DG.Tweening
         private float elapsed;
         private int completedLoops;
 
-        // Stops the tween where it is; with complete true it first jumps to the end and fires onComplete.
-        public void Kill(bool complete = false)
+        // Stops the tween where it is.
+        public void Kill()
         {
-            if (!active)
-            {
-                return;
-            }
-            if (complete && !this.complete)
-            {
-                elapsed = duration;
-                if (!Apply(duration))
-                {
-                    active = false;
-                    return;
-                }
-                Finish();
-            }
             active = false;
             playing = false;
         }
@@ -114,10 +99,7 @@ namespace DG.Tweening
         {
             complete = true;
             playing = false;
-            if (autoKill)
-            {
-                active = false;
-            }
+            active = false;
             if (onComplete != null)
             {
                 onComplete();

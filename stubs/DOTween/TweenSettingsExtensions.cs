@@ -16,9 +16,9 @@ namespace DG.Tweening
             return t;
         }
 
+        // Every tween is killed on completion; the game only ever asks for that.
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
         {
-            t.autoKill = autoKillOnCompletion;
             return t;
         }
 
