@@ -3,26 +3,11 @@ using System.Linq;
 using Solsalor.GameCore;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class BoosterTests
 {
-    const string Pop = "UiManager/Pop/";
     const string Bottom = "LevelMenuCanvas/LevelBottom/";
-
-    /// <summary>
-    /// Level 1 from the Start scene, waiting for a move, with no group of two anywhere.
-    /// </summary>
-    static SessionInfo StartLevelOne()
-    {
-        Play.Start();
-        Engine.Run(4f);
-        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
-        foreach (Slot slot in Slot.all.Values)
-        {
-            Paint(slot.x, slot.y, (slot.x + slot.y) % 2 == 0 ? ItemColor.Green : ItemColor.Yellow);
-        }
-        return SessionInfo.current;
-    }
 
     /// <summary>
     /// A profile at that level (all boosters below it unlocked) with the goods given, playing level
@@ -35,21 +20,7 @@ public class BoosterTests
         {
             BaseManager<MUserInfoManager>.Instance.AddGoods(id, 1);
         }
-        BaseManager<LevelsManager>.Instance.loadLevel(3);
-        BaseManager<LevelsManager>.Instance.StartLevel(3);
-        Engine.Run(5f);
-        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
-        return SessionInfo.current;
-    }
-
-    static Slot At(int x, int y)
-    {
-        return Slot.all[new int2(x, y)];
-    }
-
-    static void Paint(int x, int y, ItemColor color)
-    {
-        ISlotContent.Repaint(At(x, y).chip, color);
+        return StartLevel(3);
     }
 
     static IChip Put(string prefab, int x, int y)
@@ -65,24 +36,28 @@ public class BoosterTests
         return Slot.all.Values.Where(filter).ToDictionary(s => s, s => s.chip);
     }
 
-    /// <summary>
-    /// Taps the slot and lets the board settle.
-    /// </summary>
-    static void Tap(int x, int y, float seconds = 3f)
-    {
-        Assert.True(Engine.Click("Field/Slot_" + x + "_" + y));
-        Engine.Run(seconds);
-    }
-
     static void AssertCleared(Dictionary<Slot, IChip> before, bool cleared)
     {
         Assert.All(before.Values, chip => Assert.Equal(cleared, !chip));
+    }
+
+    /// <summary>
+    /// Taps the slot: the chips in the slots that pass the filter are gone, all the others stay.
+    /// </summary>
+    static void TapClears(int x, int y, System.Func<Slot, bool> hit, float seconds = 3f)
+    {
+        var cleared = Chips(hit);
+        var kept = Chips(s => !hit(s));
+        Tap(x, y, seconds);
+        AssertCleared(cleared, true);
+        AssertCleared(kept, false);
     }
 
     [Fact]
     public void BigGroupsMakeBombsAndATappedBombClearsItsCells()
     {
         SessionInfo session = StartLevelOne();
+        PaintNoGroups();
         for (int x = 0; x < 5; x++)
         {
             Paint(x, 0, ItemColor.Red);
@@ -93,17 +68,14 @@ public class BoosterTests
         Assert.NotNull(rocket);
         Assert.Contains("Field/Slot_2_0/HorVCrossGrayBomb", Engine.Show());
 
-        var line = Chips(s => s != At(2, 0) && (rocket.left ? s.y == 0 : s.x == 2));
-        var rest = Chips(s => s != At(2, 0) && (rocket.left ? s.y != 0 : s.x != 2));
-        Tap(2, 0);
+        TapClears(2, 0, s => rocket.left ? s.y == 0 : s.x == 2);
         Assert.Equal(18, session.GetMovesCount());
         Assert.False(At(2, 0).chip is IBomb);
-        AssertCleared(line, true);
-        AssertCleared(rest, false);
         Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
 
         // Seven chips make an area bomb, nine a colour bomb of their colour (which no group takes in).
         session = StartLevelOne();
+        PaintNoGroups();
         for (int x = 0; x < 7; x++)
         {
             Paint(x, 6, ItemColor.Blue);
@@ -149,6 +121,7 @@ public class BoosterTests
     {
         // Two colour bombs: the whole board.
         SessionInfo session = StartLevelOne();
+        PaintNoGroups();
         Put("NodeGrayBomb", 3, 3);
         Put("ColoredNodeBomb", 3, 4);
         var board = Chips(s => true);
@@ -159,35 +132,27 @@ public class BoosterTests
 
         // Two area bombs: the slots up to three away from the tapped one.
         StartLevelOne();
+        PaintNoGroups();
         Put("GrayBomb", 0, 0);
         Put("GrayBomb", 1, 0);
-        var near = Chips(s => s.position.EightSideDistanceTo(new int2(0, 0)) <= 3);
-        var far = Chips(s => s.position.EightSideDistanceTo(new int2(0, 0)) > 3);
-        Tap(0, 0);
-        AssertCleared(near, true);
-        AssertCleared(far, false);
+        TapClears(0, 0, s => s.position.EightSideDistanceTo(new int2(0, 0)) <= 3);
 
         // Two rockets: the tapped slot's row and column; a rocket and an area bomb: three rows and columns.
         StartLevelOne();
+        PaintNoGroups();
         Put("HorVCrossGrayBomb", 3, 3);
         Put("HorVCrossGrayBomb", 3, 4);
-        var cross = Chips(s => s.x == 3 || s.y == 3);
-        var rest = Chips(s => s.x != 3 && s.y != 3);
-        Tap(3, 3);
-        AssertCleared(cross, true);
-        AssertCleared(rest, false);
+        TapClears(3, 3, s => s.x == 3 || s.y == 3);
 
         StartLevelOne();
+        PaintNoGroups();
         Put("HorVCrossGrayBomb", 0, 0);
         Put("GrayBomb", 0, 1);
-        var wide = Chips(s => s.x <= 1 || s.y <= 2);
-        rest = Chips(s => s.x > 1 && s.y > 2);
-        Tap(0, 1);
-        AssertCleared(wide, true);
-        AssertCleared(rest, false);
+        TapClears(0, 1, s => s.x <= 1 || s.y <= 2);
 
         // A colour bomb and a rocket: each chip of the colour turns into a rocket, which goes off.
         StartLevelOne();
+        PaintNoGroups();
         NodeGrayBomb disco = (NodeGrayBomb)Put("NodeGrayBomb", 3, 3);
         Put("HorVCrossGrayBomb", 4, 3);
         Paint(0, 0, disco.color);
@@ -207,16 +172,11 @@ public class BoosterTests
         Assert.Contains(Bottom + "BoosterItem1/Count \"1\"", Engine.Show());
 
         // The hammer (200): the one slot picked.
-        Assert.True(Engine.Click(Bottom + "BoosterItem1/BoosterIcon"));
-        Engine.Run(0.5f);
+        Tap(Bottom + "BoosterItem1/BoosterIcon", 0.5f);
         string screen = Engine.Show();
         Assert.Contains("LevelMenuCanvas/BoosterTip/infoBg/title \"Hammer\"", screen);
         Assert.Contains("Field/Slot_2_2/Highlight", screen);
-        var one = Chips(s => s.x == 2 && s.y == 2);
-        var others = Chips(s => s.x != 2 || s.y != 2);
-        Tap(2, 2, 4f);
-        AssertCleared(one, true);
-        AssertCleared(others, false);
+        TapClears(2, 2, s => s.x == 2 && s.y == 2, 4f);
         Assert.Equal(0, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(200));
         screen = Engine.Show();
         Assert.Contains(Bottom + "BoosterItem1/Count \"+\"", screen);
@@ -224,22 +184,15 @@ public class BoosterTests
         Assert.DoesNotContain("BoosterTip/infoBg", screen);
 
         // The glove (201): the row; the big rocket (202): the column.
-        Assert.True(Engine.Click(Bottom + "BoosterItem2/BoosterIcon"));
-        Engine.Run(0.5f);
+        Tap(Bottom + "BoosterItem2/BoosterIcon", 0.5f);
         var row = Chips(s => s.y == 4);
         Tap(1, 4, 4f);
         AssertCleared(row, true);
-        Assert.True(Engine.Click(Bottom + "BoosterItem3/BoosterIcon"));
-        Engine.Run(0.5f);
-        var column = Chips(s => s.x == 5);
-        others = Chips(s => s.x != 5);
-        Tap(5, 0, 4f);
-        AssertCleared(column, true);
-        AssertCleared(others, false);
+        Tap(Bottom + "BoosterItem3/BoosterIcon", 0.5f);
+        TapClears(5, 0, s => s.x == 5, 4f);
 
         // The mega bomb (203) lands on the board at once.
-        Assert.True(Engine.Click(Bottom + "BoosterItem4/BoosterIcon"));
-        Engine.Run(2f);
+        Tap(Bottom + "BoosterItem4/BoosterIcon", 2f);
         GrayBomb mega = Assert.Single(ILiveContent.GetAll<GrayBomb>());
         Assert.Equal(2, mega.radius);
         Assert.Contains(Bottom + "BoosterItem4/Count \"+\"", Engine.Show());
@@ -254,10 +207,9 @@ public class BoosterTests
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", 3));
         BaseManager<MUserInfoManager>.Instance.AddGoods(100, 1);
-        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
-        Assert.True(Engine.Click(Pop + "GameStartPanel(Clone)/ItemContainer/FrontBoosterItem(Clone)/Button"));
-        Assert.True(Engine.Click(Pop + "GameStartPanel(Clone)/PlayButton/GreenImage"));
-        Engine.Run(6f);
+        Assert.True(Engine.Click(Home + "EnterGame/StartButton"));
+        Assert.True(Engine.Click(Popups + "GameStartPanel(Clone)/ItemContainer/FrontBoosterItem(Clone)/Button"));
+        Tap(Popups + "GameStartPanel(Clone)/PlayButton/GreenImage", 6f);
 
         Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
         HorVCrossGrayBomb rocket = Assert.Single(ILiveContent.GetAll<HorVCrossGrayBomb>());
@@ -270,6 +222,7 @@ public class BoosterTests
     public void OutOfMovesFiveMoreMovesForCoinsThenARocketWithThem()
     {
         SessionInfo session = StartLevelOne();
+        PaintNoGroups();
         BaseManager<MUserInfoManager>.Instance.AddCoin(2000);
         for (int i = 0; i < 2; i++)
         {
@@ -281,8 +234,7 @@ public class BoosterTests
                 Tap(slot.x, slot.y, 1f);
             }
             Assert.Equal(0, session.GetMovesCount());
-            Assert.True(Engine.Click(Pop + "GameFailPanel(Clone)/BuyItemButton/GreenImage"));
-            Engine.Run(3f);
+            Tap(Popups + "GameFailPanel(Clone)/BuyItemButton/GreenImage", 3f);
             Assert.Equal(5, session.GetMovesCount());
             Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
             Assert.Contains("moveCount \"5\"", Engine.Show());
@@ -294,11 +246,11 @@ public class BoosterTests
     [Fact]
     public void ABoosterIsBoughtForItsPriceInCoinsButNotWithTooFewCoins()
     {
-        const string Items = Pop + "GameStartPanel(Clone)/ItemContainer/";
-        const string Buy = Pop + "GameBuyItemPanel(Clone)/";
+        const string Items = Popups + "GameStartPanel(Clone)/ItemContainer/";
+        const string Buy = Popups + "GameBuyItemPanel(Clone)/";
         Play.Start(() => PlayerPrefs.SetInt("Level", 3));
         MUserInfoManager user = BaseManager<MUserInfoManager>.Instance;
-        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
+        Assert.True(Engine.Click(Home + "EnterGame/StartButton"));
 
         Assert.True(Engine.Click(Items + "FrontBoosterItem(Clone)#2/Button"));
         string screen = Engine.Show();
@@ -327,17 +279,15 @@ public class BoosterTests
 
         // No stock: the buy panel, where an ad gives one.
         Assert.True(Engine.Click(Bottom + "BoosterItem1/BoosterIcon"));
-        Assert.Contains(Pop + "GameBuyItemPanel(Clone)/BaseBoard/ItemNameText \"Hammer\"", Engine.Show());
-        Assert.True(Engine.Click(Pop + "GameBuyItemPanel(Clone)/FreeBoosterButton/BlueImage"));
+        Assert.Contains(Popups + "GameBuyItemPanel(Clone)/BaseBoard/ItemNameText \"Hammer\"", Engine.Show());
+        Assert.True(Engine.Click(Popups + "GameBuyItemPanel(Clone)/FreeBoosterButton/BlueImage"));
         Assert.Equal(1, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(200));
         Assert.Contains(Bottom + "BoosterItem1/Count \"1\"", Engine.Show());
         Assert.Empty(session.mBooster);
 
-        Assert.True(Engine.Click(Bottom + "BoosterItem1/BoosterIcon"));
-        Engine.Run(0.5f);
+        Tap(Bottom + "BoosterItem1/BoosterIcon", 0.5f);
         Assert.Equal(0, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(200));
-        Assert.True(Engine.Click("LevelMenuCanvas/BoosterTip/BoosterItem1/BoosterIcon"));
-        Engine.Run(1f);
+        Tap("LevelMenuCanvas/BoosterTip/BoosterItem1/BoosterIcon");
         Assert.Equal(1, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(200));
         Assert.Empty(session.mBooster);
         Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
@@ -353,17 +303,13 @@ public class BoosterTests
         BaseManager<LevelsManager>.Instance.loadLevel(3);
         BaseManager<LevelsManager>.Instance.StartLevel(3);
         Engine.Run(1f);
-        Assert.True(Engine.Click(Pop + "GameTargetPanel(Clone)/First/ADButton"));
-        Assert.True(Engine.Click(Pop + "GameTargetPanel(Clone)/Second/ContinueButton/GreenImage"));
-        Engine.Run(2f);
+        Assert.True(Engine.Click(Popups + "GameTargetPanel(Clone)/First/ADButton"));
+        Tap(Popups + "GameTargetPanel(Clone)/Second/ContinueButton/GreenImage", 2f);
         SessionInfo session = SessionInfo.current;
         Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
         Assert.Equal(session.design.originMovesCount + 3, session.GetMovesCount());
 
-        foreach (Slot slot in Slot.all.Values)
-        {
-            Paint(slot.x, slot.y, (slot.x + slot.y) % 2 == 0 ? ItemColor.Green : ItemColor.Yellow);
-        }
+        PaintNoGroups();
         while (session.GetMovesCount() > 5)
         {
             Assert.DoesNotContain(Bottom + "ADButton", Engine.Show());
@@ -373,8 +319,7 @@ public class BoosterTests
         }
         Assert.Contains(Bottom + "ADButton/Text \"Free\"", Engine.Show());
         Assert.Empty(ILiveContent.GetAll<IChip>(c => c is IBomb));
-        Assert.True(Engine.Click(Bottom + "ADButton"));
-        Engine.Run(3f);
+        Tap(Bottom + "ADButton", 3f);
         Assert.InRange(ILiveContent.GetAll<IChip>(c => c is IBomb).Count, 1, 2);
         Assert.DoesNotContain(Bottom + "ADButton", Engine.Show());
         Assert.Equal(5, session.GetMovesCount());

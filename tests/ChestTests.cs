@@ -2,22 +2,16 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class ChestTests
 {
-    const string Home = "HomeScene/MainPanel/ContentInterface/HomePageInterface/";
-    const string Chests = "UiManager/Pop/GameChestPanel(Clone)/BaseBoard/Container/";
-    const string Cards = "UiManager/Pop/GameRewardCardPanel(Clone)/BaseBoard/";
+    const string Chests = Popups + "GameChestPanel(Clone)/BaseBoard/Container/";
+    const string Cards = Popups + "GameRewardCardPanel(Clone)/BaseBoard/";
 
     static MUserInfoManager StartWithCrystals(int crystals)
     {
-        Play.Start(() =>
-        {
-            PlayerPrefs.SetInt("Level", 20);
-            PlayerPrefs.SetInt("crystal", crystals);
-        });
-        Assert.True(Engine.Click(Home + "ChestButton"));
-        return BaseManager<MUserInfoManager>.Instance;
+        return OpenHome("ChestButton", () => PlayerPrefs.SetInt("crystal", crystals));
     }
 
     [Fact]
@@ -32,8 +26,7 @@ public class ChestTests
         Engine.Run(2f);
         for (int i = 1; i <= 5; i++)
         {
-            Assert.True(Engine.Click(Cards + "Container" + i + "/CardItem(Clone)/Button"));
-            Engine.Run(0.8f);
+            Tap(Cards + "Container" + i + "/CardItem(Clone)/Button", 0.8f);
         }
         Engine.Run(2f);
         List<KeyValuePair<int, int>> picked = ChestRandomReward.Instance.FinalRewardList.ToList();
@@ -62,8 +55,8 @@ public class ChestTests
         Assert.Contains("ChestItem(Clone)#2/OpenButton/GreenImage/Price/PriceText \"25\"", screen);
 
         Assert.True(Engine.Click(Chests + "ChestItem(Clone)#2/OpenButton/GreenImage"));
-        Assert.Contains("UiManager/Pop/GameTaskPanel(Clone)", Engine.Show());
-        Assert.True(Engine.Click("UiManager/Pop/GameTaskPanel(Clone)/BaseBoard/CloseButton"));
+        Assert.Contains(Popups + "GameTaskPanel(Clone)", Engine.Show());
+        Assert.True(Engine.Click(Popups + "GameTaskPanel(Clone)/BaseBoard/CloseButton"));
 
         List<MTreasureChestInfo> chests = user.userInfo.GetChestInfo();
         chests[1].StartTime -= chests[1].OpenChestRemainTime + 1;

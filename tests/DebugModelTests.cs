@@ -2,25 +2,13 @@ using System.Collections.Generic;
 using LoveGame;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// DebugModel's commands: nothing in the game shows the menu, so the test is its caller.
 /// </summary>
 public class DebugModelTests
 {
-    const string Pop = "UiManager/Pop/";
-
-    static void Tap(string path)
-    {
-        Assert.True(Engine.Click(path), "nothing to tap at " + path);
-        Engine.Run(1f);
-    }
-
-    static MUserInfo User
-    {
-        get { return BaseManager<MUserInfoManager>.Instance.userInfo; }
-    }
-
     [Fact]
     public void EachCommandReachesTheSavedProfileOrTheLevel()
     {
@@ -54,8 +42,8 @@ public class DebugModelTests
         Assert.Equal(MLife.LifeMaxCount, PlayerPrefs.GetInt("LifeCountKey"));
 
         // In a level: five moves burnt, then the quick pass runs the bonus and the win.
-        Tap("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton");
-        Tap(Pop + "GameStartPanel(Clone)/PlayButton/GreenImage");
+        Tap(Home + "EnterGame/StartButton");
+        Tap(Popups + "GameStartPanel(Clone)/PlayButton/GreenImage");
         Engine.Run(4f);
         int moves = SessionInfo.current.GetMovesCount();
         cfg[6].ClickCallBack("", "");

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GuideTests
 {
@@ -20,8 +21,7 @@ public class GuideTests
     static Slot TapGroup()
     {
         Slot slot = Slot.allActive.Values.First(s => SessionInfo.current.rule.FindGroup(s).Count >= 2);
-        Assert.True(Engine.Click("Field/" + slot.name));
-        Engine.Run(1f);
+        Tap("Field/" + slot.name);
         return slot;
     }
 
@@ -33,8 +33,7 @@ public class GuideTests
     [Fact]
     public void LevelOneGuideShowsOnANewProfileGoesStepByStepAndDoesNotComeBack()
     {
-        Play.Start();
-        Engine.Run(4f);
+        StartLevelOne();
         Assert.Contains(Canvas + "GuideInGame1_0(Clone)/Des \"Tap two or more touching chips of the same colour to blast them!\"", Engine.Show());
 
         Slot tapped = TapGroup();
@@ -42,8 +41,7 @@ public class GuideTests
         string screen = Engine.Show();
         Assert.Contains(Canvas + "GuideInGame1_1(Clone)/Des \"Collect the goal chips before you run out of moves.\"", screen);
         Assert.Single(Regex.Matches(screen, "GuideInGame1_1.*/Des"));
-        Assert.True(Engine.Click(Canvas + "GuideInGame1_1(Clone)/Continue"));
-        Engine.Run(1f);
+        Tap(Canvas + "GuideInGame1_1(Clone)/Continue");
         Assert.Equal(0, GuidesShown());
         TapGroup();
         Assert.Equal(0, GuidesShown());
@@ -62,8 +60,7 @@ public class GuideTests
 
         string screen = HomeAfterWin();
         Assert.Contains(Canvas + "GuideInHome12_0(Clone)/Des \"The treasure map is open! Tap it to dig.\"", screen);
-        Assert.True(Engine.Click(Canvas + "GuideInHome12_0(Clone)/Continue"));
-        Engine.Run(1f);
+        Tap(Canvas + "GuideInHome12_0(Clone)/Continue");
         Assert.Equal(0, GuidesShown());
 
         Assert.DoesNotContain("GuideInHome12_0", HomeAfterWin());
@@ -77,10 +74,7 @@ public class GuideTests
         Engine.Run(1f);
         Assert.DoesNotContain("GuideInHome12_0", HomeAfterWin());
 
-        BaseManager<LevelsManager>.Instance.loadLevel(1);
-        BaseManager<LevelsManager>.Instance.StartLevel(1);
-        Engine.Run(5f);
-        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
+        StartLevel(1);
         Assert.Equal(0, GuidesShown());
         TapGroup();
         Assert.Equal(0, GuidesShown());
@@ -91,19 +85,16 @@ public class GuideTests
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", 10));
         BaseManager<MUserInfoManager>.Instance.AddGoods(200, 1);
-        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
-        Assert.True(Engine.Click("UiManager/Pop/GameStartPanel(Clone)/PlayButton/GreenImage"));
-        Engine.Run(5f);
+        Assert.True(Engine.Click(Home + "EnterGame/StartButton"));
+        Tap(Popups + "GameStartPanel(Clone)/PlayButton/GreenImage", 5f);
         Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
         Assert.Contains(Canvas + "GuideInGame10_0(Clone)/Des \"Use the hammer to smash one tile.\"", Engine.Show());
 
-        Assert.True(Engine.Click("LevelMenuCanvas/LevelBottom/BoosterItem1/BoosterIcon"));
-        Engine.Run(1f);
+        Tap("LevelMenuCanvas/LevelBottom/BoosterItem1/BoosterIcon");
         Assert.Contains(Canvas + "GuideInGame10_1(Clone)/Des \"Tap the tile you want to smash.\"", Engine.Show());
 
         int moves = SessionInfo.current.GetMovesCount();
-        Assert.True(Engine.Click("Field/" + Slot.allActive.Values.First(s => s.chip).name));
-        Engine.Run(3f);
+        Tap("Field/" + Slot.allActive.Values.First(s => s.chip).name, 3f);
         Assert.Equal(0, GuidesShown());
         Assert.Equal(moves, SessionInfo.current.GetMovesCount());
         Assert.Equal(11, CacheUtil.GetInt("GuideFinishLevel"));
@@ -117,17 +108,14 @@ public class GuideTests
         {
             BaseManager<MUserInfoManager>.Instance.AddGoods(id, 1);
         }
-        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/EnterGame/StartButton"));
-        Engine.Run(1f);
+        Tap(Home + "EnterGame/StartButton");
         Assert.Contains(Canvas + "GuideInHome7_0(Clone)/Des \"Something new! Tap to see how it works.\"", Engine.Show());
-        Assert.True(Engine.Click(Canvas + "GuideInHome7_0(Clone)/Continue"));
-        Engine.Run(1f);
+        Tap(Canvas + "GuideInHome7_0(Clone)/Continue");
         GuideManager guide = MonoSingleton<GuideManager>.Instance;
         Assert.Equal(1, guide.guideStep);
         Assert.Equal(0, GuidesShown());
 
-        Assert.True(Engine.Click("UiManager/Pop/GameStartPanel(Clone)/ItemContainer/FrontBoosterItem(Clone)/Button"));
-        Engine.Run(1f);
+        Tap(Popups + "GameStartPanel(Clone)/ItemContainer/FrontBoosterItem(Clone)/Button");
         Assert.Equal(2, guide.guideStep);
         Assert.Contains("FrontBoosterItem(Clone)/choose", Engine.Show());
     }

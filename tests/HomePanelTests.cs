@@ -1,11 +1,10 @@
-using System.Collections.Generic;
-using System.Linq;
 using Assets.Game.Scripts.DataManager.Table;
 using LoveGame;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The home screen's panels, opened and used through taps as the host does.
@@ -13,21 +12,8 @@ using Xunit;
 public class HomePanelTests
 {
     const string Top = "HomeScene/MainPanel/TopGroup/";
-    const string Page = "HomeScene/MainPanel/ContentInterface/HomePageInterface/";
-    const string Pop = "UiManager/Pop/";
-    const string Shop = Pop + "GameShopPanel(Clone)/ScrollRect/Viewport/Content/";
-    const string Settings = Pop + "GameSettingPanel(Clone)/BaseBoard/Container/";
-
-    static void Tap(string path)
-    {
-        Assert.True(Engine.Click(path), "nothing to tap at " + path);
-        Engine.Run(1f);
-    }
-
-    static MUserInfo User
-    {
-        get { return BaseManager<MUserInfoManager>.Instance.userInfo; }
-    }
+    const string Shop = Popups + "GameShopPanel(Clone)/ScrollRect/Viewport/Content/";
+    const string Settings = Popups + "GameSettingPanel(Clone)/BaseBoard/Container/";
 
     static int Lives
     {
@@ -49,13 +35,13 @@ public class HomePanelTests
             PlayerPrefs.SetInt("Coin", 1000);
         });
 
-        Tap(Page + "EnterGame/StartButton");
+        Tap(Home + "EnterGame/StartButton");
         string screen = Engine.Show();
         Assert.Contains("GameLifePanel(Clone)/BaseBoard/TitleText \"" + Text(100003) + "\"", screen);
         Assert.Contains("HeartText \"0\"", screen);
         Assert.Contains("CoinText \"" + ConfGoods.Get(2).price + "\"", screen);
 
-        Tap(Pop + "GameLifePanel(Clone)/FillLifeButton/GreenImage");
+        Tap(Popups + "GameLifePanel(Clone)/FillLifeButton/GreenImage");
         Assert.Equal(MLife.LifeMaxCount, Lives);
         Assert.Equal(1000 - ConfGoods.Get(2).price, User.Coin);
         Assert.DoesNotContain("GameLifePanel", Engine.Show());
@@ -84,9 +70,9 @@ public class HomePanelTests
         });
 
         Tap(Top + "Stamina/BuyStaminaButton");
-        Tap(Pop + "GameLifePanel(Clone)/FillLifeButton/GreenImage");
+        Tap(Popups + "GameLifePanel(Clone)/FillLifeButton/GreenImage");
 
-        Assert.Contains(Pop + "GameShopPanel(Clone)/BaseBoard/TitleText \"" + Text(80000) + "\"", Engine.Show());
+        Assert.Contains(Popups + "GameShopPanel(Clone)/BaseBoard/TitleText \"" + Text(80000) + "\"", Engine.Show());
         Assert.Equal(3, Lives);
         Assert.Equal(ConfGoods.Get(2).price - 1, User.Coin);
     }
@@ -101,7 +87,7 @@ public class HomePanelTests
         });
 
         Tap(Top + "Stamina/BuyStaminaButton");
-        Tap(Pop + "GameLifePanel(Clone)/FreeLifeButton/BlueImage");
+        Tap(Popups + "GameLifePanel(Clone)/FreeLifeButton/BlueImage");
 
         Assert.Equal(3, Lives);
         Assert.False(AdManager.Instance.AdRecoverd());
@@ -137,16 +123,16 @@ public class HomePanelTests
         Play.Start(() => PlayerPrefs.SetInt("Level", 2));
         int coins = User.Coin;
 
-        Tap(Page + "FreeCoinButton");
+        Tap(Home + "FreeCoinButton");
         Assert.Contains("GameRewardPanel(Clone)/BgImage/CoinReward/CoinNumberText \"200\"", Engine.Show());
-        Tap(Pop + "GameRewardPanel(Clone)/CollectButton/GreenImage");
+        Tap(Popups + "GameRewardPanel(Clone)/CollectButton/GreenImage");
         Engine.Run(2f);
         Assert.Equal(coins + 200, User.Coin);
         Assert.DoesNotContain("GameRewardPanel", Engine.Show());
 
         Tap(Top + "Money/BuyCoinButton");
         Tap(Shop + "ShopFreeItem(Clone)/BuyButton/GreenImage");
-        Tap(Pop + "GameRewardPanel(Clone)/CollectButton/GreenImage");
+        Tap(Popups + "GameRewardPanel(Clone)/CollectButton/GreenImage");
         Engine.Run(2f);
         Assert.Equal(coins + 400, User.Coin);
         Assert.Contains("Money/CoinNumberText \"" + (coins + 400) + "\"", Engine.Show());
@@ -185,14 +171,14 @@ public class HomePanelTests
         Tap(Top + "SettingButton");
         Tap(Settings + "LanguageButton/GreenImage");
         Assert.Contains("Container/lan_EN [x]", Engine.Show());
-        Tap(Pop + "GameLanguagePanel(Clone)/BaseBoard/ScrollView/Viewport/Container/lan_ZH");
+        Tap(Popups + "GameLanguagePanel(Clone)/BaseBoard/ScrollView/Viewport/Container/lan_ZH");
         Engine.Run(1f);
 
         string screen = Engine.Show();
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
         Assert.NotSame(home, HomeScene.Instance);
         Assert.Equal((int)LanguageManager.Language.ZH, PlayerPrefs.GetInt("language"));
-        Assert.DoesNotContain(Pop + "Game", screen);
+        Assert.DoesNotContain(Popups + "Game", screen);
         Assert.Contains("LevelCharacterText \"" + ConfLanguage.Get(10000).CH + "\"", screen);
         Assert.Contains("TimeText \"" + ConfLanguage.Get(40002).CH + "\"", screen);
     }
@@ -202,15 +188,15 @@ public class HomePanelTests
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", 5));
 
-        Tap(Page + "TreasureButton");
+        Tap(Home + "TreasureButton");
         string screen = Engine.Show();
         Assert.Contains("TitleText \"" + Text(140016) + "\"", screen);
         Assert.Contains("TipText \"" + string.Format(Text(140017), 12) + "\"", screen);
         Assert.Contains("TipImage sprite:lock_map", screen);
-        Tap(Pop + "GameUnlockTipPanel(Clone)/ContinueButton/GreenImage");
+        Tap(Popups + "GameUnlockTipPanel(Clone)/ContinueButton/GreenImage");
         Assert.DoesNotContain("GameUnlockTipPanel", Engine.Show());
 
-        Tap(Page + "ChestButton");
+        Tap(Home + "ChestButton");
         screen = Engine.Show();
         Assert.Contains("TitleText \"" + Text(140000) + "\"", screen);
         Assert.Contains("TipText \"" + string.Format(Text(140017), 16) + "\"", screen);
@@ -221,9 +207,9 @@ public class HomePanelTests
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", ConfGame.Get(0).levelMax + 1));
 
-        Tap(Page + "EnterGame/StartButton");
+        Tap(Home + "EnterGame/StartButton");
         Assert.Contains("GameTasPanel(Clone)/BgImage/SoonText \"" + Text(90001) + "\"", Engine.Show());
-        Tap(Pop + "GameTasPanel(Clone)/TasButton/GreenImage");
+        Tap(Popups + "GameTasPanel(Clone)/TasButton/GreenImage");
 
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
         Assert.DoesNotContain("GameTasPanel", Engine.Show());
@@ -232,14 +218,14 @@ public class HomePanelTests
     public void QuittingALevelCostsALifeAndGoesHome()
     {
         Play.Start(() => PlayerPrefs.SetInt("Level", 2));
-        Tap(Page + "EnterGame/StartButton");
-        Tap(Pop + "GameStartPanel(Clone)/PlayButton/GreenImage");
+        Tap(Home + "EnterGame/StartButton");
+        Tap(Popups + "GameStartPanel(Clone)/PlayButton/GreenImage");
         Engine.Run(4f);
         int lives = Lives;
 
         Tap("LevelMenuCanvas/LevelTop/content/labbyButton");
-        Assert.Contains(Pop + "GameQuitPanel(Clone)/BaseBoard/TitleText \"" + Text(20000) + "\"", Engine.Show());
-        Tap(Pop + "GameQuitPanel(Clone)/QuitButton/GreenImage");
+        Assert.Contains(Popups + "GameQuitPanel(Clone)/BaseBoard/TitleText \"" + Text(20000) + "\"", Engine.Show());
+        Tap(Popups + "GameQuitPanel(Clone)/QuitButton/GreenImage");
         Engine.Run(2f);
 
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
@@ -251,24 +237,15 @@ public class HomePanelTests
     public void WinningLevelFiftyAsksForARatingThenGoesHome()
     {
         // The level files stop at 3: the profile moves to level 50 while level 1 plays.
-        Play.Start();
-        Engine.Run(4f);
+        StartLevelOne();
         BaseManager<MUserInfoManager>.Instance.SetLevel(50);
-        SessionInfo session = SessionInfo.current;
-        for (int i = 0; i < 20 && session.rule.GetMode() == PlayingMode.Wait; i++)
-        {
-            // The largest group of a colour the goals still want, else the largest group.
-            List<Slot> group = Slot.allActive.Values.Select(s => session.rule.FindGroup(s)).Where(g => g.Count >= 2)
-                .OrderByDescending(g => session.GetGoals().Cast<CollectionGoal>().Any(x => x.target.color == g[0].color && x.GetRemaining() > 0))
-                .ThenByDescending(g => g.Count).First();
-            Tap("Field/" + group[0].name);
-        }
+        PlayTheGoals();
         Engine.Run(5f);
 
         Assert.Equal(51, User.Level);
-        Tap(Pop + "GameWinPanel(Clone)/ContinueButton/GreenImage");
-        Assert.Contains(Pop + "GameRateUsPanel(Clone)/BgImage/RateText \"" + Text(70001) + "\"", Engine.Show());
-        Tap(Pop + "GameRateUsPanel(Clone)/BaseBoard/CloseButton");
+        Tap(Popups + "GameWinPanel(Clone)/ContinueButton/GreenImage");
+        Assert.Contains(Popups + "GameRateUsPanel(Clone)/BgImage/RateText \"" + Text(70001) + "\"", Engine.Show());
+        Tap(Popups + "GameRateUsPanel(Clone)/BaseBoard/CloseButton");
         Engine.Run(2f);
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
         Assert.DoesNotContain("GameRateUsPanel", Engine.Show());

@@ -7,6 +7,7 @@ using Assets.Game.Scripts.DataManager.Table;
 using Solsalor.GameCore;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class ObstacleTests
 {
@@ -20,38 +21,21 @@ public class ObstacleTests
         string bundle = Path.Combine(Application.streamingAssetsPath, "leveldata" + (number - 1) / 100);
         Directory.CreateDirectory(bundle);
         File.Copy(Path.Combine(Path.GetDirectoryName(here), "data", name + ".json"), Path.Combine(bundle, "level" + number + ".json"), true);
-        LevelsManager levels = BaseManager<LevelsManager>.Instance;
-        levels.loadLevel(number);
-        levels.StartLevel(number);
-        Engine.Run(5f);
-        Assert.Equal(PlayingMode.Wait, SessionInfo.current.rule.GetMode());
-        return SessionInfo.current;
-    }
-
-    static Slot At(int x, int y)
-    {
-        return Slot.all[new int2(x, y)];
+        return Play.StartLevel(number);
     }
 
     /// <summary>
-    /// Every plain chip in a purple and orange checker (no group), then the given colours.
+    /// Every plain chip in a purple and orange checker (no group), then the given cells in the colour;
+    /// the first of them is tapped.
     /// </summary>
-    static void Layout(params (int x, int y, ItemColor color)[] cells)
+    static void Blast(ItemColor color, params (int x, int y)[] cells)
     {
-        foreach (Slot slot in Slot.all.Values.Where(s => s.chip is SimpleChip))
-        {
-            ISlotContent.Repaint(slot.chip, (slot.x + slot.y) % 2 == 0 ? ItemColor.Purple : ItemColor.Orange);
-        }
+        PaintNoGroups(ItemColor.Purple, ItemColor.Orange);
         foreach (var cell in cells)
         {
-            ISlotContent.Repaint(At(cell.x, cell.y).chip, cell.color);
+            Paint(cell.x, cell.y, color);
         }
-    }
-
-    static void Tap(int x, int y)
-    {
-        Assert.True(Engine.Click("Field/Slot_" + x + "_" + y));
-        Engine.Run(2f);
+        Tap(cells[0].x, cells[0].y);
     }
 
     static int Remaining()
@@ -72,16 +56,14 @@ public class ObstacleTests
         Box box = (Box)At(1, 0).block;
         Assert.Equal(2, box.layer);
 
-        Layout((1, 1, ItemColor.Blue), (2, 1, ItemColor.Blue));
-        Tap(1, 1);
+        Blast(ItemColor.Blue, (1, 1), (2, 1));
         Assert.Equal(1, box.layer);
         Assert.Equal(1, Remaining());
         string screen = Engine.Show();
         Assert.Contains("Field/Slot_1_0/Box/Icon/layers/box1 sprite:box_1", screen);
         Assert.DoesNotContain("box2", screen);
 
-        Layout((0, 0, ItemColor.Red), (0, 1, ItemColor.Red));
-        Tap(0, 0);
+        Blast(ItemColor.Red, (0, 0), (0, 1));
         Assert.False(At(1, 0).block);
         Assert.Equal(0, Remaining());
         Assert.True(session.IsCompleteTarget());
@@ -92,19 +74,16 @@ public class ObstacleTests
     {
         SessionInfo session = StartLevel("cage", 902);
         IChip caged = At(2, 2).chip;
-        Layout((1, 2, ItemColor.Red), (2, 2, ItemColor.Red), (1, 0, ItemColor.Green), (2, 0, ItemColor.Green));
-
-        Tap(2, 2);
+        Blast(ItemColor.Red, (2, 2), (1, 2));
         Tap(1, 2);
         Assert.Equal(20, session.GetMovesCount());
 
-        Tap(1, 0);
+        Blast(ItemColor.Green, (1, 0), (2, 0));
         Assert.Equal(19, session.GetMovesCount());
         Assert.Same(caged, At(2, 2).chip);
         Assert.True(At(2, 2).cage);
 
-        Layout((3, 2, ItemColor.Blue), (3, 3, ItemColor.Blue));
-        Tap(3, 3);
+        Blast(ItemColor.Blue, (3, 3), (3, 2));
         Assert.False(At(2, 2).cage);
         Assert.True(caged.slot.y < 2);
     }
@@ -119,8 +98,7 @@ public class ObstacleTests
         Assert.All(anchor.Colonies, s => Assert.True(s.block == tower && !s.chip));
 
         // One chip beside the top-left slot, one beside the top-right one: two layers, two counted.
-        Layout((1, 2, ItemColor.Blue), (2, 2, ItemColor.Blue));
-        Tap(1, 2);
+        Blast(ItemColor.Blue, (1, 2), (2, 2));
         Assert.Equal(7, tower.layer);
         Assert.Equal(7, Remaining());
         Assert.All(anchor.Colonies, s => Assert.True(s.block == tower && !s.chip));
@@ -136,14 +114,12 @@ public class ObstacleTests
         Assert.Contains("Field/Slot_2_0/ColorBox/Icon/RealIcon sprite:colorbox_red", Engine.Show());
 
         // Blue beside both: the blue box breaks, the red one stays, and the red box goal does not count it.
-        Layout((1, 0, ItemColor.Blue), (1, 1, ItemColor.Blue));
-        Tap(1, 0);
+        Blast(ItemColor.Blue, (1, 0), (1, 1));
         Assert.False(At(0, 0).block);
         Assert.True(At(2, 0).block is ColorBox);
         Assert.Equal(1, Remaining());
 
-        Layout((3, 0, ItemColor.Red), (3, 1, ItemColor.Red));
-        Tap(3, 0);
+        Blast(ItemColor.Red, (3, 0), (3, 1));
         Assert.False(At(2, 0).block);
         Assert.Equal(0, Remaining());
     }
@@ -154,23 +130,19 @@ public class ObstacleTests
         StartLevel("shell", 905);
         Shell shell = (Shell)At(2, 0).chip;
 
-        Layout((1, 0, ItemColor.Blue), (1, 1, ItemColor.Blue));
-        Tap(1, 0);
+        Blast(ItemColor.Blue, (1, 0), (1, 1));
         Assert.True(shell.open);
         Assert.Contains("Field/Slot_2_0/Shell/Icon/open sprite:shell_open", Engine.Show());
 
-        Layout((4, 4, ItemColor.Blue), (4, 3, ItemColor.Blue));
-        Tap(4, 4);
+        Blast(ItemColor.Blue, (4, 4), (4, 3));
         Assert.False(shell.open);
         Assert.Contains("Field/Slot_2_0/Shell/Icon/close sprite:shell_closed", Engine.Show());
 
-        Layout((3, 0, ItemColor.Red), (3, 1, ItemColor.Red));
-        Tap(3, 0);
+        Blast(ItemColor.Red, (3, 0), (3, 1));
         Assert.True(shell.open);
         Assert.Equal(1, Remaining());
 
-        Layout((1, 0, ItemColor.Blue), (1, 1, ItemColor.Blue));
-        Tap(1, 0);
+        Blast(ItemColor.Blue, (1, 0), (1, 1));
         Assert.False(shell);
         Assert.Equal(0, Remaining());
     }
@@ -181,17 +153,15 @@ public class ObstacleTests
         StartLevel("slime", 906);
         FieldAssistant.main.Add<Ice>(At(4, 4));
 
-        Layout((2, 2, ItemColor.Blue), (2, 3, ItemColor.Blue));
-        Tap(2, 2);
+        Blast(ItemColor.Blue, (2, 2), (2, 3));
         List<Slime> slimes = ILiveContent.GetAll<Slime>();
         Assert.Equal(2, slimes.Count);
         Assert.Equal(2, ILiveContent.GetAll<Ice>().Count);
         Assert.All(ILiveContent.GetAll<Ice>(), ice => Assert.True(ice.slot.chip && !ice.slot.chip.destroying));
 
         // Beside the new slime only: it breaks, so no slime spreads; the ice does.
-        Layout((1, 1, ItemColor.Red), (2, 1, ItemColor.Red));
-        Tap(1, 1);
-        Assert.Equal(1, ILiveContent.GetAll<Slime>().Count);
+        Blast(ItemColor.Red, (1, 1), (2, 1));
+        Assert.Single(ILiveContent.GetAll<Slime>());
         Assert.Equal(3, ILiveContent.GetAll<Ice>().Count);
         Assert.Equal(4, Remaining());
     }
@@ -201,13 +171,11 @@ public class ObstacleTests
     {
         SessionInfo session = StartLevel("ingredients", 907);
 
-        Layout((3, 2, ItemColor.Blue), (3, 3, ItemColor.Blue));
-        Tap(3, 3);
+        Blast(ItemColor.Blue, (3, 3), (3, 2));
         Assert.Equal(1, Remaining());
         Assert.Single(ILiveContent.GetAll<IngredientChip>());
 
-        Layout((1, 0, ItemColor.Red), (1, 1, ItemColor.Red), (1, 2, ItemColor.Red), (1, 3, ItemColor.Red));
-        Tap(1, 0);
+        Blast(ItemColor.Red, (1, 0), (1, 1), (1, 2), (1, 3));
         Assert.Empty(ILiveContent.GetAll<IngredientChip>());
         Assert.True(session.IsCompleteTarget());
     }
@@ -217,14 +185,12 @@ public class ObstacleTests
     {
         StartLevel("honey", 908);
 
-        Layout((1, 0, ItemColor.Blue), (1, 1, ItemColor.Blue));
-        Tap(1, 0);
+        Blast(ItemColor.Blue, (1, 0), (1, 1));
         Assert.False(At(2, 0).chip);
         Assert.True(At(2, 0).block is Honey);
         Assert.Equal(1, Remaining());
 
-        Layout((3, 0, ItemColor.Red), (3, 1, ItemColor.Red));
-        Tap(3, 0);
+        Blast(ItemColor.Red, (3, 0), (3, 1));
         Assert.False(At(2, 0).block);
         Assert.Equal(0, Remaining());
     }
@@ -234,13 +200,11 @@ public class ObstacleTests
     {
         StartLevel("bubble", 909);
 
-        Layout((1, 0, ItemColor.Blue), (1, 1, ItemColor.Blue));
-        Tap(1, 0);
+        Blast(ItemColor.Blue, (1, 0), (1, 1));
         Assert.Single(At(2, 0).modifiers);
         Assert.Equal(1, Remaining());
 
-        Layout((2, 0, ItemColor.Red), (2, 1, ItemColor.Red));
-        Tap(2, 0);
+        Blast(ItemColor.Red, (2, 0), (2, 1));
         Assert.Empty(At(2, 0).modifiers);
         Assert.Equal(0, Remaining());
     }
@@ -255,8 +219,7 @@ public class ObstacleTests
         Assert.Equal(3, sheep.layer);
 
         // A group beside both takes nothing off them.
-        Layout((1, 2, ItemColor.Blue), (2, 2, ItemColor.Blue), (2, 1, ItemColor.Blue));
-        Tap(1, 2);
+        Blast(ItemColor.Blue, (1, 2), (2, 2), (2, 1));
         Assert.True(At(0, 2).block is IronBox);
         Assert.Equal(3, sheep.layer);
 
@@ -268,8 +231,7 @@ public class ObstacleTests
         Assert.Equal(2, sheep.layer);
 
         // A group of seven beside the sheep leaves an area bomb and no layer; the bomb takes one.
-        Layout((0, 2, ItemColor.Red), (1, 2, ItemColor.Red), (2, 2, ItemColor.Red), (0, 1, ItemColor.Red), (1, 1, ItemColor.Red), (2, 1, ItemColor.Red), (2, 0, ItemColor.Red));
-        Tap(2, 1);
+        Blast(ItemColor.Red, (2, 1), (0, 2), (1, 2), (2, 2), (0, 1), (1, 1), (2, 0));
         Assert.Equal(2, sheep.layer);
         Slot bomb = ILiveContent.GetAll<GrayBomb>().Single().slot;
         Tap(bomb.x, bomb.y);

@@ -2,26 +2,23 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class SuperChestTests
 {
-    const string Home = "HomeScene/MainPanel/ContentInterface/HomePageInterface/";
-    const string Tasks = "UiManager/Pop/GameSuperChestTaskPanel(Clone)/BaseBoard/";
+    const string Tasks = Popups + "GameSuperChestTaskPanel(Clone)/BaseBoard/";
     const string Rows = Tasks + "ScrollRect/Viewport/Content/SuperChestTaskItem(Clone)";
-    const string Reward = "UiManager/Pop/GameSuperChestRewardPanel(Clone)/BaseBoard/";
+    const string Reward = Popups + "GameSuperChestRewardPanel(Clone)/BaseBoard/";
 
     [Fact]
     public void SuperChestTasksCountTheGamesEventsAndItsSixRewardsAreGranted()
     {
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        Play.Start(() =>
+        MUserInfoManager user = OpenHome("SuperChestButton", () =>
         {
-            PlayerPrefs.SetInt("Level", 20);
             PlayerPrefs.SetInt("SuperChestStartTime", (int)now);
             PlayerPrefs.SetString("SuperChest", "{\"StartTime\":" + now + ",\"ValidTime\":172800}");
         });
-        MUserInfoManager user = BaseManager<MUserInfoManager>.Instance;
-        Assert.True(Engine.Click(Home + "SuperChestButton"));
         Assert.Matches("TimeImage/TimeText \"(48:00:00|47:59:5.)\"", Engine.Show());
         Assert.True(Engine.Click(Tasks + "OpenImage"));
         Assert.Contains("\"mission not completed!\"", Engine.Show());
@@ -32,12 +29,10 @@ public class SuperChestTests
         }
         EventManager.Fire(EventManagerType.OpenOnceTreasureMapBox);
         Assert.True(Engine.Click(Rows + "#3/DoTaskButton/GreenImage"));
-        Assert.True(Engine.Click("UiManager/Pop/GameChestPanel(Clone)/BaseBoard/Container/ChestItem(Clone)/OpenButton/GreenImage"));
-        Engine.Run(2f);
-        Assert.True(Engine.Click("UiManager/Pop/GameRewardCardPanel(Clone)/BaseBoard/Container1/CardItem(Clone)/Button"));
-        Engine.Run(3f);
-        Assert.True(Engine.Click("UiManager/Pop/GameRewardCardPanel(Clone)/BaseBoard/CollectButton/GreenImage"));
-        Assert.True(Engine.Click("UiManager/Pop/GameChestPanel(Clone)/BaseBoard/CloseButton"));
+        Tap(Popups + "GameChestPanel(Clone)/BaseBoard/Container/ChestItem(Clone)/OpenButton/GreenImage", 2f);
+        Tap(Popups + "GameRewardCardPanel(Clone)/BaseBoard/Container1/CardItem(Clone)/Button", 3f);
+        Assert.True(Engine.Click(Popups + "GameRewardCardPanel(Clone)/BaseBoard/CollectButton/GreenImage"));
+        Assert.True(Engine.Click(Popups + "GameChestPanel(Clone)/BaseBoard/CloseButton"));
         string screen = Engine.Show();
         Assert.Contains(Rows + "/CompleteImage", screen);
         Assert.Contains(Rows + "#2/CompleteImage", screen);
@@ -47,10 +42,8 @@ public class SuperChestTests
         int coins = user.userInfo.Coin;
         int[] goodsIds = { 100, 101, 102, 200, 201, 202, 203 };
         int[] goods = goodsIds.Select(user.GetGoodsCount).ToArray();
-        Assert.True(Engine.Click(Tasks + "OpenImage"));
-        Engine.Run(1f);
-        Assert.True(Engine.Click(Reward + "InitPartContainer/ChestImage"));
-        Engine.Run(8f);
+        Tap(Tasks + "OpenImage");
+        Tap(Reward + "InitPartContainer/ChestImage", 8f);
         Assert.True(Engine.Click(Reward + "ShowAwardContainer/CollectButton/GreenImage"));
 
         int won = user.userInfo.Coin - coins;

@@ -2,28 +2,26 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class TaskTests
 {
-    const string Rows = "UiManager/Pop/GameTaskPanel(Clone)/BaseBoard/ScrollRect/Viewport/Content/TaskItem(Clone)";
+    const string Rows = Popups + "GameTaskPanel(Clone)/BaseBoard/ScrollRect/Viewport/Content/TaskItem(Clone)";
 
     static MUserInfoManager OpenTasks(Action prefs = null)
     {
-        Play.Start(() =>
+        MUserInfoManager user = OpenHome("ChestButton", () =>
         {
-            PlayerPrefs.SetInt("Level", 20);
             PlayerPrefs.SetInt("crystal", 0);
             prefs?.Invoke();
         });
-        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/ChestButton"));
-        Assert.True(Engine.Click("UiManager/Pop/GameChestPanel(Clone)/BaseBoard/TaskButton/GreenImage"));
-        return BaseManager<MUserInfoManager>.Instance;
+        Assert.True(Engine.Click(Popups + "GameChestPanel(Clone)/BaseBoard/TaskButton/GreenImage"));
+        return user;
     }
 
     static void Collect(string row)
     {
-        Assert.True(Engine.Click(Rows + row + "/AcceptPrizeButton/YellowImage"));
-        Engine.Run(1f);
+        Tap(Rows + row + "/AcceptPrizeButton/YellowImage");
     }
 
     [Fact]

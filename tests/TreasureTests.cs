@@ -4,22 +4,20 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class TreasureTests
 {
-    const string Panel = "UiManager/Pop/GameExcavateTreasurePanel(Clone)/ExcavateBg/";
-    const string Award = "UiManager/Pop/GameAwardPanel(Clone)/BlackMask/";
+    const string Panel = Popups + "GameExcavateTreasurePanel(Clone)/ExcavateBg/";
+    const string Award = Popups + "GameAwardPanel(Clone)/BlackMask/";
 
     static MUserInfoManager OpenMap(Action prefs = null)
     {
-        Play.Start(() =>
+        return OpenHome("TreasureButton", () =>
         {
-            PlayerPrefs.SetInt("Level", 20);
             PlayerPrefs.SetInt("Shovel", 3);
             prefs?.Invoke();
         });
-        Assert.True(Engine.Click("HomeScene/MainPanel/ContentInterface/HomePageInterface/TreasureButton"));
-        return BaseManager<MUserInfoManager>.Instance;
     }
 
     static int Now => (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -54,8 +52,7 @@ public class TreasureTests
         MUserInfoManager user = OpenMap();
         Assert.Contains(Panel + "TopContainer/Shovel/ShovelCountText \"3\"", Engine.Show());
 
-        Assert.True(Engine.Click(Panel + "TreasureMapContainer/TreasureMap1/TreasurePoint4/TreasureBtn"));
-        Engine.Run(2.5f);
+        Tap(Panel + "TreasureMapContainer/TreasureMap1/TreasurePoint4/TreasureBtn", 2.5f);
         (string icon, int count) = ShownAward();
         int before = Counter(icon);
         Assert.True(Engine.Click(Award + "CollectButton"));
