@@ -42,10 +42,7 @@ public class BoardTests
         int lives = BaseManager<MLifeManager>.Instance.GetLifeCount();
         while (session.rule.GetMode() == PlayingMode.Wait)
         {
-            // Two chips of a colour no goal asks for (none of the level's): each move brings no goal nearer.
-            Paint(0, 0, ItemColor.Purple);
-            Paint(0, 1, ItemColor.Purple);
-            Tap(0, 0, 1f);
+            SpendMove(0, 0);
         }
         Assert.Equal(0, session.GetMovesCount());
         Assert.Contains("GameFailPanel(Clone)/BuyItemButton/GreenImage/CoinNumberText \"900\"", Engine.Show());

@@ -228,10 +228,7 @@ public class BoosterTests
         {
             while (session.rule.GetMode() == PlayingMode.Wait)
             {
-                Slot slot = At(session.GetMovesCount() % 7, 0);
-                Paint(slot.x, slot.y, ItemColor.Purple);
-                Paint(slot.x, slot.y + 1, ItemColor.Purple);
-                Tap(slot.x, slot.y, 1f);
+                SpendMove(session.GetMovesCount() % 7, 0);
             }
             Assert.Equal(0, session.GetMovesCount());
             Tap(Popups + "GameFailPanel(Clone)/BuyItemButton/GreenImage", 3f);
@@ -313,9 +310,7 @@ public class BoosterTests
         while (session.GetMovesCount() > 5)
         {
             Assert.DoesNotContain(Bottom + "ADButton", Engine.Show());
-            Paint(3, 0, ItemColor.Purple);
-            Paint(3, 1, ItemColor.Purple);
-            Tap(3, 0, 1f);
+            SpendMove(3, 0);
         }
         Assert.Contains(Bottom + "ADButton/Text \"Free\"", Engine.Show());
         Assert.Empty(ILiveContent.GetAll<IChip>(c => c is IBomb));

@@ -128,6 +128,17 @@ public static class Play
     }
 
     /// <summary>
+    /// A move that brings no goal of levels 1 and 3 nearer: the slot and the one above it turn purple (none
+    /// of their colours), and the slot is tapped.
+    /// </summary>
+    public static void SpendMove(int x, int y)
+    {
+        Paint(x, y, ItemColor.Purple);
+        Paint(x, y + 1, ItemColor.Purple);
+        Tap(x, y, 1f);
+    }
+
+    /// <summary>
     /// While the board waits (20 moves at most), taps the largest group of a colour the goals still want,
     /// else the largest group.
     /// </summary>
