@@ -27,11 +27,11 @@ public class BoardTests
         int reward = BaseManager<LevelHelper>.Instance.LevelClearReward;
         Assert.Equal(50 + 10 * movesLeft, reward);
         Assert.Contains("GameWinPanel(Clone)/BgImage/AwardContainer/Coin/CoinNumberText \"" + reward + "\"", Engine.Show());
-        Assert.Equal(2, BaseManager<MUserInfoManager>.Instance.userInfo.Level);
+        Assert.Equal(2, User.Level);
 
         Tap(Popups + "GameWinPanel(Clone)/ContinueButton/GreenImage", 5f);
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
-        Assert.Equal(500 + reward, BaseManager<MUserInfoManager>.Instance.userInfo.Coin);
+        Assert.Equal(500 + reward, User.Coin);
         Assert.Contains("LevelText \"2\"", Engine.Show());
     }
 

@@ -236,7 +236,7 @@ public class BoosterTests
             Assert.Equal(PlayingMode.Wait, session.rule.GetMode());
             Assert.Contains("moveCount \"5\"", Engine.Show());
         }
-        Assert.Equal(2500 - 900 - 1500, BaseManager<MUserInfoManager>.Instance.userInfo.Coin);
+        Assert.Equal(2500 - 900 - 1500, User.Coin);
         Assert.Single(ILiveContent.GetAll<HorVCrossGrayBomb>());
     }
 
