@@ -173,50 +173,60 @@ namespace UnityEngine
         public static string Show()
         {
             var sb = new StringBuilder();
-            foreach (GameObject root in new List<GameObject>(roots))
+            foreach (var (go, path, depth) in ActiveObjects())
             {
-                ShowObject(sb, root, "", 0, Suffix(root));
+                sb.Append(' ', depth * 2).Append(path);
+                Text text = go.GetComponent<Text>();
+                if (text != null && text.enabled)
+                {
+                    sb.Append(" \"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
+                }
+                Image image = go.GetComponent<Image>();
+                if (image != null && image.sprite != null)
+                {
+                    sb.Append(" sprite:").Append(image.sprite.name);
+                }
+                SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
+                if (sr != null && sr.sprite != null)
+                {
+                    sb.Append(" sprite:").Append(sr.sprite.name);
+                }
+                Button button = go.GetComponent<Button>();
+                if (button != null && button.enabled && button.interactable)
+                {
+                    sb.Append(" [button]");
+                }
+                Toggle toggle = go.GetComponent<Toggle>();
+                if (toggle != null)
+                {
+                    sb.Append(toggle.isOn ? " [x]" : " [ ]");
+                }
+                sb.Append('\n');
             }
             return sb.ToString();
         }
 
-        static void ShowObject(StringBuilder sb, GameObject go, string parentPath, int depth, string suffix)
+        // Every active object in hierarchy order, with its path as Show prints it and its depth.
+        static IEnumerable<(GameObject, string, int)> ActiveObjects()
         {
-            if (!go.activeInHierarchy)
+            var stack = new Stack<(GameObject, string, int)>();
+            for (int i = roots.Count - 1; i >= 0; i--)
             {
-                return;
+                stack.Push((roots[i], "", 0));
             }
-            string path = parentPath + go.name + suffix;
-            sb.Append(' ', depth * 2).Append(path);
-            Text text = go.GetComponent<Text>();
-            if (text != null && text.enabled)
+            while (stack.Count > 0)
             {
-                sb.Append(" \"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
-            }
-            Image image = go.GetComponent<Image>();
-            if (image != null && image.sprite != null)
-            {
-                sb.Append(" sprite:").Append(image.sprite.name);
-            }
-            SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
-            if (sr != null && sr.sprite != null)
-            {
-                sb.Append(" sprite:").Append(sr.sprite.name);
-            }
-            Button button = go.GetComponent<Button>();
-            if (button != null && button.enabled && button.interactable)
-            {
-                sb.Append(" [button]");
-            }
-            Toggle toggle = go.GetComponent<Toggle>();
-            if (toggle != null)
-            {
-                sb.Append(toggle.isOn ? " [x]" : " [ ]");
-            }
-            sb.Append('\n');
-            foreach (Transform child in go.transform.children.ToArray())
-            {
-                ShowObject(sb, child.gameObject, path + "/", depth + 1, Suffix(child.gameObject));
+                var (go, parentPath, depth) = stack.Pop();
+                if (!go.activeInHierarchy)
+                {
+                    continue;
+                }
+                string path = parentPath + go.name + Suffix(go);
+                yield return (go, path, depth);
+                for (int i = go.transform.children.Count - 1; i >= 0; i--)
+                {
+                    stack.Push((go.transform.children[i].gameObject, path + "/", depth + 1));
+                }
             }
         }
 
@@ -241,30 +251,11 @@ namespace UnityEngine
 
         static GameObject FindActive(string path)
         {
-            GameObject found = null;
-            foreach (GameObject root in new List<GameObject>(roots))
+            foreach (var (go, goPath, _) in ActiveObjects())
             {
-                found = found ?? Match(root, path.Split('/'), 0, Suffix(root));
-            }
-            return found;
-        }
-
-        static GameObject Match(GameObject go, string[] parts, int index, string suffix)
-        {
-            if (!go.activeInHierarchy || (go.name + suffix != parts[index] && (suffix != "" || go.name != parts[index])))
-            {
-                return null;
-            }
-            if (index == parts.Length - 1)
-            {
-                return go;
-            }
-            foreach (Transform child in go.transform.children.ToArray())
-            {
-                GameObject m = Match(child.gameObject, parts, index + 1, Suffix(child.gameObject));
-                if (m != null)
+                if (goPath == path)
                 {
-                    return m;
+                    return go;
                 }
             }
             return null;
@@ -278,7 +269,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+                Debug.LogException(e);
             }
         }
 
@@ -317,7 +308,7 @@ namespace UnityEngine
             return all;
         }
 
-        static void Collect(GameObject go, List<GameObject> all)
+        internal static void Collect(GameObject go, List<GameObject> all)
         {
             all.Add(go);
             foreach (Transform child in go.transform.children)

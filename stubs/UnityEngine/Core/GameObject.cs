@@ -198,28 +198,17 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
+            var tree = new List<GameObject>();
+            Engine.Collect(this, tree);
             List<T> list = new List<T>();
-            CollectInChildren(this, includeInactive, list);
-            return list.ToArray();
-        }
-
-        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list)
-        {
-            if (!includeInactive && !go.ActiveChain)
+            foreach (GameObject go in tree)
             {
-                return;
-            }
-            foreach (Component c in go.components)
-            {
-                if (c is T t && !c.destroyed)
+                if (includeInactive || go.ActiveChain)
                 {
-                    list.Add(t);
+                    list.AddRange(go.GetComponents<T>());
                 }
             }
-            foreach (Transform child in go.transform.children)
-            {
-                CollectInChildren(child.gameObject, includeInactive, list);
-            }
+            return list.ToArray();
         }
 
         // Finds an active scene object by name, or by a path "A/B" ("/A/B" = from a root).

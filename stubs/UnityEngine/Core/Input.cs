@@ -8,7 +8,6 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
-        Began = 0,
         Ended = 3
     }
 

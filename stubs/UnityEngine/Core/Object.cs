@@ -121,7 +121,7 @@ namespace UnityEngine
             }
             if (srcGo == null)
             {
-                Object copy = (Object)Copy(original, new Dictionary<object, object>(ReferenceComparer.Instance), original.GetType(), true);
+                Object copy = (Object)Copy(original, new Dictionary<object, object>(ReferenceComparer.Instance), true);
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -198,7 +198,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    f.SetValue(dst, Copy(value, map, f.FieldType, false));
+                    f.SetValue(dst, Copy(value, map, false));
                 }
             }
         }
@@ -216,7 +216,7 @@ namespace UnityEngine
             return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t);
         }
 
-        static object Copy(object value, Dictionary<object, object> map, Type declared, bool top)
+        static object Copy(object value, Dictionary<object, object> map, bool top)
         {
             if (value == null || value is string || value.GetType().IsValueType || value is Delegate)
             {
@@ -239,7 +239,7 @@ namespace UnityEngine
                 map[value] = na;
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    na.SetValue(Copy(arr.GetValue(i), map, t.GetElementType(), false), i);
+                    na.SetValue(Copy(arr.GetValue(i), map, false), i);
                 }
                 return na;
             }
@@ -252,7 +252,7 @@ namespace UnityEngine
                 {
                     foreach (object item in src)
                     {
-                        nl.Add(Copy(item, map, t.GetGenericArguments()[0], false));
+                        nl.Add(Copy(item, map, false));
                     }
                 }
                 return nl;

@@ -94,19 +94,13 @@ namespace UnityEngine
             return children[index];
         }
 
-        public void SetSiblingIndex(int index)
-        {
-            if (parentValue == null)
-            {
-                return;
-            }
-            Engine.RemoveRef(parentValue.children, this);
-            parentValue.children.Insert(System.Math.Max(0, System.Math.Min(index, parentValue.children.Count)), this);
-        }
-
         public void SetAsLastSibling()
         {
-            SetSiblingIndex(int.MaxValue);
+            if (parentValue != null)
+            {
+                Engine.RemoveRef(parentValue.children, this);
+                parentValue.children.Add(this);
+            }
         }
 
         public void SetParent(Transform p)
@@ -183,11 +177,10 @@ namespace UnityEngine
 
         public Vector2 sizeDelta { get; set; }
 
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-
+        // Around a centred pivot.
         public Rect rect
         {
-            get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
+            get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); }
         }
 
         internal override void CopyFrom(Transform src)
@@ -197,7 +190,6 @@ namespace UnityEngine
             {
                 anchoredPosition = r.anchoredPosition;
                 sizeDelta = r.sizeDelta;
-                pivot = r.pivot;
             }
         }
     }

@@ -16,41 +16,25 @@ namespace UnityEngine.UI
 {
     public class VertexHelper
     {
+        // The mesh as a triangle stream: one vertex per triangle corner, as in Unity.
         private readonly List<UIVertex> vertices = new List<UIVertex>();
-        private readonly List<int> indices = new List<int>();
 
         public void Clear()
         {
             vertices.Clear();
-            indices.Clear();
         }
 
-        public void AddTriangle(int idx0, int idx1, int idx2)
-        {
-            indices.Add(idx0);
-            indices.Add(idx1);
-            indices.Add(idx2);
-        }
-
-        // One vertex per triangle corner, as in Unity.
         public void GetUIVertexStream(List<UIVertex> stream)
         {
             stream.Clear();
-            foreach (int i in indices)
-            {
-                stream.Add(vertices[i]);
-            }
+            stream.AddRange(vertices);
         }
 
         // As in Unity, the stream replaces the whole mesh: three vertices a triangle.
         public void AddUIVertexTriangleStream(List<UIVertex> verts)
         {
             Clear();
-            vertices.AddRange(verts);
-            for (int i = 0; i + 2 < verts.Count; i += 3)
-            {
-                AddTriangle(i, i + 1, i + 2);
-            }
+            vertices.AddRange(verts.GetRange(0, verts.Count - verts.Count % 3));
         }
     }
 

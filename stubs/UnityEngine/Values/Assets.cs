@@ -42,13 +42,6 @@ namespace UnityEngine
         {
         }
 
-        public Material(Material source)
-        {
-            name = source.name;
-            shader = source.shader;
-            color = source.color;
-        }
-
         public Shader shader { get; set; }
         public Color color { get; set; }
     }

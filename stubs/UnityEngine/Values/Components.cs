@@ -44,25 +44,12 @@ namespace UnityEngine
 
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public Material sharedMaterial { get; set; }
 
-        // Like Unity, reading material gives this renderer its own copy of the shared one.
+        // Like Unity, a renderer with no material set has a default one of its own.
         public Material material
         {
-            get
-            {
-                if (material_ == null)
-                {
-                    material_ = sharedMaterial != null ? new Material(sharedMaterial) : new Material { name = "Default-Material" };
-                    sharedMaterial = material_;
-                }
-                return material_;
-            }
-            set
-            {
-                material_ = value;
-                sharedMaterial = value;
-            }
+            get { return material_ ?? (material_ = new Material { name = "Default-Material" }); }
+            set { material_ = value; }
         }
     }
 

@@ -107,7 +107,6 @@ namespace UnityEngine.Networking
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
 
         // Stand-in only: the number of requests still in flight.
         public static int pendingCount
@@ -145,15 +144,14 @@ namespace UnityEngine.Networking
                         using (HttpResponseMessage response = await client.SendAsync(message, cts.Token).ConfigureAwait(false))
                         {
                             byte[] body = await response.Content.ReadAsByteArrayAsync(cts.Token).ConfigureAwait(false);
-                            responseCode = (long)response.StatusCode;
                             if (downloadHandler != null)
                             {
                                 downloadHandler.received = body;
                             }
-                            if (responseCode >= 400)
+                            if ((int)response.StatusCode >= 400)
                             {
                                 isHttpError = true;
-                                error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
+                                error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                             }
                         }
                     }
