@@ -28,19 +28,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
-            return Load(path, typeof(T)) as T;
-        }
-
-        static Object Load(string path, Type type)
-        {
-            string key = type.FullName + ":" + path;
-            Object asset;
-            if (!cache.TryGetValue(key, out asset) || asset == null)
-            {
-                asset = AssetFiles.Load(Path.Combine(Application.dataPath, "Resources"), path, type, false);
-                cache[key] = asset;
-            }
-            return asset;
+            return AssetFiles.Load(cache, Path.Combine(Application.dataPath, "Resources"), path, typeof(T), false) as T;
         }
     }
 
@@ -76,24 +64,12 @@ namespace UnityEngine
 
         public T LoadAsset<T>(string name) where T : Object
         {
-            return LoadAsset(name, typeof(T)) as T;
+            return AssetFiles.Load(cache, folder, name, typeof(T), true) as T;
         }
 
         public Object LoadAsset(string name)
         {
-            return LoadAsset(name, typeof(Object));
-        }
-
-        Object LoadAsset(string assetName, Type type)
-        {
-            string key = type.FullName + ":" + assetName;
-            Object asset;
-            if (!cache.TryGetValue(key, out asset) || asset == null)
-            {
-                asset = AssetFiles.Load(folder, assetName, type, true);
-                cache[key] = asset;
-            }
-            return asset;
+            return AssetFiles.Load(cache, folder, name, typeof(Object), true);
         }
 
         public void Unload(bool unloadAllLoadedObjects)
@@ -103,7 +79,20 @@ namespace UnityEngine
 
     internal static class AssetFiles
     {
-        internal static Object Load(string folder, string path, Type type, bool placeholders)
+        // Loaded once per type and path (again once destroyed).
+        internal static Object Load(Dictionary<string, Object> cache, string folder, string path, Type type, bool placeholders)
+        {
+            string key = type.FullName + ":" + path;
+            Object asset;
+            if (!cache.TryGetValue(key, out asset) || asset == null)
+            {
+                asset = Read(folder, path, type, placeholders);
+                cache[key] = asset;
+            }
+            return asset;
+        }
+
+        static Object Read(string folder, string path, Type type, bool placeholders)
         {
             string file = Path.Combine(folder, path);
             if (type == typeof(AssetBundleManifest))
