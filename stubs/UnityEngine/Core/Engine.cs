@@ -402,7 +402,7 @@ namespace UnityEngine
                 {
                     return;
                 }
-                if (c is MonoBehaviour mb && !mb.destroyed && mb.go == go)
+                if (c is MonoBehaviour mb && !mb.destroyed)
                 {
                     if (now)
                     {
