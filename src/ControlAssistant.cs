@@ -35,8 +35,10 @@ public class ControlAssistant : MonoBehaviourAssistant<ControlAssistant>
         SessionInfo session = SessionInfo.current;
         if (session != null && session.rule.GetMode() == PlayingMode.Wait && session.mBooster.Count == 0)
         {
-            SessionAssistant.main.Tap(slot);
-            MonoSingleton<GuideManager>.Instance.ChectFightSlotClickGuide(slot);
+            if (SessionAssistant.main.Tap(slot))
+            {
+                MonoSingleton<GuideManager>.Instance.ChectFightSlotClickGuide(slot);
+            }
         }
     }
 }

@@ -40,7 +40,7 @@ public class LevelRule
 
     /// <summary>
     /// The tapped chip and every chip of its colour joined to it through the four straight sides.
-    /// Empty when the tap does not reach a coloured chip.
+    /// Only plain and colour-changing chips make groups; empty when the tap does not reach one.
     /// </summary>
     public List<Slot> FindGroup(Slot start)
     {
@@ -71,7 +71,7 @@ public class LevelRule
 
     static bool Matchable(Slot slot, ItemColor color)
     {
-        return slot.isActiveSlot && slot.freeChip && !(slot.chip is IBomb) && color.IsPhysicalColor() && slot.color == color;
+        return slot.isActiveSlot && slot.freeChip is IDefaultSlotContent && !(slot.chip is IBomb) && color.IsPhysicalColor() && slot.color == color;
     }
 
     /// <summary>

@@ -66,16 +66,16 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
     }
 
     /// <summary>
-    /// A tap on a slot: a group of two or more takes a move and is destroyed; a lone chip costs
-    /// nothing.
+    /// A tap on a slot: a bomb or a group of two or more takes a move and is destroyed (true); a
+    /// lone chip or an obstacle costs nothing (false).
     /// </summary>
-    public void Tap(Slot slot)
+    public bool Tap(Slot slot)
     {
         LevelRule rule = SessionInfo.current.rule;
         if (slot.freeChip is IBomb)
         {
             StartCoroutine(BombMove(slot.chip));
-            return;
+            return true;
         }
         List<Slot> group = rule.FindGroup(slot);
         if (group.Count >= LevelRule.minGroup)
@@ -92,7 +92,9 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
             {
                 FieldAssistant.main.Add(bomb, slot, color);
             }
+            return true;
         }
+        return false;
     }
 
     /// <summary>
@@ -308,6 +310,11 @@ public class SessionAssistant : MonoBehaviourAssistant<SessionAssistant>
         }
         session.rule.SetMode(PlayingMode.YouWin);
         BaseManager<MUserInfoManager>.Instance.AddLevel(1);
+        // The won level's shovel, shown in the win panel under the same condition.
+        if (!MonoSingleton<DebugConfig>.Instance.hideTreasureMap && BaseManager<MUserInfoManager>.Instance.userInfo.Level > 11)
+        {
+            BaseManager<MUserInfoManager>.Instance.userInfo.Shovel++;
+        }
         EventManager.Fire(EventManagerType.GameWin);
         ui.Pop(Pop.GameWinPanel, "publicpanel");
     }

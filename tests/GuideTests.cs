@@ -35,7 +35,11 @@ public class GuideTests
     {
         StartLevelOne();
         Assert.Contains(Canvas + "GuideInGame1_0(Clone)/Des \"Tap two or more touching chips of the same colour to blast them!\"", Engine.Show());
+        PaintNoGroups();
+        Tap(0, 0);
+        Assert.Contains(Canvas + "GuideInGame1_0(Clone)/Des", Engine.Show());
 
+        Paint(1, 0, ItemColor.Green);
         Slot tapped = TapGroup();
         Assert.Equal(tapped.position, MonoSingleton<GuideManager>.Instance.clickSlotPosition);
         string screen = Engine.Show();

@@ -234,20 +234,24 @@ public class HomePanelTests
     }
 
     [Fact]
-    public void WinningLevelFiftyAsksForARatingThenGoesHome()
+    public void WinningLevelFiftyGivesAShovelAsksForARatingThenGoesHome()
     {
-        // The level files stop at 3: the profile moves to level 50 while level 1 plays.
+        // The level files stop at 25: the profile moves to level 50 while level 1 plays.
         StartLevelOne();
         BaseManager<MUserInfoManager>.Instance.SetLevel(50);
         PlayTheGoals();
         Engine.Run(5f);
 
         Assert.Equal(51, User.Level);
+        Assert.Equal(1, User.Shovel);
+        Assert.Contains(Popups + "GameWinPanel(Clone)/BgImage/AwardContainer/Shovel", Engine.Show());
         Tap(Popups + "GameWinPanel(Clone)/ContinueButton/GreenImage");
         Assert.Contains(Popups + "GameRateUsPanel(Clone)/BgImage/RateText \"" + Text(70001) + "\"", Engine.Show());
         Tap(Popups + "GameRateUsPanel(Clone)/BaseBoard/CloseButton");
         Engine.Run(2f);
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
         Assert.DoesNotContain("GameRateUsPanel", Engine.Show());
+        Tap(Home + "TreasureButton");
+        Assert.Contains("GameExcavateTreasurePanel(Clone)/ExcavateBg/TopContainer/Shovel/ShovelCountText \"1\"", Engine.Show());
     }
 }

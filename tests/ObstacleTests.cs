@@ -108,10 +108,21 @@ public class ObstacleTests
     }
 
     [Fact]
-    public void AColourBoxBreaksOnlyForAMatchOfItsColour()
+    public void AColourBoxOrBalloonBreaksOnlyForAMatchOfItsColour()
     {
-        StartLevel("colorbox", 904);
+        SessionInfo session = StartLevel("colorbox", 904);
         Assert.Contains("Field/Slot_2_0/ColorBox/Icon/RealIcon sprite:colorbox_red", Engine.Show());
+
+        // A blue balloon joins no group: a tap on it costs no move; a blue pair beside it breaks it.
+        PaintNoGroups(ItemColor.Purple, ItemColor.Orange);
+        Paint(3, 4, ItemColor.Blue);
+        Paint(3, 3, ItemColor.Blue);
+        Assert.Equal(2, session.rule.FindGroup(At(3, 4)).Count);
+        Tap(4, 4);
+        Assert.True(At(4, 4).chip is ColorBalloon);
+        Assert.Equal(20, session.GetMovesCount());
+        Tap(3, 4);
+        Assert.False(At(4, 4).chip is ColorBalloon);
 
         // Blue beside both: the blue box breaks, the red one stays, and the red box goal does not count it.
         Blast(ItemColor.Blue, (1, 0), (1, 1));
@@ -267,6 +278,10 @@ public class ObstacleTests
                 {
                     Assert.True(names.Remove(info.name), "level " + n + " " + settings.position.x + "," + settings.position.y + ": no " + info.name);
                 }
+            }
+            foreach (LevelGoalInfo goal in design.goals.Where(g => g.name == "ColorCollectionGoal"))
+            {
+                Assert.True(SessionInfo.current.colorMask.ContainsValue(goal["color"].ItemColor), "level " + n + ": no " + goal["color"].ItemColor + " chips");
             }
             gids.UnionWith(design.goals.Select(g => g.goalId));
         }
