@@ -12,6 +12,7 @@ public static class Program
     {
         string data = "save";
         string serverVersion = null;
+        string serverData = null;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--data")
@@ -22,6 +23,10 @@ public static class Program
             {
                 serverVersion = args[i + 1];
             }
+            if (args[i] == "--server-data")
+            {
+                serverData = Path.GetFullPath(args[i + 1]);
+            }
         }
         Engine.Start(Path.GetFullPath(data));
         var server = new StandIn.GameServer();
@@ -29,6 +34,7 @@ public static class Program
         {
             server.Version = serverVersion;
         }
+        server.DataFile = serverData;
         URLConfig.HOST = server.Start();
         SceneManager.LoadScene("Start");
         Engine.Run(1f);

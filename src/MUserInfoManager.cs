@@ -102,7 +102,6 @@ public class MUserInfoManager : BaseManager<MUserInfoManager>
         }
         var userData = gameArchive["user"];
         var props = gameArchive["props"];
-        BaseManager<MUserInfoManager>.Instance.SetLevel(userData["level"]);
         BaseManager<MUserInfoManager>.Instance.userInfo.noAd = userData["noAd"];
         BaseManager<MUserInfoManager>.Instance.SetCoin(userData["coin"]);
         BaseManager<MLifeManager>.Instance.life.LifeCount = userData["life"];
@@ -111,6 +110,7 @@ public class MUserInfoManager : BaseManager<MUserInfoManager>
         {
             BaseManager<MUserInfoManager>.Instance.userInfo.SetGoodsCount(props[i]["itemId"], props[i]["num"]);
         }
+        BaseManager<MUserInfoManager>.Instance.SetLevel(userData["level"]);
 
     }
 }

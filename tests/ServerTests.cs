@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +73,11 @@ public class ServerTests : IDisposable
         Assert.Equal(900, BaseManager<MUserInfoManager>.Instance.userInfo.Coin);
         Assert.Equal(2, BaseManager<MLifeManager>.Instance.life.LifeCount);
         Assert.Equal(4, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(101));
+        // The push that follows carries the pulled save, not the device's old one.
+        JToken archive = server.Archive(uid);
+        Assert.Equal(900, (int)archive["user"]["coin"]);
+        Assert.Equal(2, (int)archive["user"]["life"]);
+        Assert.Contains(archive["props"], p => (int)p["itemId"] == 101 && (int)p["num"] == 4);
     }
 
     [Fact]
@@ -89,8 +95,12 @@ public class ServerTests : IDisposable
     }
 
     [Fact]
-    public void NewerServerVersionOpensAForcedUpdatePrompt()
+    public void OnlyANewerServerVersionOpensAForcedUpdatePrompt()
     {
+        server.Version = "0.5";
+        StartHome(5);
+        Assert.DoesNotContain("VersionUpdatePanel", Engine.Show());
+
         server.Version = "9.9";
         StartHome(5);
 

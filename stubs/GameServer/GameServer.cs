@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a plain local HTTP server on 127.0.0.1 that answers what the game's own
 // code sends (reg, gateway login/gameInit/syncData/batchRecordEventLog, update). Not a rebuild; state in memory:
-// the archives and the tokens it issued (a token from before a restart answers errCode 110, expired).
+// the archives and the tokens it issued (a token from before a restart answers errCode 110, expired). With a
+// DataFile, the archives and the next uid are also kept in that file across starts (tokens are not).
 // Each request is logged to standard error.
 using System;
 using System.Collections.Generic;
@@ -23,11 +24,24 @@ namespace StandIn
 
         public string Url { get; private set; }
 
-        // The version the server offers; a client sending another one is told to update (code 4, forced).
+        // Where the archives and the next uid are kept across starts: read at Start, written on each change; null
+        // keeps them in memory only.
+        public string DataFile { get; set; }
+
+        // The version the server offers; a client sending an older one is told to update (code 4, forced).
         public string Version { get; set; } = UnityEngine.Application.version;
 
         public string Start()
         {
+            if (DataFile != null && File.Exists(DataFile))
+            {
+                JObject saved = JObject.Parse(File.ReadAllText(DataFile));
+                nextUid = (long)saved["nextUid"];
+                foreach (JProperty player in ((JObject)saved["archives"]).Properties())
+                {
+                    archives[player.Name] = player.Value;
+                }
+            }
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -87,11 +101,13 @@ namespace StandIn
             }
             if (path.EndsWith("/reg"))
             {
-                return new JObject { ["uid"] = (nextUid++).ToString() }.ToString(Formatting.None);
+                string issued = (nextUid++).ToString();
+                Save();
+                return new JObject { ["uid"] = issued }.ToString(Formatting.None);
             }
             if (path.EndsWith("/update"))
             {
-                if (Query(request.RawUrl, "v") == Version)
+                if (!Newer(Version, Query(request.RawUrl, "v")))
                 {
                     return new JObject { ["code"] = 1 }.ToString(Formatting.None);
                 }
@@ -134,6 +150,7 @@ namespace StandIn
                     break;
                 case "syncData":
                     archives[uid] = body["gameArchive"];
+                    Save();
                     break;
                 case "gameInit":
                     answer["gameArchive"] = archive;
@@ -154,6 +171,32 @@ namespace StandIn
             JToken archive;
             archives.TryGetValue(uid, out archive);
             return archive;
+        }
+
+        private void Save()
+        {
+            if (DataFile != null)
+            {
+                var saved = new JObject { ["nextUid"] = nextUid, ["archives"] = JObject.FromObject(archives) };
+                File.WriteAllText(DataFile, saved.ToString());
+            }
+        }
+
+        // Whether the dotted version is above the other one, number by number (a missing number is 0).
+        private static bool Newer(string version, string than)
+        {
+            int[] a = Array.ConvertAll(version.Split('.'), int.Parse);
+            int[] b = Array.ConvertAll(than.Split('.'), int.Parse);
+            for (int i = 0; i < Math.Max(a.Length, b.Length); i++)
+            {
+                int x = i < a.Length ? a[i] : 0;
+                int y = i < b.Length ? b[i] : 0;
+                if (x != y)
+                {
+                    return x > y;
+                }
+            }
+            return false;
         }
 
         // The query is taken raw: the game does not URL-encode it, so '+' stays '+'.

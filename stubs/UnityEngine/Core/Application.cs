@@ -63,10 +63,11 @@ namespace UnityEngine
             get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
-        // Nothing is opened: the url is recorded in Engine.OpenedUrls.
+        // Nothing is opened: the url is recorded in Engine.OpenedUrls and written to the log.
         public static void OpenURL(string url)
         {
             Engine.OpenedUrls.Add(url);
+            Debug.Log("OpenURL: " + url);
         }
     }
 }
