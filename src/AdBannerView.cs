@@ -89,6 +89,7 @@ public class AdBannerView : IAd
         // fresh handlers.
         _bannerView.OnAdLoaded -= this.Banner_HandleOnAdLoaded;
         _bannerView.OnAdFailedToLoad -= this.Banner_HandleOnAdFailedToLoad;
+        _bannerView.Destroy();
         inited = false;
     }
 }

@@ -124,6 +124,7 @@ public class AdInterstitial : IAd
         _interstitialAd.OnAdOpening -= this.Interstitial_HandleOnAdOpening;
         _interstitialAd.OnAdClosed -= this.Interstitial_HandleOnAdClosed;
         _interstitialAd.OnAdLeavingApplication -= this.Interstitial_HandleOnAdLeavingApplication;
+        _interstitialAd.Destroy();
         inited = false;
     }
     

@@ -21,7 +21,9 @@ public class GameTools
 	public static byte[] StreamToBytes(Stream stream){
 		byte[] bytes = new byte[stream.Length];
 		stream.Seek (0, SeekOrigin.Begin);
-		stream.Read (bytes, 0, bytes.Length);
+		int read = 0, n;
+		while (read < bytes.Length && (n = stream.Read (bytes, read, bytes.Length - read)) > 0)
+			read += n;
 		// 设置当前流的位置为流的开始
 		stream.Seek (0, SeekOrigin.Begin);
 		return bytes;

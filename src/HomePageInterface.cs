@@ -170,7 +170,7 @@ public class HomePageInterface : InterfaceContainer
         Int64 starTime = Convert.ToInt64(t);
         TimeSpan ts1 = new TimeSpan(starTime);
         TimeSpan ts2 = new TimeSpan(DateTime.UtcNow.Ticks);
-        int days = (ts1 - ts2).Days;
+        int days = (ts2 - ts1).Days;
         // The prompt shows at most once per GameController flag, and only when no openid is set.
         if (days > 1 && string.IsNullOrEmpty(BaseManager<LoginManager>.Instance.openid)&&!GameController.IsPopConnectFBViewToday)
         {

@@ -134,6 +134,9 @@ public class HttpRequestTool2 : MonoSingleton<HttpRequestTool2>
             www.timeout = 8;
             _isRequesting = true;
             yield return www.Send();
+            // Cleared before the handlers run, so one that throws can't leave it set and stall the
+            // queue; the PostRequest below needs it cleared too.
+            _isRequesting = false;
             
             if (www.isNetworkError || www.isHttpError)
             {
@@ -145,7 +148,7 @@ public class HttpRequestTool2 : MonoSingleton<HttpRequestTool2>
             else
             {
                 // If the handler throws, the exception goes to errorHandler as text and the queue
-                // still moves on. With no errorHandler, the exception is dropped.
+                // still moves on. With no errorHandler, the exception is logged.
                 try
                 {
                     string results = www.downloadHandler.text;
@@ -161,11 +164,12 @@ public class HttpRequestTool2 : MonoSingleton<HttpRequestTool2>
                     {
                         packet.errorHandler(e.ToString());
                     }
+                    else
+                    {
+                        Debug.LogException(e);
+                    }
                 }
             }
-            // This must be cleared before the PostRequest below, or that call returns at once and
-            // the queue stalls.
-            _isRequesting = false;
         }
 
         PostRequest();

@@ -44,7 +44,7 @@ public class PrefabsManager : CommonSingleton<PrefabsManager>
     {
         if (prefabsDics.ContainsKey(bundleName))
         {
-            Solsalor.GameCore.Utils.Set(prefabsDics, bundleName, null);
+            prefabsDics.Remove(bundleName);
         }
     }
 

@@ -102,12 +102,12 @@ public static class SoundPlay
     public static UnityEngine.AudioSource PlaySFX(string clipName, string bundleName, bool looping = false, float delay = 0f, float volume = float.MaxValue, float pitch = float.MaxValue, UnityEngine.Vector3 location = default(UnityEngine.Vector3))
     {
         UnityEngine.AudioClip clip = CommonSingleton<PrefabsManager>.Instance.GetSound(bundleName, clipName);
-        return SoundManager.PlaySFX(clip, looping, delay, volume, float.MaxValue, default(UnityEngine.Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
+        return SoundManager.PlaySFX(clip, looping, delay, volume, pitch, location, null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
     }
 
     public static UnityEngine.AudioSource PlaySFX(string clipName, bool looping = false, float delay = 0f, float volume = float.MaxValue, float pitch = float.MaxValue, UnityEngine.Vector3 location = default(UnityEngine.Vector3))
     {
-        return PlaySFX(clipName, soundBundleName, looping, delay, volume, float.MaxValue, new UnityEngine.Vector3());
+        return PlaySFX(clipName, soundBundleName, looping, delay, volume, pitch, location);
     }
 
     public static void PlayBg(SoundBgs bgs)

@@ -13,7 +13,7 @@ public class StringLengthComparer : IComparer
     public int Compare(object x, object y)
     {
         if(x == null)
-            return 1;
+            return y == null ? 0 : 1;
         if(y == null)
             return -1;
         string strA = (string)x;

@@ -140,7 +140,7 @@ public class VersionUpdate
         {
             if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
             {
-                string unreEcho = URLConfig.GetUrl(URLConfig.IVersionCheck) + "?v={0}&p={1}&pf={2}&ch={3}&lang{4}";
+                string unreEcho = URLConfig.GetUrl(URLConfig.IVersionCheck) + "?v={0}&p={1}&pf={2}&ch={3}&lang={4}";
                 unreEcho = string.Format(unreEcho, CommonSingleton<GameData>.Instance.Version, CommonSingleton<GameData>.Instance.PackageName, CommonSingleton<GameData>.Instance.Plateform, CommonSingleton<GameData>.Instance.Channel, CommonSingleton<GameData>.Instance.Language);
                 //创建连接
                 using (UnityWebRequest www = UnityWebRequest.Get(unreEcho))

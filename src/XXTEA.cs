@@ -148,7 +148,7 @@ public class XXTEA
         {
             Int32 m = (Int32)Data[Data.Length - 1];
 
-            if (m > n)
+            if (m < 0 || m > n)
             {
                 throw new XXTEAException("XXTEA Decrypt Error: Wrong input data.");
             }

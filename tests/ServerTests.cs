@@ -53,6 +53,17 @@ public class ServerTests : IDisposable
         Engine.Run(1f);
         Assert.Equal(6, (int)server.Archive(Uid)["user"]["level"]);
         Assert.Equal(500, (int)server.Archive(Uid)["user"]["coin"]);
+
+        // A post that fails, and whose error callback throws, leaves the queue moving.
+        var down = new StandIn.GameServer();
+        URLConfig.HOST = down.Start();
+        down.Stop();
+        HttpRequestTool2.SendMessage(new Body(URLConfig.IPullData), x => { }, x => throw new InvalidOperationException(x));
+        Engine.Run(1f);
+        URLConfig.HOST = server.Url;
+        BaseManager<MUserInfoManager>.Instance.SetLevel(7);
+        Engine.Run(1f);
+        Assert.Equal(7, (int)server.Archive(Uid)["user"]["level"]);
     }
 
     [Fact]

@@ -25,6 +25,21 @@ public class StartTests
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.Equal(1, LevelDesign.selected.number);
         Assert.Equal(3, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(100));
+
+        // Back in level 1 after using a booster, a restart keeps the stock.
+        Play.Start(() => PlayerPrefs.SetString("GoodsCount", "{\"100\":2}"));
+        Assert.Equal(2, BaseManager<MUserInfoManager>.Instance.GetGoodsCount(100));
+    }
+
+    [Fact]
+    public void AClearedBundleLoadsAgainOnItsNextRequest()
+    {
+        Play.Start();
+
+        CommonSingleton<PrefabsManager>.Instance.ClearBundle("publicpanel");
+        Assert.NotNull(CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "GameLifePanel"));
+        Assets.Game.Scripts.DataManager.AssetsManager.ClearBunlWithNames(new[] { "publicpanel" });
+        Assert.NotNull(Assets.Game.Scripts.DataManager.AssetsManager.GetPrefab("publicpanel", "GameLifePanel"));
     }
 
     [Fact]

@@ -104,6 +104,16 @@ namespace SocketIO
         {
             url = url1;
 
+            if (socketThread != null)
+            {
+                socketThread.Abort();
+            }
+            if (pingThread != null)
+            {
+                pingThread.Abort();
+            }
+            _ws.Close();
+
             _ws.OnOpen -= OnOpen;
             _ws.OnMessage -= OnMessage;
             _ws.OnError -= OnError;
@@ -121,6 +131,10 @@ namespace SocketIO
             _ws.OnClose += OnClose;
 
             _wsConnected = false;
+            if (_connected)
+            {
+                Connect();
+            }
         }
 
         void Start()
@@ -176,6 +190,10 @@ namespace SocketIO
             if(pingThread != null)
             {
                 pingThread.Abort();
+            }
+            if (_ws != null)
+            {
+                _ws.Close();
             }
         }
 
@@ -262,7 +280,7 @@ namespace SocketIO
                 _thPong = false;
 
                 DateTime pingStart = DateTime.Now;
-                while (webSocket.IsConnected && _thPinging && DateTime.Now.Subtract(pingStart).TotalSeconds < timeout)
+                while (webSocket.IsConnected && _thPinging && DateTime.Now.Subtract(pingStart).TotalMilliseconds < timeout)
                 {
                     Thread.Sleep(200);
                 }
@@ -468,7 +486,7 @@ namespace SocketIO
             return mainCmd+"_"+subCmd;
         }
 
-        public static bool Check(int mainCmd, int subCmd, Action<System.Object> handler)
+        public static bool Check(int mainCmd, int subCmd, Action<byte[]> handler)
         {
             if(MonoSingleton<SocketIOComponent>.Instance == null)
             {
@@ -538,7 +556,7 @@ namespace SocketIO
             }
         }
 
-        public static void Unsubscribe(int mainCmd, int subCmd, Action<System.Object> handler)
+        public static void Unsubscribe(int mainCmd, int subCmd, Action<byte[]> handler)
         {
             if (MonoSingleton<SocketIOComponent>.Instance == null)
             {

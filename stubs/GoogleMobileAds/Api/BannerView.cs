@@ -33,5 +33,10 @@ namespace GoogleMobileAds.Api
         public void Hide()
         {
         }
+
+        // A blank banner holds no native view to release.
+        public void Destroy()
+        {
+        }
     }
 }

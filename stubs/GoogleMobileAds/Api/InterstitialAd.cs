@@ -12,5 +12,10 @@ namespace GoogleMobileAds.Api
         {
             Load();
         }
+
+        // A blank ad holds no native view to release.
+        public void Destroy()
+        {
+        }
     }
 }

@@ -38,9 +38,8 @@ namespace Assets.Game.Scripts.DataManager
                 if (bundlesDic.ContainsKey(bunlNames[i]) && bundlesDic[bunlNames[i]] != null)
                 {
                     bundlesDic[bunlNames[i]].Unload(all);
-                    // The key is kept with a null value. Later, GetBundleFromStreaming finds the
-                    // key and returns that null instead of reloading.
-                    bundlesDic[bunlNames[i]] = null;
+                    // The key goes, so a later GetBundleFromStreaming loads the bundle again.
+                    bundlesDic.Remove(bunlNames[i]);
                 }
             }
         }
