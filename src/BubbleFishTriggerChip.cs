@@ -120,7 +120,7 @@ public class BubbleFishTriggerChip : IBlock , INeedToBeSetup , ILayered , ISorti
             bubbleTarget.Remove(slotTarget);
             var newBubble = FieldAssistant.main.Add<Bubble>(slotTarget, ItemColor.Unknown);
             newBubble.transform.localPosition = Vector3.zero;
-            Destroy(bubble);
+            bubble.Kill();
         });
     }
     public override bool CanItContainChip() {

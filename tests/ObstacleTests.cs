@@ -215,6 +215,11 @@ public class ObstacleTests
         Assert.Single(At(2, 0).modifiers);
         Assert.Equal(1, Remaining());
 
+        // The octopus beside a match shoots a bubble onto a free slot; nothing of its flight stays.
+        Blast(ItemColor.Green, (3, 4), (3, 3));
+        Assert.Equal(2, Slot.all.Values.Sum(s => s.modifiers.Count));
+        Assert.DoesNotContain("Field/Slot_4_4/Bubble/Icon", Engine.Show());
+
         Blast(ItemColor.Red, (2, 0), (2, 1));
         Assert.Empty(At(2, 0).modifiers);
         Assert.Equal(0, Remaining());
