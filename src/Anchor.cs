@@ -94,8 +94,8 @@ class Anchor : IMultipleUseBooster {
 		GameObject effect = EffectManager.Instance().ShowFightOnceEffect("PropVertical-FX", 2.2f, false, OnFinish);
 		effect.transform.SetParent(slot.transform);
 		// The effect takes its x from the tapped slot's world position and its y from
-		// slots[0].position.y.
-		effect.transform.position = new Vector3(slot.transform.position.x, slots[0].position.y);
+		// the lowest slot's.
+		effect.transform.position = new Vector3(slot.transform.position.x, slots[0].transform.position.y);
 		effect.transform.localScale = Vector3.one;
 		// Clearing after the move stops a trail being drawn from where the effect was before.
 		TrailRenderer[] trails = effect.GetComponentsInChildren<TrailRenderer>(true);

@@ -91,7 +91,7 @@ class Cannon : IMultipleUseBooster {
 
 		GameObject effect = EffectManager.Instance().ShowFightOnceEffect("PropHorizontal-FX", 2f, false, OnFinish);
 		effect.transform.SetParent(slot.transform);
-		effect.transform.position = new Vector3(slots[0].position.x, slot.transform.position.y);
+		effect.transform.position = new Vector3(slots[0].transform.position.x, slot.transform.position.y);
 		effect.transform.localScale = Vector3.one;
 
 		TrailRenderer[] trails = effect.GetComponentsInChildren<TrailRenderer>(true);

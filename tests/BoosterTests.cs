@@ -183,13 +183,17 @@ public class BoosterTests
         Assert.DoesNotContain("Highlight", screen);
         Assert.DoesNotContain("BoosterTip/infoBg", screen);
 
-        // The glove (201): the row; the big rocket (202): the column.
+        // The glove (201): the row; the big rocket (202): the column; each effect starts at the line's first slot.
         Tap(Bottom + "BoosterItem2/BoosterIcon", 0.5f);
         var row = Chips(s => s.y == 4);
-        Tap(1, 4, 4f);
+        Tap(1, 4, 1f);
+        Assert.Equal(At(0, 4).transform.position.x, At(1, 4).transform.Find("PropHorizontal-FX(Clone)").position.x);
+        Engine.Run(3f);
         AssertCleared(row, true);
         Tap(Bottom + "BoosterItem3/BoosterIcon", 0.5f);
-        TapClears(5, 0, s => s.x == 5, 4f);
+        TapClears(5, 0, s => s.x == 5, 1.5f);
+        Assert.Equal(At(5, 0).transform.position.y, At(5, 0).transform.Find("PropVertical-FX(Clone)").position.y);
+        Engine.Run(2.5f);
 
         // The mega bomb (203) lands on the board at once.
         Tap(Bottom + "BoosterItem4/BoosterIcon", 2f);
