@@ -27,10 +27,9 @@ public class LevelBottom : MonoBehaviour
 
     public void Init()
     {
-        // inited is never set to true here, so a second Init call would add the items and
-        // subscriptions again.
+        // A second Init call returns here, so the items and subscriptions are added once.
         if (inited) return;
-        inited = false;
+        inited = true;
         for (int i = 0; i < boosterIds.Count; i++)
         {
            
