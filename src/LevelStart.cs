@@ -82,6 +82,7 @@ public class LevelStart : Solsalor.GameCore.MonoBehaviourAwakeAssistant<LevelSta
         
         EventManager.Unsubscribe(EventManagerType.BoosterSelected, BoosterSelected);
         EventManager.Unsubscribe(EventManagerType.GameWin, OnGameWin);
+        Project.onLevelCreate.RemoveListener(OnLevelCreate);
         main = null;
     }
 }
