@@ -65,11 +65,10 @@ public class LevelTop : MonoBehaviour {
         foreach (var tc in targetCounter) {
             tc.transform.SetParent(GoalContainer, false);
         }
-        // Destroy is deferred to the end of the frame, so childCount may still include the old
-        // counters when this runs in the same frame.
-        if (GoalContainer.childCount == 2) {
+        // Counted from the new counters: the old ones are destroyed only at the end of the frame.
+        if (targetCounter.Count == 2) {
             horizontalLayout.spacing = 30;
-        } else if (GoalContainer.childCount == 3) {
+        } else if (targetCounter.Count == 3) {
             horizontalLayout.spacing = 20;
         } else {
             // Spacing by count: 2 goals get 30, 3 get 20, any other count gets 0.
