@@ -88,7 +88,7 @@ public class LevelsManager : BaseManager<LevelsManager>
             string layerName = (string)layer["name"];
             if (layer["name"].Equals("data"))
             {
-                for (int k = 0; k < layer.Count; k++) {
+                for (int k = 0; k < layer["layers"].Count; k++) {
                     subLayer = layer["layers"][k];
                     if (subLayer["name"].Equals("goals")) {
                         int goalcount = subLayer["objects"].Count;
