@@ -153,6 +153,7 @@ public class GuideManager : MonoSingleton<GuideManager>
 
         guideUI.transform.SetParent(canvas, false);
         guideUI.transform.localPosition = FieldArea.position + new Vector2(0, 44);
+        guideView = guideUI.transform.GetComponent<GuideView>();
         SetRectTransform(guideUI);
     }
     public void NextBtnClickHandler()
