@@ -73,7 +73,7 @@ public class BalloonChip : IChip, ILayered, IDestroyable, INeedToBeSetup, IGener
                 Destroy(layerObjects[i]);
             }
         // Hides all but the topmost remaining object, so layer 3 shows only object 2.
-        if (layerObjects.Length > 2) {
+        if (layerObjects.Length > 1) {
             for (var i = 0; i < layer - 1; i++) {
                 layerObjects[i].SetActive(false);
             }
