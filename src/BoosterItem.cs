@@ -189,8 +189,9 @@ public class BoosterItem : MonoBehaviour
             return;
         }
 
-        // No playing check here, so a release always replaces the running sequence and returns the
-        // item to startPos.
+        // No playing check here: a release always stops the running sequence and returns the item
+        // to startPos.
+        if (sequence != null) sequence.Kill();
         sequence = DOTween.Sequence();
         sequence.Append(transform.DOLocalMove(startPos, 0.05f)).OnComplete(() => { transform.localPosition = startPos; });
         sequence.Play();
