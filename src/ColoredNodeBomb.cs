@@ -12,8 +12,8 @@ public class ColoredNodeBomb : NodeBomb, IColored, INeedToBeSetup {
     }
 
     public void OnSetup(Slot slot) {
-        // A non-physical colour is painted as a random session colour, while the color property
-        // keeps its stored value.
+        // A non-physical colour is painted as a random session colour, which Repaint also stores
+        // in the color property.
         ISlotContent.Repaint(this,
             color.IsPhysicalColor()
                 ? color
