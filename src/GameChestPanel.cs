@@ -109,8 +109,8 @@ public class GameChestPanel : PopBase
                 chestItems.Add(chestItem);
             }
 
-            // Saved chest entries are matched to config rows by index. The saved list must be at
-            // least as long as ConfChest.array.
+            // Saved chest entries are matched to config rows by index; SetChestInfo makes the saved
+            // list at least as long as ConfChest.array.
             chestItem.SetItemData(item, chestList[i]);
         }
     }
@@ -122,11 +122,11 @@ public class GameChestPanel : PopBase
     {
         List<MTreasureChestInfo> chestList = BaseManager<MUserInfoManager>.Instance.userInfo.GetChestInfo();
 
-        if (chestList == null)
+        if (chestList == null || chestList.Count < ConfChest.array.Count)
         {
-            chestList = new List<MTreasureChestInfo>();
+            chestList = chestList ?? new List<MTreasureChestInfo>();
             MTreasureChestInfo chestInfo = null;
-            foreach (var item in ConfChest.array)
+            foreach (var item in ConfChest.array.GetRange(chestList.Count, ConfChest.array.Count - chestList.Count))
             {
                 chestInfo = new MTreasureChestInfo(item.id);
                 // The chest type is taken from the config id cast to MChestType.

@@ -44,6 +44,13 @@ public class ChestTests
         Assert.Contains("CoinNumberText \"" + user.userInfo.Coin + "\"", screen);
         Assert.Contains("GameChestPanel(Clone)/BaseBoard/CrystalImage/CrystalText \"50\"", screen);
         Assert.Matches("ChestItem\\(Clone\\)#3/TimeImage/TimeText \"(1d 00:00:00|23:59:5.)\"", screen);
+
+        // A chest list saved under an older table of two chests: the third chest joins it.
+        user.userInfo.SaveChestInfo(user.userInfo.GetChestInfo().GetRange(0, 2));
+        Tap(Popups + "GameChestPanel(Clone)/BaseBoard/CloseButton");
+        Tap(Home + "ChestButton");
+        Assert.Equal(3, user.userInfo.GetChestInfo().Count);
+        Assert.Contains(Chests + "ChestItem(Clone)#3/OpenButton/GreenImage/Price/PriceText \"50\"", Engine.Show());
     }
 
     [Fact]
