@@ -96,11 +96,10 @@ public class GameStartPanel : PopBase
             RegisterEvent();
         }
 
-        base.Initialize();
-        // On every Retry Show this runs: an analytics event records whether an interstitial was
-        // loaded, then Show is called on the ad either way. Another event fires from the ad's
-        // callback.
-        if (startType == GameStartType.Retry)
+        // On the first Initialize of a Retry panel (its Show; Start then finds it done): an analytics
+        // event records whether an interstitial was loaded, then Show is called on the ad either
+        // way. Another event fires from the ad's callback.
+        if (startType == GameStartType.Retry && !isInit)
         {
             if (AdManager.Instance.adInterstitial.IsLoaded())
             {
@@ -115,6 +114,7 @@ public class GameStartPanel : PopBase
                 BlastAnalytics.Analytics(BlastAnalytics.event_31003TBAD);
             },"GameFail");
         }
+        base.Initialize();
     }
 
     private void RegisterEvent()

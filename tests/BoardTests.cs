@@ -47,8 +47,10 @@ public class BoardTests
         Assert.Equal(0, session.GetMovesCount());
         Assert.Contains("GameFailPanel(Clone)/BuyItemButton/GreenImage/CoinNumberText \"900\"", Engine.Show());
 
+        ObdetecSDK.Events.Clear();
         Tap(Popups + "GameFailPanel(Clone)/BaseBoard/CloseButton");
         Assert.Equal(PlayingMode.YouLose, session.rule.GetMode());
+        Assert.Single(ObdetecSDK.Events, e => e.StartsWith("LogCustomEvent 3100"));
         Assert.Equal(lives - 1, BaseManager<MLifeManager>.Instance.GetLifeCount());
         Assert.Contains("GameStartPanel(Clone)/PlayButton/GreenImage/PlayText \"Try again\"", Engine.Show());
 
