@@ -288,7 +288,7 @@ public class GameSuperChestRewardPanel : PopBase
         }
 
         Sequence flySequence = DOTween.Sequence();
-        flySequence.Append(flyTrans.DOMove(destinationPos, 0.3f));
+        flySequence.Append(flyTrans.DOLocalMove(destinationPos, 0.3f));
         flySequence.Join(flyTrans.DOScale(0.2f, 0.3f));
         flySequence.Append(flyTrans.DOScale(1f, 0.3f)).OnComplete(()=> {
             flyTrans.localScale = Vector3.one;

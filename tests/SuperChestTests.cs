@@ -42,8 +42,12 @@ public class SuperChestTests
         int coins = user.userInfo.Coin;
         int[] goodsIds = { 100, 101, 102, 200, 201, 202, 203 };
         int[] goods = goodsIds.Select(user.GetGoodsCount).ToArray();
+        // The canvas sits at the screen's centre, as a screen-space canvas does: a card flies to its slot.
+        GameObject.Find("UiManager").transform.position = new Vector3(360, 640, 0);
         Tap(Tasks + "OpenImage");
         Tap(Reward + "InitPartContainer/ChestImage", 8f);
+        Transform board = GameObject.Find(Reward.TrimEnd('/')).transform;
+        Assert.Equal(board.Find("MiddlePartContainer/DestinationPoint").position, board.Find("CardItem").position);
         Assert.True(Engine.Click(Reward + "ShowAwardContainer/CollectButton/GreenImage"));
 
         int won = user.userInfo.Coin - coins;
