@@ -221,20 +221,19 @@ public class UiManager : MonoSingleton<UiManager> {
     }
 
     /// <summary>
+    /// Any running fade, shown or hidden, is killed first so two tweens never fight over alpha.
     /// If immediately is set or the tip is already opaque, alpha becomes 1 at once with no wait.
-    /// Otherwise any running fade, shown or hidden, is killed first so two tweens never fight over
-    /// alpha.
     /// </summary>
     public IEnumerator ShowLoadingTip(bool immediately = false) {
         LoadingTip.gameObject.SetActive(true);
         CanvasGroup canvasGroup = LoadingTip.GetComponent<CanvasGroup>();
-        if (immediately || canvasGroup.alpha >= 1) {
-            canvasGroup.alpha = 1;
-            yield break;
-        }
         if (tweenAlpha != null) {
             tweenAlpha.Kill();
             tweenAlpha = null;
+        }
+        if (immediately || canvasGroup.alpha >= 1) {
+            canvasGroup.alpha = 1;
+            yield break;
         }
         tweenAlpha = DOTween.To(() => canvasGroup.alpha, x => canvasGroup.alpha = x, 1, FadeTime);
         tweenAlpha.onComplete = () => { tweenAlpha = null; };
