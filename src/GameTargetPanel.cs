@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using Solsalor.GameCore;
 
 
 /// <summary>
@@ -39,9 +40,6 @@ public class GameTargetPanel : PopBase
     {
         if (!isInit)
         {
-            // Cleared only on first init, so a panel reused after closing keeps Over true and
-            // LateUpdate ignores taps.
-            Over = false;
             thisRectTrans = GetComponent<RectTransform>();
 
             TargetContainer = transform.Find("First/BackGround/TargetContainer");
@@ -128,10 +126,11 @@ public class GameTargetPanel : PopBase
     public override void Show(object arg = null)
     {
         Initialize();
+        Over = false;
 
         ShowAnimation();
 
-        // Adds one new GoalItem per goal on every Show; earlier items are not removed here.
+        // Replaces the GoalItems with one new GoalItem per goal on every Show.
         GenerateGoals();
 
         SoundPlay.PlaySFX("goal_start");
@@ -148,6 +147,7 @@ public class GameTargetPanel : PopBase
 
     public void GenerateGoals()
     {
+        Utils.ForEach(Utils.AllChild(TargetContainer, false), x => Destroy(x.gameObject));
         var levelGoalInfo = BaseManager<LevelsManager>.Instance.currLevelDesign.goals;
         for (int i = 0; i < levelGoalInfo.Count; i++)
         {
