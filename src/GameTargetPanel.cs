@@ -127,6 +127,7 @@ public class GameTargetPanel : PopBase
     {
         Initialize();
         Over = false;
+        enabled = true;
 
         ShowAnimation();
 
@@ -173,8 +174,12 @@ public class GameTargetPanel : PopBase
         Sequence mSequence = DOTween.Sequence();
         mSequence.Append(thisRectTrans.DOLocalMove(Vector3.zero, 0.5f).OnComplete(() =>
         {
-            // Auto-hide is only armed once the slide-in has finished, 2.5 s later.
-            hideCorutinue = StartCoroutine(CustomHideAnimation());
+            // Auto-hide is only armed once the slide-in has finished, 2.5 s later, and not once the
+            // ad's reward has swapped in the Continue view.
+            if (!_adSucess)
+            {
+                hideCorutinue = StartCoroutine(CustomHideAnimation());
+            }
         }));
     }
 
@@ -190,6 +195,8 @@ public class GameTargetPanel : PopBase
     protected override void HideAnimation()
     {
         base.HideAnimation();
+        // Taps are ignored once the panel is leaving, so it closes once.
+        enabled = false;
 
         Sequence mSequence = DOTween.Sequence();
         // Leaves 750 units to the right; Over is set and the panel closed only after this tween
@@ -211,12 +218,13 @@ public class GameTargetPanel : PopBase
 
     public void LateUpdate()
     {
-        if (Over)
+        if (Over || _adSucess)
         {
             return;
         }
 
-        // Any tap release anywhere while the panel is up dismisses it early.
+        // Any tap release anywhere while the panel is up dismisses it early, in place of the timed
+        // auto-hide, until the ad's reward leaves only Continue.
         if (Input.GetMouseButtonUp(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended))
         {
             if (_clickOnAdButton)
@@ -225,6 +233,10 @@ public class GameTargetPanel : PopBase
             }
             else
             {
+                if (hideCorutinue != null)
+                {
+                    StopCoroutine(hideCorutinue);
+                }
                 HideAnimation();
             }
         }
