@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Assets.Game.Scripts.DataManager.Table;
 
 /// <summary>
-/// Chest list panel. Each Show instantiates one ChestItem per ConfChest row under content.
+/// Chest list panel. Each Show fills one ChestItem per ConfChest row under content.
 /// </summary>
 public class GameChestPanel : PopBase
 {
@@ -96,9 +96,8 @@ public class GameChestPanel : PopBase
         {
             var item = ConfChest.array[i];
 
-            // Items are added on every Show and never cleared here, so repeated Shows add more
-            // children.
-            var _prefab = GameObject.Instantiate(CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "ChestItem"));
+            // Items made by an earlier Show are reused; only missing ones are added.
+            var _prefab = i < chestItems.Count ? chestItems[i].gameObject : GameObject.Instantiate(CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "ChestItem"));
             _prefab.transform.SetParent(content, false);
             _prefab.transform.localRotation = Quaternion.identity;
             _prefab.transform.localScale = Vector3.one;
