@@ -50,10 +50,11 @@ public class GameLanguagePanel : PopBase
         ShowAnimation();
         Initialize();
         var allLan = BaseManager<LanguageManager>.Instance.LanguageLabel;
+        // The items of an earlier Show are removed, so each language is listed once.
+        languageToggles.ForEach(x => Destroy(x.gameObject));
+        languageToggles.Clear();
         foreach (var item in allLan)
         {
-            // New items are added on every Show and never removed, so showing the same panel
-            // instance twice lists each language twice.
             GameObject anim = CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "LanguageItem");//读取预制体  
             GameObject obj = Instantiate(anim);//生成游戏物件  
             Toggle toggle = obj.GetComponent<Toggle>();
