@@ -34,10 +34,6 @@ public class GameRewardPanel : PopBase
         CoinText = transform.Find("BgImage/CoinReward/CoinNumberText").GetComponent<Text>();
         CoinIcon = transform.Find("BgImage/CoinReward/coinIcon");
 
-        // Set only on the first Initialize, so a later Show with a different amount keeps the old
-        // text.
-        CoinText.text = _coin.ToString();
-
         if (!isInit)
             base.Initialize();
 
@@ -50,6 +46,8 @@ public class GameRewardPanel : PopBase
         // arg must be a boxed int; null or another type throws here.
         _coin = (int)arg;
         Initialize();
+        CoinText.text = _coin.ToString();
+        CollectButton.interactable = true;
         base.Show(arg);
     }
 
