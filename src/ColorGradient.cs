@@ -47,19 +47,19 @@ using UnityEngine.UI;
 
         private void ApplyGradient(List<UIVertex> vertexList, int start, int end)
         {
-            // Bounds start at zero, so the measured range always includes the local origin.
-            float Xmin = 0f, Xmax = 0f, Ymin = 0f, Ymax = 0f;
+            // Bounds start empty, so the measured range is the mesh's own.
+            float Xmin = float.MaxValue, Xmax = float.MinValue, Ymin = float.MaxValue, Ymax = float.MinValue;
             for (int i = 0; i < end; i++)
             {
                 float x = vertexList[i].position.x;
                 float y = vertexList[i].position.y;
                 if (x > Xmax)
                     Xmax = x;
-                else if (x < Xmin)
+                if (x < Xmin)
                     Xmin = x;
                 if (y > Ymax)
                     Ymax = y;
-                else if (y < Ymin)
+                if (y < Ymin)
                     Ymin = y;
             }
             float Xdivid = Xmax - Xmin;
