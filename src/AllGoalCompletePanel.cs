@@ -58,9 +58,8 @@ public class AllGoalCompletePanel : PopBase {
         Sequence showSequence = DOTween.Sequence();
         showSequence.Append(leftTrans.DOLocalMove(leftOriginPos + new Vector3(10, 0, 0), 0.3f));
         showSequence.Join(rightTrans.DOLocalMove(rightOriginPos + new Vector3(-10, 0, 0), 0.3f));
-        // Joined in the same step as the moves to the 10-unit overshoot, so both tweens run on the
-        // same transform at the same time.
-        showSequence.Join(leftTrans.DOLocalMove(leftOriginPos, 0.3f));
+        // The settle back to the rest positions follows the 10-unit overshoot.
+        showSequence.Append(leftTrans.DOLocalMove(leftOriginPos, 0.3f));
         showSequence.Join(rightTrans.DOLocalMove(rightOriginPos, 0.3f));
         showSequence.AppendCallback(delegate {
             // Heart and text appear only after the slide step ends. The text scales 0 → 0.6 → 1
