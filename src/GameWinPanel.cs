@@ -57,6 +57,7 @@ public class GameWinPanel : PopBase
     private Transform time8;
     private Transform coinTrans;
     private Transform shovelTrans;
+    private Sequence seq;
 
     private void Start()
     {
@@ -89,7 +90,7 @@ public class GameWinPanel : PopBase
             Vector3 startScale = rewardContainer.transform.localScale;
             Tweener bigger = rewardContainer.transform.DOScale(startScale * 1.3f, 0.6f);
             Tweener normal = rewardContainer.transform.DOScale(startScale, 0.6f);
-            Sequence seq = DOTween.Sequence();
+            seq = DOTween.Sequence();
             seq.AppendInterval(0.7f);
             seq.Append(bigger);
             seq.Append(normal);
@@ -267,9 +268,11 @@ public class GameWinPanel : PopBase
         }
     }
 
-    private void OnDestroy()
+    protected override void OnDestroy()
     {
+        seq.Kill();
         UnRegisterEvent();
+        base.OnDestroy();
     }
 
     /// <summary>
