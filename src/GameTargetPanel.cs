@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using Solsalor.GameCore;
 
 
 /// <summary>
@@ -39,9 +40,6 @@ public class GameTargetPanel : PopBase
     {
         if (!isInit)
         {
-            // Cleared only on first init, so a panel reused after closing keeps Over true and
-            // LateUpdate ignores taps.
-            Over = false;
             thisRectTrans = GetComponent<RectTransform>();
 
             TargetContainer = transform.Find("First/BackGround/TargetContainer");
@@ -128,10 +126,12 @@ public class GameTargetPanel : PopBase
     public override void Show(object arg = null)
     {
         Initialize();
+        Over = false;
+        enabled = true;
 
         ShowAnimation();
 
-        // Adds one new GoalItem per goal on every Show; earlier items are not removed here.
+        // Replaces the GoalItems with one new GoalItem per goal on every Show.
         GenerateGoals();
 
         SoundPlay.PlaySFX("goal_start");
@@ -148,6 +148,7 @@ public class GameTargetPanel : PopBase
 
     public void GenerateGoals()
     {
+        Utils.ForEach(Utils.AllChild(TargetContainer, false), x => Destroy(x.gameObject));
         var levelGoalInfo = BaseManager<LevelsManager>.Instance.currLevelDesign.goals;
         for (int i = 0; i < levelGoalInfo.Count; i++)
         {
@@ -173,8 +174,12 @@ public class GameTargetPanel : PopBase
         Sequence mSequence = DOTween.Sequence();
         mSequence.Append(thisRectTrans.DOLocalMove(Vector3.zero, 0.5f).OnComplete(() =>
         {
-            // Auto-hide is only armed once the slide-in has finished, 2.5 s later.
-            hideCorutinue = StartCoroutine(CustomHideAnimation());
+            // Auto-hide is only armed once the slide-in has finished, 2.5 s later, and not once the
+            // ad's reward has swapped in the Continue view.
+            if (!_adSucess)
+            {
+                hideCorutinue = StartCoroutine(CustomHideAnimation());
+            }
         }));
     }
 
@@ -190,6 +195,8 @@ public class GameTargetPanel : PopBase
     protected override void HideAnimation()
     {
         base.HideAnimation();
+        // Taps are ignored once the panel is leaving, so it closes once.
+        enabled = false;
 
         Sequence mSequence = DOTween.Sequence();
         // Leaves 750 units to the right; Over is set and the panel closed only after this tween
@@ -211,12 +218,13 @@ public class GameTargetPanel : PopBase
 
     public void LateUpdate()
     {
-        if (Over)
+        if (Over || _adSucess)
         {
             return;
         }
 
-        // Any tap release anywhere while the panel is up dismisses it early.
+        // Any tap release anywhere while the panel is up dismisses it early, in place of the timed
+        // auto-hide, until the ad's reward leaves only Continue.
         if (Input.GetMouseButtonUp(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended))
         {
             if (_clickOnAdButton)
@@ -225,6 +233,10 @@ public class GameTargetPanel : PopBase
             }
             else
             {
+                if (hideCorutinue != null)
+                {
+                    StopCoroutine(hideCorutinue);
+                }
                 HideAnimation();
             }
         }
