@@ -109,9 +109,9 @@ namespace StandIn
             {
                 if (!Newer(Version, Query(request.RawUrl, "v")))
                 {
-                    return new JObject { ["code"] = 1 }.ToString(Formatting.None);
+                    return new JObject { ["code"] = (int)VersionUpdate.UpdateCode.NO_UPDATE }.ToString(Formatting.None);
                 }
-                return new JObject { ["code"] = 4, ["downloadUrl"] = Url + "loveblast/download?v=" + Version }.ToString(Formatting.None);
+                return new JObject { ["code"] = (int)VersionUpdate.UpdateCode.FORCE_UPDATE, ["downloadUrl"] = Url + "loveblast/download?v=" + Version }.ToString(Formatting.None);
             }
             if (!path.EndsWith("/gateway"))
             {
