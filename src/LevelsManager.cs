@@ -42,7 +42,7 @@ public class LevelsManager : BaseManager<LevelsManager>
             // Levels are packed 100 per data file. Levels 1 to 100 read "leveldata0", and level
             // 101 reads "leveldata1". The level number must be 1 or more, or the file index is
             // computed from a negative value.
-            string fileName = string.Format("leveldata{0}", (int)((levelNumber - 1) / 100));
+            string fileName = string.Format("leveldata{0}", (levelNumber - 1) / 100);
             string levelName = string.Format("level{0}", levelNumber);
             // The text is looked up by file name and by level name inside it. A missing level
             // leaves the parser with text it cannot read, and the following field reads fail.
