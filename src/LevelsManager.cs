@@ -974,9 +974,7 @@ public class LevelsManager : BaseManager<LevelsManager>
 
         // Both branches make the same call, so the scene is switched whether or not the active
         // scene's build index is 3.
-        int sceneBuildIndex = SceneManager.GetActiveScene().buildIndex;
-
-        if (sceneBuildIndex != 3)
+        if (SceneManager.GetActiveScene().buildIndex != 3)
         {
             MonoSingleton<GameBase>.Instance.SwitchScene(GameBase.Scenes.Game, true);
         }
