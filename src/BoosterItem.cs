@@ -97,16 +97,16 @@ public class BoosterItem : MonoBehaviour
     {
         switch (boosterId)
         {
-            case 200:
+            case (int) BoosterType.AddDisoBombBooster:
                 ShowBoosters(ConfGoods.Get(boosterId).unlockLevel);
                 break;
-            case 201:
+            case (int) BoosterType.AddGrayBombBooster:
                 ShowBoosters(ConfGoods.Get(boosterId).unlockLevel);
                 break;
-            case 202:
+            case (int) BoosterType.AddHorvGrayBombBooster:
                 ShowBoosters(ConfGoods.Get(boosterId).unlockLevel);
                 break;
-            case 203:
+            case (int) BoosterType.AddMegaGrayBombBooster:
                 ShowBoosters(ConfGoods.Get(boosterId).unlockLevel);
                 break;
             default:

@@ -21,7 +21,8 @@ public class LevelBottom : MonoBehaviour
     /// <summary>
     /// The order matches children BoosterItem1 to BoosterItem4.
     /// </summary>
-    public List<int> boosterIds = new List<int>() { 200, 201, 202, 203 };
+    public List<int> boosterIds = new List<int>() { (int) BoosterType.AddDisoBombBooster, (int) BoosterType.AddGrayBombBooster,
+        (int) BoosterType.AddHorvGrayBombBooster, (int) BoosterType.AddMegaGrayBombBooster };
     public List<BoosterItem> boosterItems = new List<BoosterItem>();
     Vector2 beginAnchoredPosition;
 
