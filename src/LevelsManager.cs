@@ -949,18 +949,18 @@ public class LevelsManager : BaseManager<LevelsManager>
     /// Rebuilds slot contents from JSON. Type is the SlotContent.Type integer value stored as a
     /// string.
     /// </summary>
-    public static List<SlotContent> GetJsonArray2LevelSlotSetting(SimpleJSON.JSONArray slotJsonArray)
+    public static List<SlotContent> GetJsonArray2LevelSlotContent(SimpleJSON.JSONArray slotJsonArray)
     {
-        List<SlotContent> sneList = new List<SlotContent>();
-        int sneCount = slotJsonArray.Count;
-        for (int i = 0; i < sneCount; i++)
+        List<SlotContent> contentList = new List<SlotContent>();
+        int contentCount = slotJsonArray.Count;
+        for (int i = 0; i < contentCount; i++)
         {
-            SimpleJSON.JSONNode seNode = slotJsonArray[i];
-            SlotContent sne = new SlotContent((string)seNode["name"],(SlotContent.Type)(int.Parse((string)seNode["type"])));
-            sne.parameters = GetJsonArray2LevelParameter((SimpleJSON.JSONArray)seNode["parameters"]);
-            sneList.Add(sne);
+            SimpleJSON.JSONNode contentNode = slotJsonArray[i];
+            SlotContent content = new SlotContent((string)contentNode["name"],(SlotContent.Type)(int.Parse((string)contentNode["type"])));
+            content.parameters = GetJsonArray2LevelParameter((SimpleJSON.JSONArray)contentNode["parameters"]);
+            contentList.Add(content);
         }
-        return sneList;
+        return contentList;
     }
 
     /// <summary>
