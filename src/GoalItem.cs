@@ -24,14 +24,14 @@ public class GoalItem : MonoBehaviour
             targetNumberText = transform.Find("TargetText").GetComponent<Text>();
 
             // goalId selects both the icon and which field holds the number shown.
-            var colorId = levelGoalInfo.goalId;
+            var goalId = levelGoalInfo.goalId;
             targetImage.sprite = CommonSingleton<PrefabsManager>.Instance.GetSprite("publictexture", Assets.Game.Scripts.DataManager.Table.ConfColor.Get(levelGoalInfo.goalId).goalIcon);
             // Ids 22–27 read "color", 32 reads "target", every other id reads "count".
-            if (colorId > 21 && colorId < 28)
+            if (goalId > 21 && goalId < 28)
             {
                 targetNumberText.text = levelGoalInfo["color"].Int.ToString();
             }
-            else if(colorId==32)
+            else if(goalId==32)
             {
                 targetNumberText.text = levelGoalInfo["target"].Int.ToString();
             }
