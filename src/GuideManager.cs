@@ -171,8 +171,8 @@ public class GuideManager : MonoSingleton<GuideManager>
         if (MonoSingleton<DebugConfig>.Instance.hideGuide) return;
 
         string guidePrefabName = guidePrefabNamePrefix + currType + currentGuideID + "_" + (guideStep+1);
-        GameObject guideUI = CommonSingleton<PrefabsManager>.Instance.GetPrefab("guide", guidePrefabName);
-        if (guideUI != null)
+        GameObject guidePrefab = CommonSingleton<PrefabsManager>.Instance.GetPrefab("guide", guidePrefabName);
+        if (guidePrefab != null)
         {
             clickSlotPosition = slot.position;
             StartCoroutine(NextGuide());
