@@ -5,7 +5,7 @@ using DG.Tweening;
 
 /// <summary>
 /// One slot in the pre-level booster row. SetData must be called before Start so itemID and
-/// ItemName are set when Initialize reads them.
+/// prefabName are set when Initialize reads them.
 /// </summary>
 public class FrontBoosterItem : MonoBehaviour
 {
@@ -19,7 +19,7 @@ public class FrontBoosterItem : MonoBehaviour
     private Image lockImage;
     private Button lockBUtton;
     private int itemID;
-    private string ItemName;
+    private string prefabName;
     public bool selected;
     private bool isInit = false;
 
@@ -95,7 +95,7 @@ public class FrontBoosterItem : MonoBehaviour
     public void SetData(int id, string boosterPrefabName)
     {
         itemID = id;
-        ItemName = boosterPrefabName;
+        prefabName = boosterPrefabName;
 
         // When SetData follows Start, isInit is already true and this call does nothing, so the
         // new id is not applied.
@@ -172,7 +172,7 @@ public class FrontBoosterItem : MonoBehaviour
 
             // FrontBoosters is keyed by item id, so selecting twice overwrites the entry rather
             // than adding another.
-            BaseManager<LevelHelper>.Instance.FrontBoosters[itemID] = ItemName;
+            BaseManager<LevelHelper>.Instance.FrontBoosters[itemID] = prefabName;
 
             //看是否在引导，是则进入下一步
             if (MonoSingleton<GuideManager>.Instance.currentGuideID == 7
