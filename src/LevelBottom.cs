@@ -76,8 +76,7 @@ public class LevelBottom : MonoBehaviour
         hasUsed = true;
         int canUserCount = 1;
         // The ad grants two bombs about 40% of the time, otherwise one.
-        float r = UnityEngine.Random.Range(0f, 1f);
-        if (r > 0.6f)
+        if (UnityEngine.Random.Range(0f, 1f) > 0.6f)
         {
             canUserCount = 2;
         }
