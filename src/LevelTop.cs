@@ -52,23 +52,23 @@ public class LevelTop : MonoBehaviour {
     /// </summary>
     public void GenerateGoals() {
         Utils.ForEach(Utils.AllChild(GoalContainer, false), x => Destroy(x.gameObject));
-        var targetCounter = new List<TargetCounter>();
+        var targetCounters = new List<TargetCounter>();
         foreach (var goal in SessionInfo.current.GetGoals()) {
             var counters = goal.GetCurrentCounters(SessionInfo.current, true);
             foreach (var tc in counters)
                 goal.SubsribeToUpdate(tc);
-            targetCounter.AddRange(counters);
+            targetCounters.AddRange(counters);
             // Forces each goal to push its present values, so counters show real numbers before
             // any further update.
             goal.ForceUpdateCounters();
         }
-        foreach (var tc in targetCounter) {
+        foreach (var tc in targetCounters) {
             tc.transform.SetParent(GoalContainer, false);
         }
         // Counted from the new counters: the old ones are destroyed only at the end of the frame.
-        if (targetCounter.Count == 2) {
+        if (targetCounters.Count == 2) {
             horizontalLayout.spacing = 30;
-        } else if (targetCounter.Count == 3) {
+        } else if (targetCounters.Count == 3) {
             horizontalLayout.spacing = 20;
         } else {
             // Spacing by count: 2 goals get 30, 3 get 20, any other count gets 0.
