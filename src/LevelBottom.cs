@@ -21,7 +21,8 @@ public class LevelBottom : MonoBehaviour
     /// <summary>
     /// The order matches children BoosterItem1 to BoosterItem4.
     /// </summary>
-    public List<int> boosterIds = new List<int>() { 200, 201, 202, 203 };
+    public List<int> boosterIds = new List<int>() { (int) BoosterType.AddDisoBombBooster, (int) BoosterType.AddGrayBombBooster,
+        (int) BoosterType.AddHorvGrayBombBooster, (int) BoosterType.AddMegaGrayBombBooster };
     public List<BoosterItem> boosterItems = new List<BoosterItem>();
     Vector2 beginAnchoredPosition;
 
@@ -75,8 +76,7 @@ public class LevelBottom : MonoBehaviour
         hasUsed = true;
         int canUserCount = 1;
         // The ad grants two bombs about 40% of the time, otherwise one.
-        float r = UnityEngine.Random.Range(0f, 1f);
-        if (r > 0.6f)
+        if (UnityEngine.Random.Range(0f, 1f) > 0.6f)
         {
             canUserCount = 2;
         }

@@ -42,7 +42,7 @@ public class LevelsManager : BaseManager<LevelsManager>
             // Levels are packed 100 per data file. Levels 1 to 100 read "leveldata0", and level
             // 101 reads "leveldata1". The level number must be 1 or more, or the file index is
             // computed from a negative value.
-            string fileName = string.Format("leveldata{0}", (int)((levelNumber - 1) / 100));
+            string fileName = string.Format("leveldata{0}", (levelNumber - 1) / 100);
             string levelName = string.Format("level{0}", levelNumber);
             // The text is looked up by file name and by level name inside it. A missing level
             // leaves the parser with text it cannot read, and the following field reads fail.
@@ -949,18 +949,18 @@ public class LevelsManager : BaseManager<LevelsManager>
     /// Rebuilds slot contents from JSON. Type is the SlotContent.Type integer value stored as a
     /// string.
     /// </summary>
-    public static List<SlotContent> GetJsonArray2LevelSlotSetting(SimpleJSON.JSONArray slotJsonArray)
+    public static List<SlotContent> GetJsonArray2LevelSlotContent(SimpleJSON.JSONArray slotJsonArray)
     {
-        List<SlotContent> sneList = new List<SlotContent>();
-        int sneCount = slotJsonArray.Count;
-        for (int i = 0; i < sneCount; i++)
+        List<SlotContent> contentList = new List<SlotContent>();
+        int contentCount = slotJsonArray.Count;
+        for (int i = 0; i < contentCount; i++)
         {
-            SimpleJSON.JSONNode seNode = slotJsonArray[i];
-            SlotContent sne = new SlotContent((string)seNode["name"],(SlotContent.Type)(int.Parse((string)seNode["type"])));
-            sne.parameters = GetJsonArray2LevelParameter((SimpleJSON.JSONArray)seNode["parameters"]);
-            sneList.Add(sne);
+            SimpleJSON.JSONNode contentNode = slotJsonArray[i];
+            SlotContent content = new SlotContent((string)contentNode["name"],(SlotContent.Type)(int.Parse((string)contentNode["type"])));
+            content.parameters = GetJsonArray2LevelParameter((SimpleJSON.JSONArray)contentNode["parameters"]);
+            contentList.Add(content);
         }
-        return sneList;
+        return contentList;
     }
 
     /// <summary>
@@ -974,9 +974,7 @@ public class LevelsManager : BaseManager<LevelsManager>
 
         // Both branches make the same call, so the scene is switched whether or not the active
         // scene's build index is 3.
-        int sceneBuildIndex = SceneManager.GetActiveScene().buildIndex;
-
-        if (sceneBuildIndex != 3)
+        if (SceneManager.GetActiveScene().buildIndex != 3)
         {
             MonoSingleton<GameBase>.Instance.SwitchScene(GameBase.Scenes.Game, true);
         }
