@@ -93,12 +93,12 @@ public class CardItem : MonoBehaviour {
 
     //翻牌动画
     public void TurnCardAnim() {
-        Sequence QueBaCiNuShenSaSa = DOTween.Sequence();
+        Sequence flipSequence = DOTween.Sequence();
         if (selected) {
             SoundPlay.PlaySFX("turncard");
             // The card scales to 0.06 on X to look edge-on. The face is swapped at that point,
             // hidden in the turn.
-            QueBaCiNuShenSaSa.Append(transform.DOScaleX(0.06f, 0.15f).OnComplete(() => {
+            flipSequence.Append(transform.DOScaleX(0.06f, 0.15f).OnComplete(() => {
                 selectBg.sprite = flipCardSprite;
                 selectBg.SetNativeSize();
                 BoosterIcon.gameObject.SetActive(true);
@@ -113,11 +113,11 @@ public class CardItem : MonoBehaviour {
                 count.text = "+" + kv.Value;
                 ChestRandomReward.Instance.SelectCardRewardList.RemoveAt(index);
             }));
-            QueBaCiNuShenSaSa.Append(transform.DOScaleX(1, 0.2f));
+            flipSequence.Append(transform.DOScaleX(1, 0.2f));
             // The chosen card ends at 1.15 scale to stand out. The end callback sets that scale
             // again in case the tween stops short.
-            QueBaCiNuShenSaSa.Append(transform.DOScale(1.15f, 0.2f));
-            QueBaCiNuShenSaSa.OnComplete(() => {
+            flipSequence.Append(transform.DOScale(1.15f, 0.2f));
+            flipSequence.OnComplete(() => {
                 transform.localScale = new Vector3(1.15f, 1.15f, 1.15f);
                 selectBg.SetNativeSize();
                 BoosterIcon.SetNativeSize();
@@ -127,7 +127,7 @@ public class CardItem : MonoBehaviour {
             });
         } else {
             SoundPlay.PlaySFX("turnbottomcard");
-            QueBaCiNuShenSaSa.Append(transform.DOScaleX(0.06f, 0.15f).OnComplete(() => {
+            flipSequence.Append(transform.DOScaleX(0.06f, 0.15f).OnComplete(() => {
                 selectBg.sprite = noSelectFilpCardSprite;
                 selectBg.SetNativeSize();
                 BoosterIcon.gameObject.SetActive(true);
@@ -140,8 +140,8 @@ public class CardItem : MonoBehaviour {
                 count.text = "+" + kv.Value;
                 ChestRandomReward.Instance.RemainCardShowList.RemoveAt(0);
             }));
-            QueBaCiNuShenSaSa.Append(transform.DOScaleX(1, 0.2f));
-            QueBaCiNuShenSaSa.OnComplete(() => {
+            flipSequence.Append(transform.DOScaleX(1, 0.2f));
+            flipSequence.OnComplete(() => {
                 transform.localScale = Vector3.one;
                 selectBg.SetNativeSize();
                 BoosterIcon.SetNativeSize();
