@@ -97,12 +97,12 @@ public class GameChestPanel : PopBase
             var item = ConfChest.array[i];
 
             // Items made by an earlier Show are reused; only missing ones are added.
-            var _prefab = i < chestItems.Count ? chestItems[i].gameObject : GameObject.Instantiate(CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "ChestItem"));
-            _prefab.transform.SetParent(content, false);
-            _prefab.transform.localRotation = Quaternion.identity;
-            _prefab.transform.localScale = Vector3.one;
+            var itemObject = i < chestItems.Count ? chestItems[i].gameObject : GameObject.Instantiate(CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "ChestItem"));
+            itemObject.transform.SetParent(content, false);
+            itemObject.transform.localRotation = Quaternion.identity;
+            itemObject.transform.localScale = Vector3.one;
 
-            var chestItem = _prefab.GetComponent<ChestItem>();
+            var chestItem = itemObject.GetComponent<ChestItem>();
             if (!chestItems.Contains(chestItem))
             {
                 chestItems.Add(chestItem);

@@ -55,8 +55,8 @@ public class GameLanguagePanel : PopBase
         languageToggles.Clear();
         foreach (var item in allLan)
         {
-            GameObject anim = CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "LanguageItem");//读取预制体  
-            GameObject obj = Instantiate(anim);//生成游戏物件  
+            GameObject prefab = CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "LanguageItem");//读取预制体  
+            GameObject obj = Instantiate(prefab);//生成游戏物件  
             Toggle toggle = obj.GetComponent<Toggle>();
             toggle.onValueChanged.AddListener(onValueChange);
             toggle.group = toggleGroup;

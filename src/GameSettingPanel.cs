@@ -223,9 +223,9 @@ public class GameSettingPanel : PopBase
 
 
         // 用来随时获取并重建RectTransform
-        var baseskill_rect = baseBoardRect.transform as RectTransform;
+        var boardRect = baseBoardRect.transform as RectTransform;
 
-        var width = baseskill_rect.sizeDelta.x;
+        var width = boardRect.sizeDelta.x;
 
         // The container's sizeDelta is only right after the layout has been rebuilt in the same
         // frame, so this has to come before the height is read.

@@ -211,12 +211,12 @@ public class GameStartPanel : PopBase
             item.transform.localPosition = Vector3.zero;
             item.transform.localRotation = Quaternion.identity;
             item.transform.localScale = Vector3.one;
-            var gi_temp = item.GetComponent<GoalItem>();
-            if (gi_temp == null)
+            var goalItem = item.GetComponent<GoalItem>();
+            if (goalItem == null)
             {
-                gi_temp = item.AddComponent<GoalItem>();
+                goalItem = item.AddComponent<GoalItem>();
             }
-            gi_temp.SetData(goals[i]);
+            goalItem.SetData(goals[i]);
         }
 
         // Spacing is chosen from the container's total child count after the goals are added: 2
@@ -237,18 +237,18 @@ public class GameStartPanel : PopBase
         // read by the same index.
         for (int i = 0; i < 3; i++)
         {
-            var gi = GameObject.Instantiate(PrefabsManager.Instance.GetPrefab("publicpanel", "FrontBoosterItem"));
-            gi.transform.SetParent(itemContainer);
-            gi.transform.localPosition = Vector3.zero;
-            gi.transform.localRotation = Quaternion.identity;
-            gi.transform.localScale = Vector3.one;
-            var fbi_temp = gi.GetComponent<FrontBoosterItem>();
-            if (fbi_temp == null)
+            var boosterObject = GameObject.Instantiate(PrefabsManager.Instance.GetPrefab("publicpanel", "FrontBoosterItem"));
+            boosterObject.transform.SetParent(itemContainer);
+            boosterObject.transform.localPosition = Vector3.zero;
+            boosterObject.transform.localRotation = Quaternion.identity;
+            boosterObject.transform.localScale = Vector3.one;
+            var boosterItem = boosterObject.GetComponent<FrontBoosterItem>();
+            if (boosterItem == null)
             {
-                fbi_temp = gi.AddComponent<FrontBoosterItem>();
+                boosterItem = boosterObject.AddComponent<FrontBoosterItem>();
             }
-            fbi_temp.SetData(itemIDs[i], boostersPrefabName[i]);
-            itemList.Add(fbi_temp);
+            boosterItem.SetData(itemIDs[i], boostersPrefabName[i]);
+            itemList.Add(boosterItem);
         }
     }
     #endregion

@@ -163,11 +163,11 @@ public class HomePageInterface : InterfaceContainer
     private void ShowFBLoginView()
     {
         // An empty or missing login time skips the prompt entirely.
-        string t = CacheUtil.GetString("logintime", String.Empty);
-        if (string.IsNullOrEmpty(t))
+        string loginTime = CacheUtil.GetString("logintime", String.Empty);
+        if (string.IsNullOrEmpty(loginTime))
             return;
         // The stored value is parsed as ticks; a non-numeric string makes Convert throw.
-        Int64 starTime = Convert.ToInt64(t);
+        Int64 starTime = Convert.ToInt64(loginTime);
         TimeSpan ts1 = new TimeSpan(starTime);
         TimeSpan ts2 = new TimeSpan(DateTime.UtcNow.Ticks);
         int days = (ts2 - ts1).Days;

@@ -153,13 +153,13 @@ public class TreasureBoxItem : MonoBehaviour
     {
         if (!timeTransform.gameObject.activeInHierarchy)
             return;
-        var passTime = (int)(mboxData.startTime + mboxData.timeConsuming - MonoSingleton<SystemClock>.Instance.Now);
-        if (passTime <= 0)
+        var remainTime = (int)(mboxData.startTime + mboxData.timeConsuming - MonoSingleton<SystemClock>.Instance.Now);
+        if (remainTime <= 0)
         {
             RefreshInterface();
             return;
         }
-        timeText.text = CommonUtil.SecondToTimeFormat(passTime);
+        timeText.text = CommonUtil.SecondToTimeFormat(remainTime);
     }
 
     #region Button
