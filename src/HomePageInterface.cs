@@ -227,7 +227,7 @@ public class HomePageInterface : InterfaceContainer
     {
         // One effect instance is created per call, so overlapping calls stack effects, each
         // destroyed 2.5 s later.
-        GameObject coineffect = GameObject.Instantiate(CommonSingleton<PrefabsManager>.Instance.GetPrefab("uieffect", "GoldRotation-FX00")) as GameObject;
+        GameObject coineffect = GameObject.Instantiate(CommonSingleton<PrefabsManager>.Instance.GetPrefab("uieffect", "GoldRotation-FX00"));
 
         coineffect.transform.SetParent(transform, false);
         SoundPlay.PlaySFX("collectCoin",false);

@@ -98,7 +98,7 @@ public class MainPanel : MonoBehaviour
             GameObject homePageInterfaceObj = CommonSingleton<PrefabsManager>.Instance.GetPrefab("publicpanel", "HomePageInterface");
             if (homePageInterfaceObj != null)
             {
-                GameObject instantiateObj = GameObject.Instantiate(homePageInterfaceObj) as GameObject;
+                GameObject instantiateObj = GameObject.Instantiate(homePageInterfaceObj);
                 // With worldPositionStays false, the page keeps its local layout under the
                 // container; the resets below normalise it.
                 instantiateObj.transform.SetParent(interfaceContainer, false);

@@ -119,7 +119,7 @@ public class UiManager : MonoSingleton<UiManager> {
 		// The enum name is the prefab name inside bundleName, and the prefab root must carry a
 		// PopBase.
 		prefab = CommonSingleton<PrefabsManager> .Instance.GetPrefab(bundleName, popStr);
-        GameObject obj = Instantiate(prefab) as GameObject;        
+        GameObject obj = Instantiate(prefab);        
         // With false, the local layout values are kept rather than the world position.
         obj.transform.SetParent(PopContainer, false);
 		obj.transform.localPosition = Vector3.zero;
