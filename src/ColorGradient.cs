@@ -38,8 +38,7 @@ using UnityEngine.UI;
             var vertexList = new List<UIVertex>();
             vh.GetUIVertexStream(vertexList);
 
-            int count = vertexList.Count;
-            ApplyGradient(vertexList, 0, count);
+            ApplyGradient(vertexList, 0, vertexList.Count);
 
             vh.Clear();
             vh.AddUIVertexTriangleStream(vertexList);

@@ -163,9 +163,8 @@ public class GameBuyItemPanel : PopBase
         BoosterIcon.sprite = icon;
         CoinCount.text = price.ToString();
         // The description key is "60" followed by the id, so id 201 reads text 60201.
-        string result = "60" + itemId;
-        int _result = int.Parse(result);
-        Description.text = BaseManager<LanguageManager>.Instance.GetText(_result, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language);
+        int descriptionId = int.Parse("60" + itemId);
+        Description.text = BaseManager<LanguageManager>.Instance.GetText(descriptionId, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language);
     }
 
     void OnBuyButton()

@@ -245,8 +245,7 @@ public class GameExcavateTreasurePanel : PopBase
         }
 
         remainTimeText.gameObject.SetActive(true);
-        var remainStr = BaseManager<LanguageManager>.Instance.GetText(130002, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language);
-        remainTimeText.text = remainStr + " " + CommonUtil.SecondToTimeFormat(remain);
+        remainTimeText.text = BaseManager<LanguageManager>.Instance.GetText(130002, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language) + " " + CommonUtil.SecondToTimeFormat(remain);
     }
 
     /// <summary>

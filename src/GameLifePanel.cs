@@ -159,9 +159,7 @@ public class GameLifePanel : PopBase
         }
         else
         {
-            string timeString = CommonUtil.SecondToTimeFormat(BaseManager<MLifeManager>.Instance.RemainRecoverSecond);
-            
-            timeText.text = timeString;
+            timeText.text = CommonUtil.SecondToTimeFormat(BaseManager<MLifeManager>.Instance.RemainRecoverSecond);
         }
     }
 

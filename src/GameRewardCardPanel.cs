@@ -243,10 +243,9 @@ public class GameRewardCardPanel : PopBase
 
     private void RefreshPanel()
     {
-        string text = BaseManager<LanguageManager>.Instance.GetText(140007, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language);
         // The title text takes the number of cards the player may turn as its first format
         // argument.
-        titleText.text = string.Format(text, chestInfo.GetAwardCount);
+        titleText.text = string.Format(BaseManager<LanguageManager>.Instance.GetText(140007, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language), chestInfo.GetAwardCount);
         collectText.text = BaseManager<LanguageManager>.Instance.GetText(140008, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language);
     }
 

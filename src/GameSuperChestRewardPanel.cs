@@ -348,8 +348,7 @@ public class GameSuperChestRewardPanel : PopBase
 
     private void ShowRemainAwardCount(int count)
     {
-        int remainCount = AWARDCOUNT - count;
-        remainAwardText.text = "Items remaining : " + remainCount;
+        remainAwardText.text = "Items remaining : " + (AWARDCOUNT - count);
     }
 
     /// <summary>

@@ -145,9 +145,7 @@ public class MainPanel : MonoBehaviour
             lifeTimeText.text = BaseManager<LanguageManager>.Instance.GetText(40002, BaseManager<MCacheInfoManager>.Instance.cacheInfo.Language);
         else
         {
-            string str = CommonUtil.SecondToTimeFormat(BaseManager<MLifeManager>.Instance.RemainRecoverSecond);
-
-            lifeTimeText.text = str;
+            lifeTimeText.text = CommonUtil.SecondToTimeFormat(BaseManager<MLifeManager>.Instance.RemainRecoverSecond);
         }
     }
 

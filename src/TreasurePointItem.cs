@@ -73,8 +73,7 @@ public class TreasurePointItem : MonoBehaviour
         }
         else
         {
-            var index = currentMap.diggedPoint.FindIndex(x => x == treasurePointID);
-            return index >= 0;
+            return currentMap.diggedPoint.FindIndex(x => x == treasurePointID) >= 0;
         }
     }
 

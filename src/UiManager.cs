@@ -124,8 +124,7 @@ public class UiManager : MonoSingleton<UiManager> {
         obj.transform.SetParent(PopContainer, false);
 		obj.transform.localPosition = Vector3.zero;
 		obj.transform.localScale = Vector3.one;
-        PopBase popBase = obj.GetComponent<PopBase>();
-        return popBase;        
+        return obj.GetComponent<PopBase>();
     }
 
     /// <summary>
