@@ -27,7 +27,7 @@ public class VersionUpdatePanel : PopBase
         updateInfo = (VersionUpdate.UpdateInfo)arg;
         appUrl = updateInfo.appUrl;
         // With code 4 there is no close button, so the prompt cannot be dismissed.
-        CloseButton.gameObject.SetActive(updateInfo.code != 4);
+        CloseButton.gameObject.SetActive(updateInfo.code != (int)VersionUpdate.UpdateCode.FORCE_UPDATE);
         // Listeners are added on every Show but removed only in OnDestroy, so showing this panel
         // again adds them again.
         buttonUpdate.onClick.AddListener(OnClickUpdate);
