@@ -163,11 +163,11 @@ public class HomePageInterface : InterfaceContainer
     private void ShowFBLoginView()
     {
         // An empty or missing login time skips the prompt entirely.
-        string t = CacheUtil.GetString("logintime", String.Empty);
-        if (string.IsNullOrEmpty(t))
+        string loginTime = CacheUtil.GetString("logintime", String.Empty);
+        if (string.IsNullOrEmpty(loginTime))
             return;
         // The stored value is parsed as ticks; a non-numeric string makes Convert throw.
-        Int64 starTime = Convert.ToInt64(t);
+        Int64 starTime = Convert.ToInt64(loginTime);
         TimeSpan ts1 = new TimeSpan(starTime);
         TimeSpan ts2 = new TimeSpan(DateTime.UtcNow.Ticks);
         int days = (ts2 - ts1).Days;
@@ -227,7 +227,7 @@ public class HomePageInterface : InterfaceContainer
     {
         // One effect instance is created per call, so overlapping calls stack effects, each
         // destroyed 2.5 s later.
-        GameObject coineffect = GameObject.Instantiate(CommonSingleton<PrefabsManager>.Instance.GetPrefab("uieffect", "GoldRotation-FX00")) as GameObject;
+        GameObject coineffect = GameObject.Instantiate(CommonSingleton<PrefabsManager>.Instance.GetPrefab("uieffect", "GoldRotation-FX00"));
 
         coineffect.transform.SetParent(transform, false);
         SoundPlay.PlaySFX("collectCoin",false);
