@@ -15,7 +15,7 @@ public class AddBombBooster : ISingleUseBooster {
 
 		// If Add returns null, no sound, animation or effect plays and the coroutine ends after
 		// the 0.2 s delay.
-		ISlotContent content = MonoBehaviourAssistant<FieldAssistant>.main.Add((ISlotContent) bombReference, null);
+		ISlotContent content = MonoBehaviourAssistant<FieldAssistant>.main.Add(bombReference, null);
 
 		if (content != null) {
 			if (!string.IsNullOrEmpty(boosterSoundName)) {

@@ -22,7 +22,7 @@ public class EffectManager {
     public GameObject ShowOnceEffect(string abName, string prefabName, float time, bool isAutoDestroy = true, int layer = 0, Action<GameObject> fun = null)
     {
         GameObject go = PrefabsManager.Instance.GetPrefab(abName, prefabName);
-        GameObject effectGo = (GameObject)GameObject.Instantiate(go);
+        GameObject effectGo = GameObject.Instantiate(go);
         if (layer != 0)
         {
             SetLayer(effectGo, layer);
@@ -46,7 +46,7 @@ public class EffectManager {
     public GameObject ShowFightOnceEffect(string prefabName, float time, bool isAutoDestroy = true, Action<GameObject> fun = null, int layer = -1)
     {
         GameObject go = PrefabsManager.Instance.GetPrefab("fighteffect", prefabName);
-        GameObject effectGo = (GameObject)GameObject.Instantiate(go);
+        GameObject effectGo = GameObject.Instantiate(go);
         if (layer == -1)
         {
             SetLayer(effectGo, LayerMask.NameToLayer("FightEffect"));
@@ -73,7 +73,7 @@ public class EffectManager {
     public GameObject GetFightEffect(string prefabName)
     {
         GameObject go = PrefabsManager.Instance.GetPrefab("fighteffect", prefabName);
-        GameObject effectGo = (GameObject)GameObject.Instantiate(go);
+        GameObject effectGo = GameObject.Instantiate(go);
         return effectGo;
     }
 
