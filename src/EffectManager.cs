@@ -73,8 +73,7 @@ public class EffectManager {
     public GameObject GetFightEffect(string prefabName)
     {
         GameObject go = PrefabsManager.Instance.GetPrefab("fighteffect", prefabName);
-        GameObject effectGo = GameObject.Instantiate(go);
-        return effectGo;
+        return GameObject.Instantiate(go);
     }
 
     /// <summary>

@@ -249,9 +249,7 @@ public class NodeGrayBomb : NodeBomb , IColored , INeedToBeSetup  {
                 c = 0;
             }
         }
-        float angle=Mathf.Atan(b.x / b.y) * Mathf.Rad2Deg + c;
-        
-        return angle;
+        return Mathf.Atan(b.x / b.y) * Mathf.Rad2Deg + c;
 
     }
 
