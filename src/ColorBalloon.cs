@@ -11,12 +11,12 @@ public class ColorBalloon : IChip, IDestroyable, INeedToBeSetup, IGeneratedWithP
         base.Initialize();
         _iconTransform = transform.Find("Icon/RealIcon").GetComponent<Transform>();
         IconRenderer = transform.Find("Icon/RealIcon").GetComponent<SpriteRenderer>();
-        Project.onSlotContentPrepareToDestroy.AddListener(new UnityAction<ISlotContent>(OnChipDestroyed));
+        Project.onSlotContentPrepareToDestroy.AddListener(OnChipDestroyed);
         _iconTransform.GetComponent<SetSpriteColor>().SetColor(color, true);
     }
 
     public override void OnKill() {
-        Project.onSlotContentPrepareToDestroy.RemoveListener(new UnityAction<ISlotContent>(OnChipDestroyed));
+        Project.onSlotContentPrepareToDestroy.RemoveListener(OnChipDestroyed);
     }
 
     ItemColor _color = ItemColor.Blue;

@@ -9,7 +9,7 @@ using UnityEngine.Events;
 public class ColorBox : IBlock, ILayered, IDestroyable, INeedToBeSetup {
     public override void Initialize() {
         base.Initialize();
-        Project.onSlotContentPrepareToDestroy.AddListener(new UnityAction<ISlotContent>(OnContentDestroyed));
+        Project.onSlotContentPrepareToDestroy.AddListener(OnContentDestroyed);
         IconRenderer = transform.Find("Icon/RealIcon").GetComponent<SpriteRenderer>();
         iconColor.SetColor(color, true);
         foreach(GameObject obj in layerObjects) {
@@ -18,7 +18,7 @@ public class ColorBox : IBlock, ILayered, IDestroyable, INeedToBeSetup {
     }
 
     public override void OnKill() {
-        Project.onSlotContentPrepareToDestroy.RemoveListener(new UnityAction<ISlotContent>(OnContentDestroyed));
+        Project.onSlotContentPrepareToDestroy.RemoveListener(OnContentDestroyed);
     }
 
     /// <summary>

@@ -12,11 +12,11 @@ public class Egg : IChip, ILayered, IDestroyable, INeedToBeSetup {
         base.Initialize();
         _iconTransform = transform.Find("Icon/RealIcon").GetComponent<Transform>();
         IconRenderer = transform.Find("Icon/RealIcon").GetComponent<SpriteRenderer>();
-        Project.onSlotContentPrepareToDestroy.AddListener(new UnityAction<ISlotContent>(OnContentDestroyed));
+        Project.onSlotContentPrepareToDestroy.AddListener(OnContentDestroyed);
     }
 
     public override void OnKill() {
-        Project.onSlotContentPrepareToDestroy.RemoveListener(new UnityAction<ISlotContent>(OnContentDestroyed));
+        Project.onSlotContentPrepareToDestroy.RemoveListener(OnContentDestroyed);
     }
 
     public int layer {
