@@ -15,14 +15,14 @@ public class ShellReaction : Reaction
 
     public override System.Collections.IEnumerator React()
     {
-        var iceSlots = Slot.allActive.Values.Where(x => x.GetCurrentContent() is Shell).ToList();
+        var shellSlots = Slot.allActive.Values.Where(x => x.GetCurrentContent() is Shell).ToList();
 
-        if (iceSlots.Count == 0)
+        if (shellSlots.Count == 0)
             yield break;
 
-        foreach (var b in iceSlots)
+        foreach (var shellSlot in shellSlots)
         {
-            var shell = b.GetCurrentContent() as Shell;
+            var shell = shellSlot.GetCurrentContent() as Shell;
             // Shells open since an earlier turn close. Shells opened this turn stay open for one
             // more turn. newOpen is cleared for every shell either way.
             if (shell.open && !shell.newOpen)

@@ -20,9 +20,9 @@ public class SodaReaction : Reaction
         // Every soda crate on the board gets reset in this pass.
         var sodaSlots = Slot.allActive.Values.Where(x => x.GetCurrentContent() is SodaBottle).ToList();
         if (sodaSlots.Count == 0) yield break;
-        foreach (var action in sodaSlots)
+        foreach (var sodaSlot in sodaSlots)
         {
-            var soda = action.GetCurrentContent() as SodaBottle;
+            var soda = sodaSlot.GetCurrentContent() as SodaBottle;
             // Each crate can lose one more can in the next pass, and each source can hit it again.
             soda.isHit = false;
             soda.privBombs.Clear();
