@@ -23,11 +23,11 @@ public class BubbleFishTriggerChip : IBlock , INeedToBeSetup , ILayered , ISorti
         Project.onSlotContentPrepareToDestroy.AddListener(OnContentDestroyed);
         // The number of bubbles left comes from the level's BubbleGoal count, or 10 when the level
         // has no such goal.
-        LevelGoalInfo a = SessionInfo.current.design.GetGoalInfo("BubbleGoal");
-        if (a == null) {
+        LevelGoalInfo goalInfo = SessionInfo.current.design.GetGoalInfo("BubbleGoal");
+        if (goalInfo == null) {
             bubbleCount = 10;
         } else {
-            bubbleCount = a["count"].Int;
+            bubbleCount = goalInfo["count"].Int;
         }
         layer = 100;
         Debug.Log("===================llllllllllllllllllll");

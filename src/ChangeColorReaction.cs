@@ -22,14 +22,14 @@ public class ChangeColorReaction : Reaction {
         // At least two colors are required, or the loop below that rerolls until the color differs
         // could never end.
         if (SessionInfo.current.colorMask.Values.Count < 2) throw new System.Exception("ChangeColorChip: this chip should be used in the Level with more than two colors!");
-        ItemColor a;
+        ItemColor newColor;
         foreach (var chip in chips) {
-            a = SessionInfo.current.colorMask.Values.GetRandom();
-            while (a == chip.color) {
-                a = SessionInfo.current.colorMask.Values.GetRandom();
+            newColor = SessionInfo.current.colorMask.Values.GetRandom();
+            while (newColor == chip.color) {
+                newColor = SessionInfo.current.colorMask.Values.GetRandom();
             }
-            chip.color = a;
-            ISlotContent.Repaint(chip, a);
+            chip.color = newColor;
+            ISlotContent.Repaint(chip, newColor);
         }
         // Marks the board for a new match check, since the recolored chips may now form matches.
         Slot.dirty = true;

@@ -184,16 +184,16 @@ public class SodaBottle : IBlock, ILayered, IDestroyable, INeedToBeSetup,IBigSiz
         SessionInfo.current.rule.LittleMatchCount = 0;
         // The int overload of Random.Range gives 0 to 9. Values 6 to 9 set the direction to 1
         // (40%) and 0 to 5 set it to -1 (60%).
-        float hang1 = Random.Range(0, 10);
-        float hang2 = Random.Range(0, 10);
-        float hang3 = Random.Range(0, 10);
-        float hang4 = Random.Range(0, 10);
-        float hang5 = Random.Range(0, 10);
-        shakeAnimator1.SetInteger("move", hang1 > 5 ? 1 : -1);
-        shakeAnimator2.SetInteger("move", hang2 > 5 ? 1 : -1);
-        shakeAnimator3.SetInteger("move", hang3 > 5 ? 1 : -1);
-        shakeAnimator4.SetInteger("move", hang4 > 5 ? 1 : -1);
-        shakeAnimator5.SetInteger("move", hang5 > 5 ? 1 : -1);
+        float roll1 = Random.Range(0, 10);
+        float roll2 = Random.Range(0, 10);
+        float roll3 = Random.Range(0, 10);
+        float roll4 = Random.Range(0, 10);
+        float roll5 = Random.Range(0, 10);
+        shakeAnimator1.SetInteger("move", roll1 > 5 ? 1 : -1);
+        shakeAnimator2.SetInteger("move", roll2 > 5 ? 1 : -1);
+        shakeAnimator3.SetInteger("move", roll3 > 5 ? 1 : -1);
+        shakeAnimator4.SetInteger("move", roll4 > 5 ? 1 : -1);
+        shakeAnimator5.SetInteger("move", roll5 > 5 ? 1 : -1);
         GameObject effectObj = null;
         // Each colour hides the can at its index and plays the disappear effect in the matching
         // colour at that can's position.
