@@ -156,10 +156,10 @@ public class NodeGrayBomb : NodeBomb , IColored , INeedToBeSetup  {
 
                 // The synthesis effect plays on each hit unless the partner is a simple chip.
                 if (!(secondChip is SimpleChip) || secondChip == null) {
-                    GameObject eff1 = EffectManager.Instance().ShowFightOnceEffect("PropsSynthesis-FX", 0.7f, true, null, -1);
-                    eff1.transform.SetParent(target.transform);
-                    eff1.transform.localScale = Vector3.one;
-                    eff1.transform.localPosition = Vector3.zero;
+                    GameObject synthesisEff = EffectManager.Instance().ShowFightOnceEffect("PropsSynthesis-FX", 0.7f, true, null, -1);
+                    synthesisEff.transform.SetParent(target.transform);
+                    synthesisEff.transform.localScale = Vector3.one;
+                    synthesisEff.transform.localPosition = Vector3.zero;
                 }
             });
             if (!immediate) {
@@ -184,10 +184,10 @@ public class NodeGrayBomb : NodeBomb , IColored , INeedToBeSetup  {
             listEffectLine.Clear();
             GameObject.Destroy(eff);
         }
-        GameObject eff4 = EffectManager.Instance().ShowFightOnceEffect("LightningExplosionEffect", 1, true, null, -1);
-        eff4.transform.SetParent(parentTransform);
-        eff4.transform.localScale = Vector3.one;
-        eff4.transform.localPosition = Vector3.zero;
+        GameObject explosionEff = EffectManager.Instance().ShowFightOnceEffect("LightningExplosionEffect", 1, true, null, -1);
+        explosionEff.transform.SetParent(parentTransform);
+        explosionEff.transform.localScale = Vector3.one;
+        explosionEff.transform.localPosition = Vector3.zero;
 
         // Chips are captured before any hit, because hitting one slot can empty or refill others
         // during the loop.
