@@ -35,7 +35,7 @@ public class MapRandomReward : RandomReward
 				if (curRatio < Ratios[0])
 				{
 						// Int Range excludes the maximum, so this gives 20 to 49 coins.
-						random.Add((int)MRandomItemType.Coin, UnityEngine.Random.Range((int)(10 * 2), (int)(25 * 2)));  // 两倍的奖励
+						random.Add((int)MRandomItemType.Coin, UnityEngine.Random.Range(10 * 2, 25 * 2));  // 两倍的奖励
 				}
 				else if (curRatio < Ratios[1])
 				{

@@ -51,7 +51,7 @@ public class SuperChestRandomReward
 								randomPropType = UnityEngine.Random.Range((int)MRandomItemType.PropHammer, (int)MRandomItemType.PropClover + 1);
 						}
 						lastRandomPropType = randomPropType;
-						RewardOriginList.Add(new KeyValuePair<int, int>((int)randomPropType, 1));
+						RewardOriginList.Add(new KeyValuePair<int, int>(randomPropType, 1));
 				}
 		}
 
