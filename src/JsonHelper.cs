@@ -24,8 +24,7 @@ public class JsonHelper{
         string str = JsonUtility.ToJson(new Wrapper<T> { JsonHelperArray = array });
         string str2 = str.Replace("{\"JsonHelperArray\":", string.Empty);
         int li = str2.LastIndexOf("}");
-        string str3 = str2.Remove(li);
-        return str3;
+        return str2.Remove(li);
     }
 
     [System.Serializable]

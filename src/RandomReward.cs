@@ -45,7 +45,6 @@ public class RandomReward
 
 		public virtual Dictionary<int, int> RandowReward()
 		{
-				var random = new Dictionary<int, int>();
-				return random;
+				return new Dictionary<int, int>();
 		}
 }

@@ -187,8 +187,7 @@ public class GameArchive
         {
             props.Add(new NetProp(i.Key, i.Value));
         }
-        var g = new GameArchive(u, props);
-        return g;
+        return new GameArchive(u, props);
     }
 }
 

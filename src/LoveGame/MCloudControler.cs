@@ -19,7 +19,7 @@ namespace LoveGame
         /// <summary>
         /// 插屏广告开启
         /// </summary>
-        public bool interstitialAd { get { int ad=PlayerPrefs.GetInt(interstitialAdKey,0);return ad==1;} set{PlayerPrefs.SetInt(interstitialAdKey,value?1:0);} }
+        public bool interstitialAd { get { return PlayerPrefs.GetInt(interstitialAdKey,0)==1;} set{PlayerPrefs.SetInt(interstitialAdKey,value?1:0);} }
 
 
         /// <summary>
@@ -35,6 +35,6 @@ namespace LoveGame
         /// <summary>
         /// 支持源牛生命
         /// </summary>
-        public bool energyFree { get { int ef = PlayerPrefs.GetInt(energyFreeKey, 0); return ef == 1;} set { PlayerPrefs.SetInt(energyFreeKey, value ? 1 : 0); } }
+        public bool energyFree { get { return PlayerPrefs.GetInt(energyFreeKey, 0) == 1;} set { PlayerPrefs.SetInt(energyFreeKey, value ? 1 : 0); } }
     }
 }

@@ -79,8 +79,7 @@ namespace SocketIO
             Array.ConstrainedCopy(data, SocketIOComponent.HeadLength, BodyBytes, 0, BodyBytes.Length);
             // Only the bytes after the header are decrypted, with the same key used by Serialize.
             Byte[] decryptedBytes = XXTEA.Decrypt(BodyBytes, SocketIOComponent.EncryptKeyBytes);
-            var packetBody = decryptedBytes;
-            return new DataPacket(packetMainCmd, packetSubCmd, packetBody);
+            return new DataPacket(packetMainCmd, packetSubCmd, decryptedBytes);
         } 
         ushort _mainCmd;
         ushort _subCmd;

@@ -125,8 +125,7 @@ namespace Assets.Game.Scripts.DataManager
             }
 
             // Gives all direct and indirect dependencies of the bundle.
-            var deps = bundleManifest.GetAllDependencies(bubdleName);
-            return deps;
+            return bundleManifest.GetAllDependencies(bubdleName);
         }
 
         static string GetStreamingPath()
