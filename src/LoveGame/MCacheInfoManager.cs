@@ -45,6 +45,6 @@ namespace LoveGame
         /// <summary>
         /// With nothing stored, Language reads as enum value 3.
         /// </summary>
-        public LanguageManager.Language Language { get { return (LanguageManager.Language)PlayerPrefs.GetInt(LanguageKey, 3); } set { PlayerPrefs.SetInt(LanguageKey, (int)value); } }
+        public LanguageManager.Language Language { get { return (LanguageManager.Language)PlayerPrefs.GetInt(LanguageKey, (int)LanguageManager.Language.EN); } set { PlayerPrefs.SetInt(LanguageKey, (int)value); } }
     }
 }
