@@ -26,7 +26,7 @@ public class MUserInfoManager : BaseManager<MUserInfoManager>
             userInfo = new MUserInfo();
         }
 
-        if (userInfo.Level == 1 && !PlayerPrefs.HasKey(MUserInfo.goodsCount))
+        if (userInfo.Level == 1 && !PlayerPrefs.HasKey(MUserInfo.goodsCountKey))
         {
             int[] goodIds = {100, 101, 102, 200, 201, 202, 203};
             for (var index = 0; index < goodIds.Length; index++)

@@ -10,15 +10,15 @@ namespace LoveGame
     public class MUserInfo
     {
         public static string noadKey = "noad";
-        public static string level = "Level";
-        public static string coin = "Coin";
-        public static string crystal = "crystal";
-        public static string shovel = "Shovel";
-        public static string boxContainerAmount = "BoxContainerAmount";
-        public static string currentMapShowIndex = "CurrentMapShowIndex";
-        public static string mapAmount = "MapAmount";
+        public static string levelKey = "Level";
+        public static string coinKey = "Coin";
+        public static string crystalKey = "crystal";
+        public static string shovelKey = "Shovel";
+        public static string boxContainerAmountKey = "BoxContainerAmount";
+        public static string currentMapShowIndexKey = "CurrentMapShowIndex";
+        public static string mapAmountKey = "MapAmount";
         public static string boxInfoKey = "BoxInfoKey";
-        public static string goodsCount = "GoodsCount";
+        public static string goodsCountKey = "GoodsCount";
 
         public static string mapKey = "Map";
         public static string chestInfoKey = "ChestInfoKey";
@@ -34,7 +34,7 @@ namespace LoveGame
         public int noAd { get { return PlayerPrefs.GetInt(noadKey, 0); } set { PlayerPrefs.SetInt(noadKey, value); } }
 
         //等级
-        public int Level { get { return PlayerPrefs.GetInt(level, 1); } set { PlayerPrefs.SetInt(level, value); } }
+        public int Level { get { return PlayerPrefs.GetInt(levelKey, 1); } set { PlayerPrefs.SetInt(levelKey, value); } }
 
         /// <summary>
         /// 当前铜钱
@@ -45,16 +45,16 @@ namespace LoveGame
             // back until it is set.
             get
             {
-                if (PlayerPrefs.HasKey(coin))
+                if (PlayerPrefs.HasKey(coinKey))
                 {
-                    return PlayerPrefs.GetInt(coin);
+                    return PlayerPrefs.GetInt(coinKey);
                 }
                 else
                 {
                     return ConfGame.Last().default_coin;
                 }
             }
-            set { PlayerPrefs.SetInt(coin, value); }
+            set { PlayerPrefs.SetInt(coinKey, value); }
         }
 
         /// <summary>
@@ -64,9 +64,9 @@ namespace LoveGame
         {
             get
             {
-                if (PlayerPrefs.HasKey(crystal))
+                if (PlayerPrefs.HasKey(crystalKey))
                 {
-                    return PlayerPrefs.GetInt(crystal);
+                    return PlayerPrefs.GetInt(crystalKey);
                 }
                 else
                 {
@@ -77,7 +77,7 @@ namespace LoveGame
             // ShovelChange works the same way for Shovel.
             set
             {
-                PlayerPrefs.SetInt(crystal, value);
+                PlayerPrefs.SetInt(crystalKey, value);
                 EventManager.Fire(EventManagerType.CrystalChange);
             }
         }
@@ -89,9 +89,9 @@ namespace LoveGame
         {
             get
             {
-                if (PlayerPrefs.HasKey(shovel))
+                if (PlayerPrefs.HasKey(shovelKey))
                 {
-                    return PlayerPrefs.GetInt(shovel);
+                    return PlayerPrefs.GetInt(shovelKey);
                 }
                 else
                 {
@@ -100,7 +100,7 @@ namespace LoveGame
             }
             set
             {
-                PlayerPrefs.SetInt(shovel, value);
+                PlayerPrefs.SetInt(shovelKey, value);
                 EventManager.Fire(EventManagerType.ShovelChange);
             }
         }
@@ -112,9 +112,9 @@ namespace LoveGame
         {
             get
             {
-                if (PlayerPrefs.HasKey(boxContainerAmount))
+                if (PlayerPrefs.HasKey(boxContainerAmountKey))
                 {
-                    return PlayerPrefs.GetInt(boxContainerAmount);
+                    return PlayerPrefs.GetInt(boxContainerAmountKey);
                 }
                 else
                 {
@@ -124,7 +124,7 @@ namespace LoveGame
             }
             set
             {
-                PlayerPrefs.SetInt(boxContainerAmount, value);
+                PlayerPrefs.SetInt(boxContainerAmountKey, value);
             }
         }
 
@@ -135,9 +135,9 @@ namespace LoveGame
         {
             get
             {
-                if (PlayerPrefs.HasKey(currentMapShowIndex))
+                if (PlayerPrefs.HasKey(currentMapShowIndexKey))
                 {
-                    return PlayerPrefs.GetInt(currentMapShowIndex);
+                    return PlayerPrefs.GetInt(currentMapShowIndexKey);
                 }
                 else
                 {
@@ -146,7 +146,7 @@ namespace LoveGame
             }
             set
             {
-                PlayerPrefs.SetInt(currentMapShowIndex, value);
+                PlayerPrefs.SetInt(currentMapShowIndexKey, value);
             }
         }
 
@@ -157,9 +157,9 @@ namespace LoveGame
         {
             get
             {
-                if (PlayerPrefs.HasKey(mapAmount))
+                if (PlayerPrefs.HasKey(mapAmountKey))
                 {
-                    return PlayerPrefs.GetInt(mapAmount);
+                    return PlayerPrefs.GetInt(mapAmountKey);
                 }
                 else
                 {
@@ -168,7 +168,7 @@ namespace LoveGame
             }
             set
             {
-                PlayerPrefs.SetInt(mapAmount, value);
+                PlayerPrefs.SetInt(mapAmountKey, value);
             }
         }
 
@@ -456,7 +456,7 @@ namespace LoveGame
             }
             // The whole dictionary is rewritten as JSON, and no change event fires, unlike the
             // currency setters.
-            PlayerPrefs.SetString(goodsCount, Newtonsoft.Json.JsonConvert.SerializeObject(GoodsCountInfo));
+            PlayerPrefs.SetString(goodsCountKey, Newtonsoft.Json.JsonConvert.SerializeObject(GoodsCountInfo));
         }
 
         /// <summary>
@@ -473,7 +473,7 @@ namespace LoveGame
             }
             // Replaces the stored count instead of adding to it.
             GoodsCountInfo[goodsId] = count;
-            PlayerPrefs.SetString(goodsCount, Newtonsoft.Json.JsonConvert.SerializeObject(GoodsCountInfo));
+            PlayerPrefs.SetString(goodsCountKey, Newtonsoft.Json.JsonConvert.SerializeObject(GoodsCountInfo));
         }
 
         /// <summary>
@@ -492,7 +492,7 @@ namespace LoveGame
             }
             else
             {
-                string json = PlayerPrefs.GetString(goodsCount);
+                string json = PlayerPrefs.GetString(goodsCountKey);
                 if (string.IsNullOrEmpty(json))
                 {
                     return new Dictionary<int, int>();
