@@ -18,7 +18,7 @@ public class AdForReward : IAd
 
     protected RewardBasedVideoAd _rewardVideo;
 
-    private int f = 0;
+    private int updateCount = 0;
 
     private bool closed = true;
 
@@ -157,7 +157,7 @@ public class AdForReward : IAd
 
     /// <summary>
     /// Retries loading every so many calls. The first check comes on the 600th call and later ones
-    /// every 599 calls, because f restarts at 1.
+    /// every 599 calls, because updateCount restarts at 1.
     /// </summary>
     public void update()
     {
@@ -171,13 +171,13 @@ public class AdForReward : IAd
             return;
         }
 
-        f++;
-        if (f < 600)
+        updateCount++;
+        if (updateCount < 600)
         {
             return;
         }
 
-        f = 1;
+        updateCount = 1;
         if (!_rewardVideo.IsLoaded())
         {
             // No new request is made while one is pending or an ad is on screen.

@@ -14,7 +14,7 @@ public class AdInterstitial : IAd
 
     protected InterstitialAd _interstitialAd;
 
-    private int f = 0;
+    private int updateCount = 0;
 
     private bool closed = true;
 
@@ -142,14 +142,14 @@ public class AdInterstitial : IAd
 
         
         // Same cadence as the rewarded ad: the first check comes on the 600th call, then every 599
-        // calls, since f restarts at 1.
-        f++;
-        if (f < 600)
+        // calls, since updateCount restarts at 1.
+        updateCount++;
+        if (updateCount < 600)
         {
             return;
         }
 
-        f = 1;
+        updateCount = 1;
         if (!_interstitialAd.IsLoaded())
         {
             if (!requesting && closed)

@@ -139,18 +139,18 @@ public class AdInterstitialIronSource : IAd
     }
 
 
-    int f;
+    int updateCount;
     public void update()
     {
-        f++;
+        updateCount++;
         // Retries loading once every 1801 calls, and only when no ad is ready.
-        if (f > 30 * 60)
+        if (updateCount > 30 * 60)
         {
             if (!IronSource.Agent.isInterstitialReady())
             {
                 IronSource.Agent.loadInterstitial();
             }
-            f = 0;
+            updateCount = 0;
         }
     }
 }
