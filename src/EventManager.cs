@@ -82,17 +82,17 @@ public class EventManager : MonoSingleton<EventManager> {
             MonoSingleton<EventManager>.Instance.m_EventHandlers.Add(key, Handlers);
         }
         
-		// isError stays true while no equal handler has been found, so a key never holds the same
+		// isNew stays true while no equal handler has been found, so a key never holds the same
 		// handler twice through this method.
-		bool isError = true;
+		bool isNew = true;
 		for (int i = 0; i < Handlers.Count; i++) {
 			if (Handlers [i].Equals (handler)) {
-				isError = false;
+				isNew = false;
 				Debug.LogError ("Subscribe same handler by key : " + key);
 				break;
 			}
 		}
-		if (isError) {
+		if (isNew) {
 			Handlers.Add (handler);
 		}
     }

@@ -100,9 +100,9 @@ namespace SocketIO
             _connected = false;
         }
 
-        public void ResetUrl(string url1)
+        public void ResetUrl(string newUrl)
         {
-            url = url1;
+            url = newUrl;
 
             if (socketThread != null)
             {
@@ -122,7 +122,7 @@ namespace SocketIO
             _ws = null;
 
 #pragma warning disable 618
-            _ws = new WebSocket(url1);
+            _ws = new WebSocket(newUrl);
 #pragma warning restore 618
 
             _ws.OnOpen += OnOpen;
@@ -540,17 +540,17 @@ namespace SocketIO
                 mHandlers = new List<Action<byte[]>>();
                 MonoSingleton<SocketIOComponent>.Instance._messageHandlers.Add(key, mHandlers);
             }
-            bool same = true;
+            bool isNew = true;
             for (int i = 0; i < mHandlers.Count; i++)
             {
                 if (mHandlers[i].Equals(handler))
                 {
-                    same = false;
+                    isNew = false;
                     Debug.LogError("Subscribe same handler by key : " + key);
                     break;
                 }
             }
-            if (same)
+            if (isNew)
             {
                 mHandlers.Add(handler);
             }
@@ -575,12 +575,12 @@ namespace SocketIO
                 Debug.LogError("Unsubscribe fail by key : " + key);
                 return;
             }
-            bool same = true;
+            bool notFound = true;
             for (int i = 0; i < mHandlers.Count; i++)
             {
                 if (mHandlers[i].Equals(handler))
                 {
-                    same = false;
+                    notFound = false;
                     mHandlers.RemoveAt(i);
                     if (mHandlers.Count == 0)
                     {
@@ -589,7 +589,7 @@ namespace SocketIO
                     break;
                 }
             }
-            if (same)
+            if (notFound)
             {
                 Debug.LogError("Subscribe same handler by key : " + key);
             }
