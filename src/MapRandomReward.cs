@@ -28,42 +28,42 @@ public class MapRandomReward : RandomReward
 				// Init reloads the table above on every roll, replacing any weights given through
 				// setRatio.
 				Init();
-				var random = new Dictionary<int, int>();
+				var rewards = new Dictionary<int, int>();
 				// A roll at or above the last running total matches no branch, and the dictionary
 				// comes back empty.
 				var curRatio = UnityEngine.Random.Range(0f, 1f);
 				if (curRatio < Ratios[0])
 				{
 						// Int Range excludes the maximum, so this gives 20 to 49 coins.
-						random.Add((int)MRandomItemType.Coin, UnityEngine.Random.Range(10 * 2, 25 * 2));  // 两倍的奖励
+						rewards.Add((int)MRandomItemType.Coin, UnityEngine.Random.Range(10 * 2, 25 * 2));  // 两倍的奖励
 				}
 				else if (curRatio < Ratios[1])
 				{
-						random.Add((int)MRandomItemType.Life, 1);
+						rewards.Add((int)MRandomItemType.Life, 1);
 				}
 				else if (curRatio < Ratios[2])
 				{
 						// Relies on the rocket to magnet item types being consecutive values. The
 						// +1 makes magnet reachable.
-						random.Add(UnityEngine.Random.Range((int)MRandomItemType.PropRocket, (int)MRandomItemType.PropMagnet + 1), 1);
+						rewards.Add(UnityEngine.Random.Range((int)MRandomItemType.PropRocket, (int)MRandomItemType.PropMagnet + 1), 1);
 				}
 				else if (curRatio < Ratios[3])
 				{
-						random.Add(UnityEngine.Random.Range((int)MRandomItemType.PropHammer, (int)MRandomItemType.PropClover + 1), 1);
+						rewards.Add(UnityEngine.Random.Range((int)MRandomItemType.PropHammer, (int)MRandomItemType.PropClover + 1), 1);
 				}
 				else if (curRatio < Ratios[4])
 				{
-						random.Add((int) MRandomItemType.PropClover2, 1);
+						rewards.Add((int) MRandomItemType.PropClover2, 1);
 				}
 				else if (curRatio < Ratios[5])
 				{
-						random.Add((int) MRandomItemType.PropClover3, 1);
+						rewards.Add((int) MRandomItemType.PropClover3, 1);
 				}
 				else if (curRatio < Ratios[6])
 				{
 						// Gives 5 to 20, since the maximum is excluded.
-						random.Add((int)MRandomItemType.InfiniteLife, UnityEngine.Random.Range(5, 21));
+						rewards.Add((int)MRandomItemType.InfiniteLife, UnityEngine.Random.Range(5, 21));
 				}
-				return random;
+				return rewards;
 		}
 }

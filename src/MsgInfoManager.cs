@@ -50,7 +50,7 @@ public class MsgInfoManager
         return ids;
     }
 
-    private float frame;
+    private float elapsedTime;
 
     public void receiveMsg()
     {
@@ -106,11 +106,11 @@ public class MsgInfoManager
     public void update()
     {
         
-        frame += Time.deltaTime;
-        if (frame >= 30.0f)
+        elapsedTime += Time.deltaTime;
+        if (elapsedTime >= 30.0f)
         {
             
-            frame = 0.0f;
+            elapsedTime = 0.0f;
             receiveMsg();
         }
     }

@@ -62,10 +62,10 @@ public static class SoundPlay
     /// <summary>
     /// Same contract as SetMusic, for the "SoundOn" key and the sound effects channel.
     /// </summary>
-    public static void SetSound(bool b)
+    public static void SetSound(bool on)
     {
-        SoundOn = b;
-        if (b)
+        SoundOn = on;
+        if (on)
         {
             UnityEngine.PlayerPrefs.SetInt("SoundOn", 1);
             SoundManager.MuteSFX(false);

@@ -18,7 +18,7 @@ public class Translate : MonoBehaviour
         // Dir. A zero Dir gives no movement.
         var dir = Dir.normalized;
         // Dir is read in local axes: z is forward, y is up, and positive x moves left.
-        var dir2 = dir.z * transform.forward + (-dir.x) * transform.right + dir.y * transform.up;
-        transform.Translate(dir2 * Time.deltaTime * Speed, Space.World);
+        var worldDir = dir.z * transform.forward + (-dir.x) * transform.right + dir.y * transform.up;
+        transform.Translate(worldDir * Time.deltaTime * Speed, Space.World);
     }
 }
