@@ -285,7 +285,7 @@ public class GameStartPanel : PopBase
             EventManager.Fire(EventManagerType.UseFrontBoosterForStartGame, null);
         }
         
-        TaskManager.Instance.UseGameBoosterEpicycle = false;
+        TaskManager.Instance.UseGameBoosterCounted = false;
     }
     /// <summary>
     /// +3步按钮

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class TaskManager : MonoSingleton<TaskManager>
 {
-    public bool UseGameBoosterEpicycle;
+    public bool UseGameBoosterCounted;
 
     bool IsInit;
 
@@ -69,11 +69,11 @@ public class TaskManager : MonoSingleton<TaskManager>
     void UseGameBooster(object arg)
     {
         MTaskData taskData = GetTaskDataByType(MTaskData.MTaskType.UseGameBooster);
-        // UseGameBoosterEpicycle lets this task count at most once until something outside this
+        // UseGameBoosterCounted lets this task count at most once until something outside this
         // class clears the flag.
-        if (taskData != null && taskData.TodayCompleteTime < taskData.TodayLimitTime && !UseGameBoosterEpicycle)
+        if (taskData != null && taskData.TodayCompleteTime < taskData.TodayLimitTime && !UseGameBoosterCounted)
         {
-            UseGameBoosterEpicycle = true;
+            UseGameBoosterCounted = true;
             taskData.CompleteTime += 1;
             SaveMTaskData(taskData);
         }

@@ -52,7 +52,7 @@ public class TaskTests
         }
         EventManager.Fire(EventManagerType.UseAddFiveMove);
         Assert.Contains(Rows + "#4/TaskProgress \"1/3\"", Engine.Show());
-        MonoSingleton<TaskManager>.Instance.UseGameBoosterEpicycle = false;
+        MonoSingleton<TaskManager>.Instance.UseGameBoosterCounted = false;
         EventManager.Fire(EventManagerType.UseGameBooster);
         Assert.Contains(Rows + "#4/TaskProgress \"2/3\"", Engine.Show());
 
