@@ -106,7 +106,7 @@ public class VersionUpdate
         {
             // Bundle names are appended, never cleared, so calling this twice adds each name
             // twice.
-            AssetsManager.Loc0BundleList.Add((string) arrResources[i]["name"]);
+            AssetsManager.LocalBundleList.Add((string) arrResources[i]["name"]);
         }
         
         //判断ver.dat 是否更新
@@ -140,10 +140,10 @@ public class VersionUpdate
         {
             if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
             {
-                string unreEcho = URLConfig.GetUrl(URLConfig.IVersionCheck) + "?v={0}&p={1}&pf={2}&ch={3}&lang={4}";
-                unreEcho = string.Format(unreEcho, CommonSingleton<GameData>.Instance.Version, CommonSingleton<GameData>.Instance.PackageName, CommonSingleton<GameData>.Instance.Plateform, CommonSingleton<GameData>.Instance.Channel, CommonSingleton<GameData>.Instance.Language);
+                string checkUrl = URLConfig.GetUrl(URLConfig.IVersionCheck) + "?v={0}&p={1}&pf={2}&ch={3}&lang={4}";
+                checkUrl = string.Format(checkUrl, CommonSingleton<GameData>.Instance.Version, CommonSingleton<GameData>.Instance.PackageName, CommonSingleton<GameData>.Instance.Plateform, CommonSingleton<GameData>.Instance.Channel, CommonSingleton<GameData>.Instance.Language);
                 //创建连接
-                using (UnityWebRequest www = UnityWebRequest.Get(unreEcho))
+                using (UnityWebRequest www = UnityWebRequest.Get(checkUrl))
                 {
                     // In seconds; a slow server counts as a network error and startup goes on.
                     www.timeout = 8;
@@ -159,10 +159,10 @@ public class VersionUpdate
                     {
                         try
                         {
-                            string _echo = www.downloadHandler.text;
-                            JSONNode temp1 = JSONNode.Parse(_echo);
-                            var code = (int)temp1["code"];
-                            var appUrl = (string)temp1["downloadUrl"];
+                            string replyText = www.downloadHandler.text;
+                            JSONNode reply = JSONNode.Parse(replyText);
+                            var code = (int)reply["code"];
+                            var appUrl = (string)reply["downloadUrl"];
                             if (code == (int)UpdateCode.NO_UPDATE)
                             {
                                 FinishCallback();

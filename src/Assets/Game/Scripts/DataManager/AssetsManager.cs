@@ -12,7 +12,7 @@ namespace Assets.Game.Scripts.DataManager
     {
         public static Dictionary<string, AssetBundle> bundlesDic = new Dictionary<string, AssetBundle>();
         public static List<string> UpdateBundleList = new List<string>();
-        public static List<string> Loc0BundleList = new List<string>();
+        public static List<string> LocalBundleList = new List<string>();
         private static AssetBundleManifest bundleManifest;
         public static void InitPre()
         {
