@@ -21,10 +21,10 @@ public class JsonHelper{
     /// Drops the wrapper prefix and the last brace: {"JsonHelperArray":[1,2]} becomes [1,2].
     /// </summary>
     public static string arrayToArrayJson<T>(T[] array) {
-        string str = JsonUtility.ToJson(new Wrapper<T> { JsonHelperArray = array });
-        string str2 = str.Replace("{\"JsonHelperArray\":", string.Empty);
-        int li = str2.LastIndexOf("}");
-        return str2.Remove(li);
+        string wrappedJson = JsonUtility.ToJson(new Wrapper<T> { JsonHelperArray = array });
+        string unwrappedJson = wrappedJson.Replace("{\"JsonHelperArray\":", string.Empty);
+        int lastBrace = unwrappedJson.LastIndexOf("}");
+        return unwrappedJson.Remove(lastBrace);
     }
 
     [System.Serializable]
