@@ -64,7 +64,7 @@ public class XXTEA
 
         unchecked
         {
-            UInt32 delta = (UInt32)0x9e3779b9;
+            UInt32 delta = 0x9e3779b9;
             while (0 < q--)
             {
                 sum += delta;
@@ -100,7 +100,7 @@ public class XXTEA
 
         unchecked
         {
-            UInt32 delta = (UInt32)0x9e3779b9;
+            UInt32 delta = 0x9e3779b9;
             sum = (UInt32)(q * delta);
             while (sum != 0)
             {
