@@ -39,19 +39,19 @@ namespace Assets.Game.Scripts.DataManager.Table
         {
 		    
             ConfBundle item = new ConfBundle();
-            item.id = (int)itemData["id"];
-            item.icon = (string)itemData["icon"];
-            item.bunName = (string)itemData["bunName"];
-            item.bunSlo = (string)itemData["bunSlo"];
-            item.price = (float)itemData["price"];
-            item.priceIcon = (string)itemData["priceIcon"];
-            item.storeId = (string)itemData["storeId"];
-            item.lifeTime = (int)itemData["lifeTime"];
-            item.coinCount = (int)itemData["coinCount"];
-            item.allGoodsCount = (int)itemData["allGoodsCount"];
-            item.icon_times = (string)itemData["icon_times"];
-            item.icon_life = (string)itemData["icon_life"];
-            item.icon_gold = (string)itemData["icon_gold"];
+            item.id = itemData["id"];
+            item.icon = itemData["icon"];
+            item.bunName = itemData["bunName"];
+            item.bunSlo = itemData["bunSlo"];
+            item.price = itemData["price"];
+            item.priceIcon = itemData["priceIcon"];
+            item.storeId = itemData["storeId"];
+            item.lifeTime = itemData["lifeTime"];
+            item.coinCount = itemData["coinCount"];
+            item.allGoodsCount = itemData["allGoodsCount"];
+            item.icon_times = itemData["icon_times"];
+            item.icon_life = itemData["icon_life"];
+            item.icon_gold = itemData["icon_gold"];
             // Dictionary.Add throws on a duplicate id, leaving Inited false and rows after it
             // unloaded.
             dic.Add(item.id, item);

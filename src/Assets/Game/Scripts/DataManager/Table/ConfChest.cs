@@ -25,13 +25,13 @@ namespace Assets.Game.Scripts.DataManager.Table
         {
 		    
             ConfChest item = new ConfChest();
-            item.id = (int)itemData["id"];
+            item.id = itemData["id"];
             // Here name is an integer, unlike the string name fields in the other tables.
-            item.name = (int)itemData["name"];
-            item.icon = (string)itemData["icon"];
-            item.crystalCount = (int)itemData["crystalCount"];
-            item.remainTime = (int)itemData["remainTime"];
-            item.getRewardCount = (int)itemData["getRewardCount"];
+            item.name = itemData["name"];
+            item.icon = itemData["icon"];
+            item.crystalCount = itemData["crystalCount"];
+            item.remainTime = itemData["remainTime"];
+            item.getRewardCount = itemData["getRewardCount"];
             // A duplicate id throws from here and stops loading the rest of the file.
             dic.Add(item.id, item);
             array.Add(item);

@@ -22,9 +22,9 @@ namespace Assets.Game.Scripts.DataManager.Table
         {
 		    
             ConfCollectionColor item = new ConfCollectionColor();
-            item.id = (int)itemData["id"];
-            item.typeName = (string)itemData["typeName"];
-            item.type = (string)itemData["type"];
+            item.id = itemData["id"];
+            item.typeName = itemData["typeName"];
+            item.type = itemData["type"];
             // A duplicate id throws and leaves Inited false, so the next call loads again and
             // duplicates earlier rows in array.
             dic.Add(item.id, item);

@@ -31,15 +31,15 @@ namespace Assets.Game.Scripts.DataManager.Table
         {
 		    
             ConfColor item = new ConfColor();
-            item.id = (int)itemData["id"];
-            item.typeName = (string)itemData["typeName"];
-            item.goalIcon = (string)itemData["goalIcon"];
-            item.icon = (string)itemData["icon"];
-            item.layerName = (string)itemData["layerName"];
-            item.layerSn = (int)itemData["layerSn"];
-            item.CollectionName = (string)itemData["CollectionName"];
-            item.CollectionSn = (string)itemData["CollectionSn"];
-            item.prefabName = (string)itemData["prefabName"];
+            item.id = itemData["id"];
+            item.typeName = itemData["typeName"];
+            item.goalIcon = itemData["goalIcon"];
+            item.icon = itemData["icon"];
+            item.layerName = itemData["layerName"];
+            item.layerSn = itemData["layerSn"];
+            item.CollectionName = itemData["CollectionName"];
+            item.CollectionSn = itemData["CollectionSn"];
+            item.prefabName = itemData["prefabName"];
             // Ids must be unique in the file; a repeat throws here.
             dic.Add(item.id, item);
             array.Add(item);

@@ -41,24 +41,24 @@ namespace Assets.Game.Scripts.DataManager.Table
 		    
             ConfGame item = new ConfGame();
             // A field missing from the JSON reads as 0 or null here rather than throwing.
-            item.id = (int)itemData["id"];
-            item.version = (string)itemData["version"];
-            item.levelMax = (int)itemData["levelMax"];
-            item.default_coin = (int)itemData["default_coin"];
-            item.default_crystal = (int)itemData["default_crystal"];
-            item.default_life = (int)itemData["default_life"];
-            item.life_time = (int)itemData["life_time"];
-            item.win_reward = (int)itemData["win_reward"];
-            item.move_reward = (int)itemData["move_reward"];
-            item.reward_bind_fb = (int)itemData["reward_bind_fb"];
-            item.default_boxContainerAmount = (int)itemData["default_boxContainerAmount"];
-            item.default_boxValidity = (int)itemData["default_boxValidity"];
-            item.shovelForPoint = (int)itemData["shovelForPoint"];
-            item.mapRecoverTime = (int)itemData["mapRecoverTime"];
-            item.cuprumBoxOpenTime = (int)itemData["cuprumBoxOpenTime"];
-            item.goldBoxOpenTime = (int)itemData["goldBoxOpenTime"];
-            item.adAwardTime = (int)itemData["adAwardTime"];
-            item.superChestValidTime = (int)itemData["superChestValidTime"];
+            item.id = itemData["id"];
+            item.version = itemData["version"];
+            item.levelMax = itemData["levelMax"];
+            item.default_coin = itemData["default_coin"];
+            item.default_crystal = itemData["default_crystal"];
+            item.default_life = itemData["default_life"];
+            item.life_time = itemData["life_time"];
+            item.win_reward = itemData["win_reward"];
+            item.move_reward = itemData["move_reward"];
+            item.reward_bind_fb = itemData["reward_bind_fb"];
+            item.default_boxContainerAmount = itemData["default_boxContainerAmount"];
+            item.default_boxValidity = itemData["default_boxValidity"];
+            item.shovelForPoint = itemData["shovelForPoint"];
+            item.mapRecoverTime = itemData["mapRecoverTime"];
+            item.cuprumBoxOpenTime = itemData["cuprumBoxOpenTime"];
+            item.goldBoxOpenTime = itemData["goldBoxOpenTime"];
+            item.adAwardTime = itemData["adAwardTime"];
+            item.superChestValidTime = itemData["superChestValidTime"];
             // A duplicate id throws and stops the load partway through.
             dic.Add(item.id, item);
             array.Add(item);

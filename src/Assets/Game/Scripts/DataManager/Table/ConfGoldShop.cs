@@ -28,12 +28,12 @@ namespace Assets.Game.Scripts.DataManager.Table
         {
 		    
             ConfGoldShop item = new ConfGoldShop();
-            item.id = (int)itemData["id"];
-            item.icon = (string)itemData["icon"];
-            item.itemNum = (int)itemData["itemNum"];
-            item.price = (float)itemData["price"];
-            item.priceIcon = (string)itemData["priceIcon"];
-            item.storeId = (string)itemData["storeId"];
+            item.id = itemData["id"];
+            item.icon = itemData["icon"];
+            item.itemNum = itemData["itemNum"];
+            item.price = itemData["price"];
+            item.priceIcon = itemData["priceIcon"];
+            item.storeId = itemData["storeId"];
             // A duplicate id throws, and rows after it are not loaded.
             dic.Add(item.id, item);
             array.Add(item);

@@ -29,13 +29,13 @@ namespace Assets.Game.Scripts.DataManager.Table
         {
 		    
             ConfGoods item = new ConfGoods();
-            item.id = (int)itemData["id"];
-            item.name = (string)itemData["name"];
-            item.prefab = (string)itemData["prefab"];
-            item.icon = (string)itemData["icon"];
-            item.unlockLevel = (int)itemData["unlockLevel"];
-            item.price = (int)itemData["price"];
-            item.description = (string)itemData["description"];
+            item.id = itemData["id"];
+            item.name = itemData["name"];
+            item.prefab = itemData["prefab"];
+            item.icon = itemData["icon"];
+            item.unlockLevel = itemData["unlockLevel"];
+            item.price = itemData["price"];
+            item.description = itemData["description"];
             // Ids must be unique; a repeat throws and stops the load.
             dic.Add(item.id, item);
             array.Add(item);

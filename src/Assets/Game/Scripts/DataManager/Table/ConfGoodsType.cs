@@ -21,8 +21,8 @@ namespace Assets.Game.Scripts.DataManager.Table
         {
 		    
             ConfGoodsType item = new ConfGoodsType();
-            item.id = (int)itemData["id"];
-            item.name = (string)itemData["name"];
+            item.id = itemData["id"];
+            item.name = itemData["name"];
             // A duplicate id throws from Dictionary.Add.
             dic.Add(item.id, item);
             array.Add(item);

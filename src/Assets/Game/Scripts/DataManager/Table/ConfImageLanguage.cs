@@ -31,17 +31,17 @@ namespace Assets.Game.Scripts.DataManager.Table
 		    
             ConfImageLanguage item = new ConfImageLanguage();
             // A JSON key that is absent reads as null for strings and 0 for id.
-            item.id = (int)itemData["id"];
-            item.imageName = (string)itemData["imageName"];
-            item.notes = (string)itemData["notes"];
-            item.contentPY = (string)itemData["contentPY"];
-            item.contentVN = (string)itemData["contentVN"];
-            item.contentIN = (string)itemData["contentIN"];
-            item.contentID = (string)itemData["contentID"];
-            item.contentPT = (string)itemData["contentPT"];
-            item.contentSP = (string)itemData["contentSP"];
-            item.contentTR = (string)itemData["contentTR"];
-            item.contentTC = (string)itemData["contentTC"];
+            item.id = itemData["id"];
+            item.imageName = itemData["imageName"];
+            item.notes = itemData["notes"];
+            item.contentPY = itemData["contentPY"];
+            item.contentVN = itemData["contentVN"];
+            item.contentIN = itemData["contentIN"];
+            item.contentID = itemData["contentID"];
+            item.contentPT = itemData["contentPT"];
+            item.contentSP = itemData["contentSP"];
+            item.contentTR = itemData["contentTR"];
+            item.contentTC = itemData["contentTC"];
             // Rows must have unique ids, or loading throws here.
             dic.Add(item.id, item);
             array.Add(item);

@@ -31,20 +31,20 @@ namespace Assets.Game.Scripts.DataManager.Table
         {
 		    
             ConfLanguage item = new ConfLanguage();
-            item.id = (int)itemData["id"];
+            item.id = itemData["id"];
             // A column missing from the JSON leaves that field null, so callers must handle null
             // text.
-            item.CH = (string)itemData["CH"];
-            item.EN = (string)itemData["EN"];
-            item.PY = (string)itemData["PY"];
-            item.VN = (string)itemData["VN"];
-            item.IN = (string)itemData["IN"];
-            item.ID = (string)itemData["ID"];
-            item.PT = (string)itemData["PT"];
-            item.SP = (string)itemData["SP"];
-            item.TR = (string)itemData["TR"];
-            item.TC = (string)itemData["TC"];
-            item.notes = (string)itemData["notes"];
+            item.CH = itemData["CH"];
+            item.EN = itemData["EN"];
+            item.PY = itemData["PY"];
+            item.VN = itemData["VN"];
+            item.IN = itemData["IN"];
+            item.ID = itemData["ID"];
+            item.PT = itemData["PT"];
+            item.SP = itemData["SP"];
+            item.TR = itemData["TR"];
+            item.TC = itemData["TC"];
+            item.notes = itemData["notes"];
             // A duplicate id throws and leaves the table half loaded.
             dic.Add(item.id, item);
             array.Add(item);

@@ -43,13 +43,13 @@ namespace Assets.Game.Scripts.DataManager.Table
         public static void AddItem(JSONNode itemData)
         {
             ConfLayerTiled itemConfLayerTiled = new ConfLayerTiled();
-			itemConfLayerTiled.id = (int)itemData["id"];
+			itemConfLayerTiled.id = itemData["id"];
 
-			itemConfLayerTiled.name = (string)itemData["name"];
+			itemConfLayerTiled.name = itemData["name"];
 
-			itemConfLayerTiled.Layer = (int)itemData["Layer"];
+			itemConfLayerTiled.Layer = itemData["Layer"];
 
-			itemConfLayerTiled.nameEn = (string)itemData["nameEn"];
+			itemConfLayerTiled.nameEn = itemData["nameEn"];
 
 			// Dictionary.Add throws on a duplicate id, so placing it before array.Add keeps the
 			// duplicate row out of the list too.

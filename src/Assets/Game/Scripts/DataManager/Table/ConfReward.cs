@@ -62,21 +62,21 @@ namespace Assets.Game.Scripts.DataManager.Table
         public static void AddItem(JSONNode itemData)
         {
             ConfReward itemConfReward = new ConfReward();
-			itemConfReward.id = (int)itemData["id"];
+			itemConfReward.id = itemData["id"];
 
-			itemConfReward.name = (string)itemData["name"];
+			itemConfReward.name = itemData["name"];
 
-			itemConfReward.id_1 = (int)itemData["id_1"];
+			itemConfReward.id_1 = itemData["id_1"];
 
-			itemConfReward.num_1 = (int)itemData["num_1"];
+			itemConfReward.num_1 = itemData["num_1"];
 
-			itemConfReward.id_2 = (int)itemData["id_2"];
+			itemConfReward.id_2 = itemData["id_2"];
 
-			itemConfReward.num_2 = (int)itemData["num_2"];
+			itemConfReward.num_2 = itemData["num_2"];
 
-			itemConfReward.id_3 = (int)itemData["id_3"];
+			itemConfReward.id_3 = itemData["id_3"];
 
-			itemConfReward.num_3 = (int)itemData["num_3"];
+			itemConfReward.num_3 = itemData["num_3"];
 
 			// A repeated id throws here before array.Add, so the list never holds a row the
 			// dictionary rejected.

@@ -53,17 +53,17 @@ namespace Assets.Game.Scripts.DataManager.Table
         public static void AddItem(JSONNode itemData)
         {
             ConfShop itemConfShop = new ConfShop();
-			itemConfShop.id = (int)itemData["id"];
+			itemConfShop.id = itemData["id"];
 
-			itemConfShop.name = (string)itemData["name"];
+			itemConfShop.name = itemData["name"];
 
-			itemConfShop.itemID = (int)itemData["itemID"];
+			itemConfShop.itemID = itemData["itemID"];
 
-			itemConfShop.itemNum = (int)itemData["itemNum"];
+			itemConfShop.itemNum = itemData["itemNum"];
 
-			itemConfShop.des = (string)itemData["des"];
+			itemConfShop.des = itemData["des"];
 
-			itemConfShop.price = (int)itemData["price"];
+			itemConfShop.price = itemData["price"];
 
 			// The dictionary insert comes first, so a duplicate id throws before the row reaches
 			// array and both collections keep the same rows.

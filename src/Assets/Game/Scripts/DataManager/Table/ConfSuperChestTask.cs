@@ -37,11 +37,11 @@ namespace Assets.Game.Scripts.DataManager.Table
         public static void AddItem(JSONNode itemData)
         {
             ConfSuperChestTask itemConfSuperChestTask = new ConfSuperChestTask();
-			itemConfSuperChestTask.id = (int)itemData["id"];
+			itemConfSuperChestTask.id = itemData["id"];
 
-			itemConfSuperChestTask.name = (string)itemData["name"];
+			itemConfSuperChestTask.name = itemData["name"];
 
-			itemConfSuperChestTask.clickTime = (int)itemData["clickTime"];
+			itemConfSuperChestTask.clickTime = itemData["clickTime"];
 
 			// Duplicate ids make Dictionary.Add throw, and that happens before array.Add so the
 			// list stays in step with dic.
