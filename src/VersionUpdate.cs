@@ -106,7 +106,7 @@ public class VersionUpdate
         {
             // Bundle names are appended, never cleared, so calling this twice adds each name
             // twice.
-            AssetsManager.LocalBundleList.Add((string) arrResources[i]["name"]);
+            AssetsManager.LocalBundleList.Add(arrResources[i]["name"]);
         }
         
         //判断ver.dat 是否更新
@@ -123,7 +123,7 @@ public class VersionUpdate
         JSONArray arrLocalVer = (JSONArray)bundleVersion_Local["data"];
         for (int i = 0; i < arrLocalVer.Count; i++)
         {
-            AssetsManager.UpdateBundleList.Add((string) arrLocalVer[i]["name"]);
+            AssetsManager.UpdateBundleList.Add(arrLocalVer[i]["name"]);
         }
     }
 
