@@ -89,10 +89,10 @@ public class LoginManager : BaseManager<LoginManager>
         Body b = new Body(URLConfig.ILogin);
         Header h = Header.GetHeader(-1);
         RequestData rd = new RequestData(h, b);
-        string bs = JsonConvert.SerializeObject(rd);
+        string strBody = JsonConvert.SerializeObject(rd);
         using (UnityWebRequest www = new UnityWebRequest(url, "POST"))
         {
-            UploadHandlerRaw uploaderHandler = new UploadHandlerRaw(bs.ToBytes());
+            UploadHandlerRaw uploaderHandler = new UploadHandlerRaw(strBody.ToBytes());
             uploaderHandler.contentType = "application/octet-stream";
             DownloadHandlerBuffer downHandler = new DownloadHandlerBuffer();
             www.uploadHandler = uploaderHandler;

@@ -181,11 +181,11 @@ public class GameArchive
             BaseManager<MLifeManager>.Instance.life.LifeCount, BaseManager<MLifeManager>.Instance.life.CountDownTime,
             BaseManager<MUserInfoManager>.Instance.userInfo.Coin, false, string.Empty, BaseManager<MUserInfoManager>.Instance.userInfo.noAd);
         var props = new System.Collections.Generic.List<NetProp>();
-        var d = BaseManager<MUserInfoManager>.Instance.userInfo.GetGoodsCountDic();
+        var goodsCounts = BaseManager<MUserInfoManager>.Instance.userInfo.GetGoodsCountDic();
 
-        foreach (var i in d)
+        foreach (var goods in goodsCounts)
         {
-            props.Add(new NetProp(i.Key, i.Value));
+            props.Add(new NetProp(goods.Key, goods.Value));
         }
         return new GameArchive(u, props);
     }
