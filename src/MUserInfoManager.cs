@@ -69,10 +69,10 @@ public class MUserInfoManager : BaseManager<MUserInfoManager>
     public void AddShopBundle(ConfBundle shopBundle)
     {
         int boosterCount = shopBundle.allGoodsCount;
-        int[] goodIndexs = new int[]{100, 101, 102, 200, 201, 202, 203};
+        int[] goodIds = new int[]{100, 101, 102, 200, 201, 202, 203};
         for (var index = 0; index < 7; index++)
         {
-            AddGoods(goodIndexs[index], boosterCount);
+            AddGoods(goodIds[index], boosterCount);
         }
         AddCoin(shopBundle.coinCount);
     }
