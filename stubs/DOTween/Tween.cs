@@ -1,4 +1,4 @@
-// Stand-in for DOTween's Tween, Tweener, Sequence and their delegates and enums (DG.Tweening): tweens run on
+// Stand-in for DOTween's Tween, Tweener, Sequence, their delegates and enums and Kill (DG.Tweening): tweens run on
 // the engine's simulated clock (see DOTweenRunner), interpolate linearly whatever the ease, and reach their
 // end values at the end of their duration.
 using System;
@@ -37,13 +37,6 @@ namespace DG.Tweening
         internal bool inSequence;
         private float elapsed;
         private int completedLoops;
-
-        // Stops the tween where it is.
-        public void Kill()
-        {
-            active = false;
-            playing = false;
-        }
 
         public void Pause()
         {
@@ -262,6 +255,20 @@ namespace DG.Tweening
             {
                 e.done = false;
             }
+        }
+    }
+
+    public static class TweenExtensions
+    {
+        // Stops the tween where it is; a null tween is passed over, as in DOTween.
+        public static void Kill(this Tween t)
+        {
+            if (t == null)
+            {
+                return;
+            }
+            t.active = false;
+            t.playing = false;
         }
     }
 }
