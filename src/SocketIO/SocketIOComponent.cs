@@ -104,15 +104,7 @@ namespace SocketIO
         {
             url = newUrl;
 
-            if (socketThread != null)
-            {
-                socketThread.Abort();
-            }
-            if (pingThread != null)
-            {
-                pingThread.Abort();
-            }
-            _ws.Close();
+            StopSocket();
 
             _ws.OnOpen -= OnOpen;
             _ws.OnMessage -= OnMessage;
@@ -183,6 +175,12 @@ namespace SocketIO
         void OnDestroy()
         {
             base.OnDestroy();
+            StopSocket();
+        }
+
+        // Stops the socket and ping threads and closes the connection.
+        void StopSocket()
+        {
             if (socketThread != null)
             {
                 socketThread.Abort();
