@@ -43,7 +43,7 @@ namespace LoveGame
         public string openid { get { return PlayerPrefs.GetString(OpenidKey, string.Empty); } set { PlayerPrefs.SetString(OpenidKey, value); } }
 
         /// <summary>
-        /// With nothing stored, Language reads as enum value 3.
+        /// With nothing stored, Language reads as EN.
         /// </summary>
         public LanguageManager.Language Language { get { return (LanguageManager.Language)PlayerPrefs.GetInt(LanguageKey, (int)LanguageManager.Language.EN); } set { PlayerPrefs.SetInt(LanguageKey, (int)value); } }
     }
